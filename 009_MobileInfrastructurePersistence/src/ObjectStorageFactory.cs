@@ -1,0 +1,17 @@
+using Core.Container;
+using Core.Mapper;
+
+namespace Mobile.Infrastructure.Persistence
+{
+    /// <summary>
+    /// Each call returns a new, empty storage object.
+    /// </summary>
+    [Export(InstanceKind.SingleInstance, typeof(IObjectStorageFactory))]
+    public class ObjectStorageFactory : IObjectStorageFactory
+    {
+        public IObjectStorage Create()
+        {
+            return new DynamicVariantType();
+        }
+    }
+}
