@@ -17,7 +17,7 @@ public interface IServerAuthTimeMeasurementTracker : ITechDataProvider
     event Action AllMeasurementsReadyChanged;
 }
 
-[Export(typeof(IServerAuthTimeMeasurementTracker))]
+[Export(InstanceKind.Single, typeof(IServerAuthTimeMeasurementTracker))]
 public class ServerAuthTimeMeasurementTracker : IServerAuthTimeMeasurementTracker
 {
     private const string CServerAuthorized = "cserver_authorized";
@@ -61,7 +61,7 @@ public class ServerAuthTimeMeasurementTracker : IServerAuthTimeMeasurementTracke
         if (_authStartedTimeStopwatch.IsStarted)
         {
             _authStartedTimeStopwatch.Stop();
-            _authStartedTime = _authStartedTimeStopwatch.Elapsed.Milliseconds;
+            _authStartedTime = (long)_authStartedTimeStopwatch.Elapsed.TotalMilliseconds;
             _logger.Info("Auth started at {0}", _authStartedTime);
             _authAttemptTimeStopwatch.Restart();
             _authSpentTimeStopwatch.Restart();
@@ -83,8 +83,8 @@ public class ServerAuthTimeMeasurementTracker : IServerAuthTimeMeasurementTracke
         _authAttemptTimeStopwatch.Stop();
         _authSpentTimeStopwatch.Stop();
 
-        _authSuccessTime = _authAttemptTimeStopwatch.Elapsed.Milliseconds;
-        _authSpentTime = _authSpentTimeStopwatch.Elapsed.Milliseconds;
+        _authSuccessTime = (long)_authAttemptTimeStopwatch.Elapsed.TotalMilliseconds;
+        _authSpentTime = (long)_authSpentTimeStopwatch.Elapsed.TotalMilliseconds;
         _logger.Info("Auth success at {0}", _authSuccessTime);
         _logger.Info("Auth spent at {0}", _authSpentTime);
         CheckAllMeasurementsReady();
@@ -100,7 +100,7 @@ public class ServerAuthTimeMeasurementTracker : IServerAuthTimeMeasurementTracke
         }
 
         _firstQuoteTimeStopwatch.Stop();
-        _firstQuoteTime = _firstQuoteTimeStopwatch.Elapsed.Milliseconds;
+        _firstQuoteTime = (long)_firstQuoteTimeStopwatch.Elapsed.TotalMilliseconds;
         _logger.Info("First quote at {0}", _firstQuoteTime);
         CheckAllMeasurementsReady();
     }

@@ -14,7 +14,7 @@ public interface IServerConnectionTimeMeasurementTracker : ITechDataProvider
     event Action AllMeasurementsReadyChanged;
 }
 
-[Export(typeof(IServerConnectionTimeMeasurementTracker))]
+[Export(InstanceKind.Single, typeof(IServerConnectionTimeMeasurementTracker))]
 public class ServerConnectionTimeMeasurementTracker : IServerConnectionTimeMeasurementTracker
 {
     private const string CServerConnected = "cserver_connected";
@@ -45,7 +45,7 @@ public class ServerConnectionTimeMeasurementTracker : IServerConnectionTimeMeasu
         // A MarkConnected without MarkConnectionStarted still stores a value and can raise the
         // notification.
         _connectionStopwatch.Stop();
-        _connectionTime = _connectionStopwatch.Elapsed.Milliseconds;
+        _connectionTime = (long)_connectionStopwatch.Elapsed.TotalMilliseconds;
         CheckAllMeasurementsReady();
     }
 

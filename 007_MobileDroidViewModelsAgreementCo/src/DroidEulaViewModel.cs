@@ -19,7 +19,7 @@ namespace Mobile.Droid.ViewModels.AgreementConfirm
     /// One instance per composition root serves both the IEulaViewModel and the DroidEulaViewModel
     /// registrations.
     /// </summary>
-    [Export(InstanceKind.PerCompositionRoot, typeof(IEulaViewModel), typeof(DroidEulaViewModel))]
+    [Export(InstanceKind.Single, typeof(IEulaViewModel), typeof(DroidEulaViewModel))]
     public class DroidEulaViewModel : DialogViewModelBase, IDroidEulaViewModel
     {
         private readonly IAgreementConfirmationRepository _agreementConfirmationRepository;

@@ -16,7 +16,7 @@ using Core.Tools.FileManagement;
 
 namespace Mobile.Infrastructure.Persistence
 {
-    [Export(InstanceKind.Singleton, typeof(IFileStorage))]
+    [Export(InstanceKind.Single, typeof(IFileStorage))]
     public class FileStorage : IFileStorage
     {
         private const string JsonSuffix = ".json";

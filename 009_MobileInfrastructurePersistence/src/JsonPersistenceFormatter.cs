@@ -12,7 +12,7 @@ namespace Mobile.Infrastructure.Persistence
     /// Registered as a single instance, so both option sets are built once and reused for every
     /// call.
     /// </summary>
-    [Export(InstanceKind.SingleInstance, typeof(IJsonPersistenceFormatter))]
+    [Export(InstanceKind.Single, typeof(IJsonPersistenceFormatter))]
     public class JsonPersistenceFormatter : IJsonPersistenceFormatter
     {
         public async Task<string> SerializeAsync(Dictionary<string, DynamicVariantType> storage)

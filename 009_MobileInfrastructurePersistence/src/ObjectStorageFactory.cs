@@ -6,7 +6,7 @@ namespace Mobile.Infrastructure.Persistence
     /// <summary>
     /// Each call returns a new, empty storage object.
     /// </summary>
-    [Export(InstanceKind.SingleInstance, typeof(IObjectStorageFactory))]
+    [Export(InstanceKind.Single, typeof(IObjectStorageFactory))]
     public class ObjectStorageFactory : IObjectStorageFactory
     {
         public IObjectStorage Create()

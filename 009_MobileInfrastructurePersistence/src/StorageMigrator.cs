@@ -8,7 +8,7 @@ using Mobile.Infrastructure.Persistence.Mementoes;
 
 namespace Mobile.Infrastructure.Persistence
 {
-    [Export(InstanceKind.SingleInstance, typeof(IStorageMigrator))]
+    [Export(InstanceKind.Single, typeof(IStorageMigrator))]
     public class StorageMigrator : IStorageMigrator
     {
         public StorageMigrator(

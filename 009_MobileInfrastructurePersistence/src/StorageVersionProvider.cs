@@ -5,7 +5,7 @@ using Mobile.Infrastructure.Persistence.Mementoes;
 
 namespace Mobile.Infrastructure.Persistence
 {
-    [Export(InstanceKind.SingleInstance, typeof(IStorageVersionProvider))]
+    [Export(InstanceKind.Single, typeof(IStorageVersionProvider))]
     public class StorageVersionProvider : IStorageVersionProvider
     {
         public StorageVersionProvider(IMementoesIdentityMap mementoesIdentityFactory)

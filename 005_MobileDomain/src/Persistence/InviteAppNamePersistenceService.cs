@@ -3,7 +3,7 @@ using Core.Container;
 
 namespace Mobile.Domain.Persistence
 {
-	[Export(typeof(IInviteAppNamePersistenceService))]
+	[Export(InstanceKind.Single, typeof(IInviteAppNamePersistenceService))]
 	public class InviteAppNamePersistenceService : IInviteAppNamePersistenceService
 	{
 		#region Constructors

@@ -15,7 +15,7 @@ using System.Threading.Tasks;
 
 namespace Mobile.Domain.Plugin;
 
-[Export(InstanceKind.Singleton, typeof(IPluginLoader))]
+[Export(InstanceKind.Single, typeof(IPluginLoader))]
 public class PluginLoader : IPluginLoader
 {
     private readonly IAnalyticService _analyticService;

@@ -21,7 +21,7 @@ namespace Mobile.Domain.Plugin
 	/// filtered view over the same collection, so it follows every add, remove and update made
 	/// here.
 	/// </summary>
-	[Export(typeof(IPluginRepository))]
+	[Export(InstanceKind.Single, typeof(IPluginRepository))]
 	public sealed class PluginRepository : ReadyStatusProviderBase, IPluginRepository
 	{
 		#region Constructors and destructors
@@ -32,10 +32,10 @@ namespace Mobile.Domain.Plugin
 			ICIdCommunicator cIdCommunicator,
 			ICIdMainConnectionStatusProvider cIdMainConnectionStatusProvider,
 			IBuildConfiguration buildConfiguration)
-			: base(ThreadKind.Ui)
+			: base(ThreadKind.UserInterface)
 		{
 			_pluginLoader = pluginLoader;
-			_repositoryItems = new RepositoryItemsCollection<IPluginInfo>(ThreadKind.Ui);
+			_repositoryItems = new RepositoryItemsCollection<IPluginInfo>(ThreadKind.UserInterface);
 			_enabledItems = filteredRepositoryItemsCollectionFactory.CreateUpdatable<IPluginInfo>(_repositoryItems, new EnabledPluginsFilter());
 			_cIdMainConnectionStatusProvider = cIdMainConnectionStatusProvider;
 			_buildConfiguration = buildConfiguration;
@@ -95,9 +95,9 @@ namespace Mobile.Domain.Plugin
 
 		public void Add(IPluginInfo plugin)
 		{
-			// The collection is created for ThreadKind.Ui, so additions must come from that
+			// The collection is created for ThreadKind.UserInterface, so additions must come from that
 			// thread.
-			ThreadAssert.AlwaysThreadIs(ThreadKind.Ui);
+			ThreadAssert.AlwaysThreadIs(ThreadKind.UserInterface);
 
 			_repositoryItems.Add(plugin);
 		}

@@ -3,7 +3,7 @@ using Core.Protobuf.Social;
 
 namespace Mobile.Domain.Plugin;
 
-[Export(typeof(IPluginTranslator))]
+[Export(InstanceKind.Single, typeof(IPluginTranslator))]
 public class PluginTranslator : IPluginTranslator
 {
 	public PluginTranslator(IPluginsPersistenceService pluginsPersistenceService)

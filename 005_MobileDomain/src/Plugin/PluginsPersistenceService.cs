@@ -6,7 +6,7 @@ using Mobile.Domain.Persistence;
 
 namespace Mobile.Domain.Plugin;
 
-[Export(typeof(IPluginsPersistenceService))]
+[Export(InstanceKind.Single, typeof(IPluginsPersistenceService))]
 public class PluginsPersistenceService : IPluginsPersistenceService
 {
 	#region Constructors

@@ -12,7 +12,7 @@ using Mobile.Domain.Account;
 
 namespace Mobile.Infrastructure.Account;
 
-[Export(InstanceKind.SingleInstancePerApp, typeof(ICurrentAccountAccessRevokeMonitor))]
+[Export(InstanceKind.Single, typeof(ICurrentAccountAccessRevokeMonitor))]
 public class CurrentAccountAccessRevokeMonitor : ICurrentAccountAccessRevokeMonitor, IDisposable
 {
     private static readonly ILogger _logger = LoggerFactory.GetClassLogger(nameof(CurrentAccountAccessRevokeMonitor));

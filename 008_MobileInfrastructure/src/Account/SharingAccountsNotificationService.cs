@@ -15,7 +15,7 @@ using Core.Tools.Extensions;
 
 namespace Mobile.Infrastructure.Account;
 
-[Export(InstanceKind.SingleInstancePerApp, typeof(ISharingAccountsNotificationService))]
+[Export(InstanceKind.Single, typeof(ISharingAccountsNotificationService))]
 public class SharingAccountsNotificationService : MemoryTrackingObject, ISharingAccountsNotificationService, IDisposable
 {
     private static readonly ILogger _logger = LoggerFactory.GetClassLogger(nameof(SharingAccountsNotificationService));

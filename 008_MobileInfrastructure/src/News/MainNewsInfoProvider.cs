@@ -14,7 +14,7 @@ using Mobile.Domain.Time;
 
 namespace Mobile.Infrastructure.News
 {
-  [Export(typeof(IMainNewsInfoProvider), InstanceKind.Singleton)]
+  [Export(InstanceKind.Single, typeof(IMainNewsInfoProvider))]
   public class MainNewsInfoProvider : ReadyStatusWrapper, IMainNewsInfoProvider
   {
     private static readonly ILogger _logger = LoggerFactory.GetClassLogger("MainNewsInfoProvider");

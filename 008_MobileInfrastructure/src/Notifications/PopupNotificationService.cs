@@ -11,7 +11,7 @@ using Mobile.ViewModels.Notifications;
 
 namespace Mobile.Infrastructure.Notifications
 {
-    [Export(typeof(IMobileNotificationAggregator), typeof(IPopupNotificationService), InstanceKind.Singleton)]
+    [Export(InstanceKind.Single, typeof(IMobileNotificationAggregator), typeof(IPopupNotificationService))]
     public sealed class PopupNotificationService : IPopupNotificationService
     {
         private readonly HashSet<IPowerConsumingMainThreadTimer> _activeTimers = new();

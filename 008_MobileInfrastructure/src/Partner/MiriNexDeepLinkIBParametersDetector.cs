@@ -11,7 +11,7 @@ using Mobile.ViewModels.Services.Advertising;
 
 namespace Mobile.Infrastructure.Partner
 {
-    [Export(typeof(IMiriNexDeepLinkIBParametersDetector), InstanceKind.Singleton)]
+    [Export(InstanceKind.Single, typeof(IMiriNexDeepLinkIBParametersDetector))]
     public class MiriNexDeepLinkIBParametersDetector : IMiriNexDeepLinkIBParametersDetector
     {
         private const string NicknameParameterName = "u";

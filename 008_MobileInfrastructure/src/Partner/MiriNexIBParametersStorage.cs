@@ -8,7 +8,7 @@ using Mobile.Domain.Persistence;
 #nullable enable
 namespace Mobile.Infrastructure.Partner
 {
-    [Export(typeof(IMiriNexIBParametersStorage), InstanceKind.Singleton)]
+    [Export(InstanceKind.Single, typeof(IMiriNexIBParametersStorage))]
     public class MiriNexIBParametersStorage : IMiriNexIBParametersStorage
     {
         private static readonly ILogger _logger = LoggerFactory.GetClassLogger("MiriNexIBParametersStorage");

@@ -13,7 +13,7 @@ using Mobile.Infrastructure.Conversion;
 #nullable enable
 namespace Mobile.Infrastructure.Partner
 {
-    [Export(typeof(IBranchParametersListener), typeof(IFirebaseDynamicLinkParametersListener), InstanceKind.Singleton)]
+    [Export(InstanceKind.Single, typeof(IBranchParametersListener), typeof(IFirebaseDynamicLinkParametersListener))]
     public class ReferralInstallParametersListener : IBranchParametersListener, IFirebaseDynamicLinkParametersListener
     {
         private const string FirebaseTraderIdParameterKey = "referralId";

@@ -5,7 +5,7 @@ using Core.Tools.Extensions;
 #nullable enable
 namespace Mobile.Infrastructure.Partner
 {
-    [Export(typeof(IThirdPartyIBParametersStorage), InstanceKind.Singleton)]
+    [Export(InstanceKind.Single, typeof(IThirdPartyIBParametersStorage))]
     public class ThirdPartyIBParametersStorage : IThirdPartyIBParametersStorage
     {
         private readonly Lazy<ReferralParametersMemento> _mementoLazy;

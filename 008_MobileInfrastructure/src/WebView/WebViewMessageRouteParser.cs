@@ -9,7 +9,7 @@ using Core.Tools.Application.Instrumentation.Log;
 
 namespace Mobile.Infrastructure.WebView
 {
-    [Export(InstanceKind.SingleInstancePerApp, typeof(IWebViewMessageTypeParser))]
+    [Export(InstanceKind.Single, typeof(IWebViewMessageTypeParser))]
     public partial class WebViewMessageRouteParser : IWebViewMessageTypeParser
     {
         private static readonly ILogger _logger = LoggerFactory.GetClassLogger(nameof(WebViewMessageRouteParser));

@@ -6,7 +6,7 @@ using Mobile.Domain.Persistence;
 
 namespace Mobile.Infrastructure.Persistence.Translators
 {
-    [Export(InstanceKind.SingleInstance, typeof(IStorageTranslator))]
+    [Export(InstanceKind.Single, typeof(IStorageTranslator))]
     public class StorageTranslator : IStorageTranslator
     {
         public StorageTranslator(IMementoesIdentityMap mementoesIdentityMap, IClassMapper classMapper)

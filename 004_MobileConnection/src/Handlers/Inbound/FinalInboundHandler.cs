@@ -7,7 +7,7 @@ using Mobile.Connection.Connection.Pipelines;
 
 namespace Mobile.Connection.Handlers.Inbound
 {
-    [Export(InstanceKind.Instance, typeof(IFinalInboundHandler))]
+    [Export(InstanceKind.PerDependency, typeof(IFinalInboundHandler))]
     public sealed class FinalInboundHandler : IFinalInboundHandler, INotifyMessageReceived
     {
         private readonly Dictionary<Type, object> _serverResponsesMap = new Dictionary<Type, object>();

@@ -6,7 +6,7 @@ namespace Mobile.Domain.Chart.Settings;
 /// <summary>
 /// Mediator for chart settings communication between page and webview
 /// </summary>
-[Export(typeof(IChartSettingsMediator))]
+[Export(InstanceKind.Single, typeof(IChartSettingsMediator))]
 public class ChartSettingsMediator : IChartSettingsMediator
 {
     private readonly ILogger _logger = LoggerFactory.GetClassLogger("ChartSettingsMediator");

@@ -11,7 +11,7 @@ using Mobile.Domain.Promises;
 
 namespace Mobile.Domain.Symbols.Quotes
 {
-    [Export(InstanceKind.Singleton, new[] { typeof(ISpotQuoteSubscriptionPromiseManager) })]
+    [Export(InstanceKind.Single, new[] { typeof(ISpotQuoteSubscriptionPromiseManager) })]
     public class SpotQuoteSubscriptionPromiseManager : ISpotQuoteSubscriptionPromiseManager
     {
         private readonly ICancellationTokenSourceFactory _cancellationTokenSourceFactory;

@@ -23,7 +23,7 @@ namespace Mobile.ViewModels.Chart.Context
             ScalePrecisionValueSource = scalePrecisionValueSource;
             PriceFormattingService = priceFormattingService;
             // Listeners of this event are called on the UI thread.
-            _priceTransformationChangedEvent = new Event<IPriceTransformationChangedListener>(ThreadKind.UI, true);
+            _priceTransformationChangedEvent = new Event<IPriceTransformationChangedListener>(ThreadKind.UserInterface, true);
         }
 
         public string PanelId { get; }

@@ -1,6 +1,6 @@
 namespace Mobile.ViewModels.Chart.Warnings;
 
-[Export(typeof(IMainThreadChartHangingRequestsWarningsViewModel), InstanceKind.Transient)]
+[Export(InstanceKind.PerDependency, typeof(IMainThreadChartHangingRequestsWarningsViewModel))]
 public sealed class MainThreadChartHangingRequestsWarningsViewModel
     : ViewModel,
       IMainThreadChartHangingRequestsWarningsViewModel

@@ -10,7 +10,7 @@ using Core.Tools.Threading.Dispatcher;
 /// Singleton per container, so one instance owns the main-thread view model for its chart context
 /// until Dispose.
 /// </summary>
-[Export(InstanceKind.Singleton, typeof(IUIThreadChartHangingRequestsWarningsViewModel))]
+[Export(InstanceKind.Single, typeof(IUIThreadChartHangingRequestsWarningsViewModel))]
 public sealed class UIThreadChartHangingRequestsWarningsViewModel : IUIThreadChartHangingRequestsWarningsViewModel
 {
 	public UIThreadChartHangingRequestsWarningsViewModel(

@@ -1,6 +1,7 @@
 namespace Mobile.ViewModels.Controls.AddPlugin;
 
 [Export(
+    InstanceKind.PerDependency,
     typeof(IPluginButtonsControlViewModel))]
 public sealed class PluginButtonsControlViewModel
     : ViewModel,

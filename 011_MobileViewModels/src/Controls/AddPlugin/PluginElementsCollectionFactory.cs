@@ -1,6 +1,6 @@
 namespace Mobile.ViewModels.Controls.AddPlugin;
 
-[Export(typeof(IPluginElementsCollectionFactory))]
+[Export(InstanceKind.PerDependency, typeof(IPluginElementsCollectionFactory))]
 public sealed class PluginElementsCollectionFactory
     : IPluginElementsCollectionFactory
 {

@@ -5,7 +5,7 @@ using Mobile.Domain.Symbols;
 
 namespace Mobile.Domain.Symbols.MarketDepth.Cached
 {
-    [Core.Container.Export( Core.Container.InstanceKind.Default, typeof( IMarkedDepthScheduledRefreshService ) )]
+    [Core.Container.Export( Core.Container.InstanceKind.PerDependency, typeof( IMarkedDepthScheduledRefreshService ) )]
     public class MarkedDepthScheduledRefreshService : ReadyStatusWrapper, IMarkedDepthScheduledRefreshService
     {
         private readonly IMarketDepthRefreshService _marketDepthRefreshService;

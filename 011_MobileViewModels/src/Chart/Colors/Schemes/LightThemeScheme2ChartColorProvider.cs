@@ -8,7 +8,7 @@ namespace Mobile.ViewModels.Chart.Colors.Schemes;
 /// Registered as a singleton, so every consumer shares one instance; the colours are fixed readonly
 /// values, so sharing it changes nothing between callers.
 /// </summary>
-[Export(InstanceKind.Singleton, typeof(ILightThemeScheme2ChartColorProvider))]
+[Export(InstanceKind.Single, typeof(ILightThemeScheme2ChartColorProvider))]
 public class LightThemeScheme2ChartColorProvider : ILightThemeScheme2ChartColorProvider
 {
     /// <summary>

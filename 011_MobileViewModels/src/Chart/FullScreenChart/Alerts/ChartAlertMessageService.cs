@@ -4,7 +4,7 @@ using Core.Tools.Extensions;
 
 namespace Mobile.ViewModels.Chart.FullScreenChart.Alerts
 {
-	[Export(InstanceKind.Instance, typeof(IChartAlertMessageService), typeof(IChartAlertMessageProvider))]
+	[Export(InstanceKind.Single, typeof(IChartAlertMessageService), typeof(IChartAlertMessageProvider))]
 	public sealed class ChartAlertMessageService : IChartAlertMessageService, IChartAlertMessageProvider
 	{
 		/// <summary>

@@ -11,7 +11,7 @@ namespace Mobile.ViewModels.Chart.FullScreenChart.Sheet
 	/// A new factory per resolve; it only passes its shared services along with the per-chart
 	/// contexts given to Create.
 	/// </summary>
-	[Export(InstanceKind.Instance, typeof(IChartFramePeriodFooterViewModelFactory))]
+	[Export(InstanceKind.PerDependency, typeof(IChartFramePeriodFooterViewModelFactory))]
 	public class ChartFramePeriodFooterViewModelFactory : IChartFramePeriodFooterViewModelFactory
 	{
 		public ChartFramePeriodFooterViewModelFactory(

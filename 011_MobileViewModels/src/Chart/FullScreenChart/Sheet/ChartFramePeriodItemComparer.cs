@@ -9,7 +9,7 @@ using Domain.TrendBars;
 /// <summary>
 /// Orders sheet items: periods grouped by kind, then by value within a kind, with footers last.
 /// </summary>
-[Export(InstanceKind.Instance, typeof(IChartFramePeriodItemComparer))]
+[Export(InstanceKind.PerDependency, typeof(IChartFramePeriodItemComparer))]
 public sealed class ChartFramePeriodItemComparer : IChartFramePeriodItemComparer
 {
 	#region IComparer

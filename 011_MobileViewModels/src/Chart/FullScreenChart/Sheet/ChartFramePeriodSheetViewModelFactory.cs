@@ -10,7 +10,7 @@ namespace Mobile.ViewModels.Chart.FullScreenChart.Sheet
 	/// <summary>
 	/// Gathers the shared services so callers only supply the per-chart contexts.
 	/// </summary>
-	[Export(InstanceKind.Instance, typeof(IChartFramePeriodSheetViewModelFactory))]
+	[Export(InstanceKind.PerDependency, typeof(IChartFramePeriodSheetViewModelFactory))]
 	public sealed class ChartFramePeriodSheetViewModelFactory : IChartFramePeriodSheetViewModelFactory
 	{
 		public ChartFramePeriodSheetViewModelFactory(

@@ -8,7 +8,7 @@ namespace Mobile.ViewModels.Chart.FullScreenChart.Sheet
 	/// <summary>
 	/// Supplies the shared command factory and Heikin-Ashi service to each created item.
 	/// </summary>
-	[Export(InstanceKind.Instance, typeof(IFavoriteChartFramePeriodViewModelFactory))]
+	[Export(InstanceKind.PerDependency, typeof(IFavoriteChartFramePeriodViewModelFactory))]
 	public sealed class FavoriteChartFramePeriodViewModelFactory : IFavoriteChartFramePeriodViewModelFactory
 	{
 		public FavoriteChartFramePeriodViewModelFactory(

@@ -6,7 +6,7 @@ using System.Threading.Tasks;
 
 namespace Mobile.ViewModels.Controls.AddPlugin.BottomSheet
 {
-    [Export(InstanceKind.Transient, typeof(IPluginBottomSheetViewModel))]
+    [Export(InstanceKind.PerDependency, typeof(IPluginBottomSheetViewModel))]
     public sealed class PluginBottomSheetViewModel : BottomSheetViewModelBase, IPluginBottomSheetViewModel
     {
         /// <summary>

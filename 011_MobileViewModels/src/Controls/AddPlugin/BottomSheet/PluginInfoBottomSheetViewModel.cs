@@ -6,7 +6,7 @@ using System.Threading.Tasks;
 
 namespace Mobile.ViewModels.Controls.AddPlugin.BottomSheet
 {
-    [Export(InstanceKind.Transient, typeof(IPluginInfoBottomSheetViewModel), typeof(PluginInfoBottomSheetViewModel))]
+    [Export(InstanceKind.PerDependency, typeof(IPluginInfoBottomSheetViewModel), typeof(PluginInfoBottomSheetViewModel))]
     public sealed class PluginInfoBottomSheetViewModel : BottomSheetViewModelBase, IPluginInfoBottomSheetViewModel
     {
         private PluginInfo _pluginInfo;

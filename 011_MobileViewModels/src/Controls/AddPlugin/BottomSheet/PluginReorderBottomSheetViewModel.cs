@@ -7,7 +7,7 @@ using System.Threading.Tasks;
 
 namespace Mobile.ViewModels.Controls.AddPlugin.BottomSheet
 {
-    [Export(InstanceKind.Transient, typeof(IPluginReorderBottomSheetViewModel), typeof(PluginReorderBottomSheetViewModel))]
+    [Export(InstanceKind.PerDependency, typeof(IPluginReorderBottomSheetViewModel), typeof(PluginReorderBottomSheetViewModel))]
     public sealed class PluginReorderBottomSheetViewModel : BottomSheetViewModelBase, IPluginReorderBottomSheetViewModel
     {
         private PluginInfo _pluginInfo = null;

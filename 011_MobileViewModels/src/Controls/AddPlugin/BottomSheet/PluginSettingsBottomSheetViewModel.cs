@@ -1,9 +1,9 @@
 namespace Mobile.ViewModels.Controls.AddPlugin.BottomSheet;
 
 [Export(
+    InstanceKind.PerDependency,
     typeof(IPluginSettingsBottomSheetViewModel),
-    typeof(PluginSettingsBottomSheetViewModel),
-    InstanceKind.Transient)]
+    typeof(PluginSettingsBottomSheetViewModel))]
 public sealed class PluginSettingsBottomSheetViewModel
     : BottomSheetViewModelBase, IPluginSettingsBottomSheetViewModel
 {

@@ -9,7 +9,7 @@ namespace Mobile.ViewModels.Chart.Drawings.DrawingModels.RiskReward;
 /// </summary>
 public record struct FullRectangleCoordinates(PixelCoordinates TopLeft, PixelCoordinates MiddleLeft, PixelCoordinates BottomLeft, PixelCoordinates BottomMiddle, PixelCoordinates BottomRight, PixelCoordinates MiddleRight, PixelCoordinates TopRight, PixelCoordinates TopMiddle, PixelCoordinates Center, PixelCoordinates StartMoveLeft, PixelCoordinates StartMoveRight);
 
-[Export(typeof(IFullRectangleCoordinatesFactory))]
+[Export(InstanceKind.Single, typeof(IFullRectangleCoordinatesFactory))]
 public class FullRectangleCoordinatesFactory : IFullRectangleCoordinatesFactory
 {
      /// <summary>

@@ -4,7 +4,7 @@ using Mobile.Domain.Geometry;
 
 namespace Mobile.ViewModels.Chart.Drawings.DrawingModels.RiskReward;
 
-[Export(InstanceKind.Container, typeof(IRiskRewardCoordinatesValidationService))]
+[Export(InstanceKind.Single, typeof(IRiskRewardCoordinatesValidationService))]
 public class RiskRewardCoordinatesValidationService : IRiskRewardCoordinatesValidationService
 {
     /// <summary>

@@ -5,7 +5,7 @@ using Mobile.ViewModels.Chart.Geometry;
 
 namespace Mobile.ViewModels.Chart.Drawings.DrawingModels.RiskReward;
 
-[Export(InstanceKind.Container, typeof(IRiskRewardCreateRenderingModelService))]
+[Export(InstanceKind.Single, typeof(IRiskRewardCreateRenderingModelService))]
 public class RiskRewardCreateRenderingModelService: IRiskRewardCreateRenderingModelService
 {
     private readonly IRiskRewardRenderingModelFactory _riskRewardRenderingModelFactory;

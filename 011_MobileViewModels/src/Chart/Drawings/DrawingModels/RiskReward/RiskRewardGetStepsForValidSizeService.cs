@@ -8,7 +8,7 @@ using Mobile.Domain.Trade.Calculations;
 
 namespace Mobile.ViewModels.Chart.Drawings.DrawingModels.RiskReward;
 
-[Export(InstanceKind.Container, typeof(IRiskRewardGetStepsForValidSizeService))]
+[Export(InstanceKind.Single, typeof(IRiskRewardGetStepsForValidSizeService))]
 public class RiskRewardGetStepsForValidSizeService : IRiskRewardGetStepsForValidSizeService
 {
     /// <summary>

@@ -9,7 +9,7 @@ using Mobile.ViewModels.Chart.Drawings.Shapes;
 /// Registered as a singleton; it holds no state, so one instance is shared by every risk/reward
 /// drawing.
 /// </summary>
-[Export(InstanceKind.Singleton, new[] { typeof(IGetRiskRewardCoordinatesService) })]
+[Export(InstanceKind.Single, new[] { typeof(IGetRiskRewardCoordinatesService) })]
 public class GetRiskRewardCoordinatesService : IGetRiskRewardCoordinatesService
 {
     // Maps the dragged shape to its drag rule and returns the drawing's new points; shapes are

@@ -10,7 +10,7 @@ namespace Mobile.ViewModels.Chart.Drawings.DrawingModels.Text;
 /// Builds the text box frame and its nine grab points from two opposite corners, a and c; the other
 /// two corners are derived from them.
 /// </summary>
-[Export(typeof(ITextRenderingModelFactory))]
+[Export(InstanceKind.Single, typeof(ITextRenderingModelFactory))]
 public sealed class TextRenderingModelFactory : ITextRenderingModelFactory
 {
      private readonly ILineParametersFactory _lineParametersFactory;

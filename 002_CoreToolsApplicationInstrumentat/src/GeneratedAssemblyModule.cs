@@ -1,0 +1,10 @@
+using StrongInject;
+
+namespace Core.Tools.Application.Instrumentation.Performance.Trackers
+{
+    [Register(typeof(ServerConnectionTimeMeasurementTracker), Scope.SingleInstance, typeof(IServerConnectionTimeMeasurementTracker))]
+    [Register(typeof(ServerAuthTimeMeasurementTracker), Scope.SingleInstance, typeof(IServerAuthTimeMeasurementTracker))]
+    public sealed class GeneratedAssemblyModule
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using StrongInject;
+
+namespace Core
+{
+    [Register(typeof(Tools.Time.StopwatchFactory), Scope.SingleInstance, typeof(Tools.Time.IStopwatchFactory))]
+    public sealed class GeneratedAssemblyModule
+    {
+    }
+}

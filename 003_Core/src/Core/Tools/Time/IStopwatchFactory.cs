@@ -1,0 +1,6 @@
+namespace Core.Tools.Time;
+
+public interface IStopwatchFactory
+{
+    IStopwatch Create();
+}

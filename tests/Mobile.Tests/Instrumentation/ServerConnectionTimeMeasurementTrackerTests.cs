@@ -1,0 +1,46 @@
+using Core.Tools.Application.Instrumentation.Performance.Trackers;
+using StrongInject;
+using Xunit;
+
+namespace Mobile.Tests.Instrumentation;
+
+public class ServerConnectionTimeMeasurementTrackerTests
+{
+    private readonly IServerConnectionTimeMeasurementTracker _tracker =
+        new TrackersContainer().Resolve<IServerConnectionTimeMeasurementTracker>().Value;
+
+    [Fact]
+    public void ConnectionTimeIsNullUntilMeasuredAndNotifiesOncePerCycle()
+    {
+        var notifications = 0;
+        _tracker.AllMeasurementsReadyChanged += () => notifications++;
+
+        var before = _tracker.ToDictionary();
+        Assert.Equal("cserver_connected", before["message_type"]);
+        Assert.True(before.ContainsKey("connection_time"));
+        Assert.Null(before["connection_time"]);
+
+        _tracker.MarkConnectionStarted();
+        _tracker.MarkConnected();
+        _tracker.MarkConnected();
+        Assert.Equal(1, notifications);
+        Assert.NotNull(_tracker.ToDictionary()["connection_time"]);
+
+        _tracker.Reset();
+        Assert.Null(_tracker.ToDictionary()["connection_time"]);
+
+        _tracker.MarkConnectionStarted();
+        _tracker.MarkConnected();
+        Assert.Equal(2, notifications);
+    }
+
+    [Fact]
+    public void ConnectionTimeCountsWholeMillisecondsPastOneSecond()
+    {
+        _tracker.MarkConnectionStarted();
+        Thread.Sleep(1100);
+        _tracker.MarkConnected();
+
+        Assert.True((long)_tracker.ToDictionary()["connection_time"] >= 1100);
+    }
+}
