@@ -1,5 +1,4 @@
 using Core.Tools.Application.Instrumentation.Performance.Trackers;
-using StrongInject;
 using Xunit;
 
 namespace Mobile.Tests.Instrumentation;
@@ -12,7 +11,7 @@ public class ServerAuthTimeMeasurementTrackerTests
     };
 
     private readonly IServerAuthTimeMeasurementTracker _tracker =
-        new TrackersContainer().Resolve<IServerAuthTimeMeasurementTracker>().Value;
+        new TestContainer().Get<IServerAuthTimeMeasurementTracker>();
 
     [Fact]
     public void AllFourTimesAreMeasuredAndNotifiedOncePerCycle()

@@ -1,5 +1,4 @@
 using Core.Tools.Application.Instrumentation.Performance.Trackers;
-using StrongInject;
 using Xunit;
 
 namespace Mobile.Tests.Instrumentation;
@@ -7,7 +6,7 @@ namespace Mobile.Tests.Instrumentation;
 public class ServerConnectionTimeMeasurementTrackerTests
 {
     private readonly IServerConnectionTimeMeasurementTracker _tracker =
-        new TrackersContainer().Resolve<IServerConnectionTimeMeasurementTracker>().Value;
+        new TestContainer().Get<IServerConnectionTimeMeasurementTracker>();
 
     [Fact]
     public void ConnectionTimeIsNullUntilMeasuredAndNotifiesOncePerCycle()

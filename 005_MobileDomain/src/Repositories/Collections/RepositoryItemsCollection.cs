@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.InteropServices;
 using Mobile.Domain.Application.Events;
-using Core.Tools.Asserts;
 using Core.Tools.Extensions;
 using Core.Tools.Performance;
 using Core.Tools.Threading;

@@ -1,0 +1,12 @@
+using System.Threading;
+
+namespace Core.Tools.Cancellation;
+
+public static class CancellationTokenSourceExtensions
+{
+    public static void CancelAndDispose(this CancellationTokenSource source)
+    {
+        source.Cancel();
+        source.Dispose();
+    }
+}

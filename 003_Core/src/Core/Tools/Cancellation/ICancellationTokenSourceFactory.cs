@@ -1,0 +1,8 @@
+using System.Threading;
+
+namespace Core.Tools.Cancellation;
+
+public interface ICancellationTokenSourceFactory
+{
+    CancellationTokenSource Create();
+}

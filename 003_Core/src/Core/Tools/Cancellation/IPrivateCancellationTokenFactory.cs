@@ -1,0 +1,6 @@
+namespace Core.Tools.Cancellation;
+
+public interface IPrivateCancellationTokenFactory
+{
+    IPrivateCancellationToken Create();
+}

@@ -1,0 +1,6 @@
+namespace Core.Tools.Timers.PowerConsumingTimer;
+
+public interface IPowerConsumingMainThreadTimerFactory
+{
+    IPowerConsumingMainThreadTimer Create(ScheduleMode scheduleMode);
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace Mobile.Domain.Application.Ready;
+
+public interface IReadyStatusProvider
+{
+    bool IsReady { get; }
+    event Action IsReadyChanged;
+}

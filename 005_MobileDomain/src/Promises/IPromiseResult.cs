@@ -1,0 +1,6 @@
+namespace Mobile.Domain.Promises;
+
+public interface IPromiseResult
+{
+    bool Succeed { get; }
+}

@@ -1,0 +1,6 @@
+namespace Mobile.Domain.Repositories.Collections;
+
+public interface IRepositoryItemsChangedEventListener
+{
+    void OnCollectionChanged();
+}
