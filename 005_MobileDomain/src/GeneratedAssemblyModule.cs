@@ -5,6 +5,9 @@ namespace Mobile.Domain
     [Register(typeof(Promises.PromiseFactory), Scope.SingleInstance, typeof(Promises.IPromiseFactory))]
     [Register(typeof(Repositories.Collections.RepositoryItemsCollectionFactory), Scope.SingleInstance, typeof(Repositories.Collections.IRepositoryItemsCollectionFactory))]
     [Register(typeof(Repositories.Collections.Filtering.FilteredRepositoryItemsCollectionFactory), Scope.SingleInstance, typeof(Repositories.Collections.Filtering.IFilteredRepositoryItemsCollectionFactory))]
+    [Register(typeof(Persistence.MobileDomainMapModule), Scope.SingleInstance, typeof(Core.Mapper.Configuration.MapModule))]
+    [Register(typeof(Persistence.InviteAppNamePersistenceService), Scope.SingleInstance, typeof(Persistence.IInviteAppNamePersistenceService))]
+    [Register(typeof(Plugin.PluginsPersistenceService), Scope.SingleInstance, typeof(Plugin.IPluginsPersistenceService))]
     public sealed class GeneratedAssemblyModule
     {
     }

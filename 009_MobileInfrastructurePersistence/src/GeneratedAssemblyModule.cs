@@ -13,7 +13,18 @@ namespace Mobile.Infrastructure.Persistence
     [Register(typeof(StorageMigrator), Scope.SingleInstance, typeof(IStorageMigrator))]
     [Register(typeof(FileStorage), Scope.SingleInstance, typeof(IFileStorage))]
     [Register(typeof(Translators.StorageTranslator), Scope.SingleInstance, typeof(Translators.IStorageTranslator))]
+    [Register(typeof(PersistenceService), Scope.SingleInstance, typeof(Mobile.Domain.Persistence.IPersistenceService))]
+    [Register(typeof(MementoesIdentityMap), Scope.SingleInstance, typeof(Mobile.Domain.Persistence.IMementoesIdentityMap))]
+    [Register(typeof(MigrationScriptsProvider), Scope.SingleInstance, typeof(IMigrationScriptsProvider))]
+    [Register(typeof(CommonMapModule), Scope.SingleInstance, typeof(Core.Mapper.Configuration.MapModule))]
     public sealed class GeneratedAssemblyModule
     {
+        /// <summary>
+        /// A root memento is the one the persistence service holds.
+        /// </summary>
+        [Factory]
+        public static T GetMemento<T>(Mobile.Domain.Persistence.IPersistenceService persistenceService)
+            where T : class, Mobile.Domain.Persistence.IRootMemento, new()
+            => persistenceService.GetMemento<T>();
     }
 }

@@ -2,7 +2,12 @@ using Core.Tools.Application.Instrumentation.Performance.Trackers;
 using Core.Tools.Threading;
 using Core.Tools.Threading.Dispatcher;
 using Core.Tools.Timers.PowerConsumingTimer;
+using Mobile.Domain.Application.Configuration;
+using Mobile.Domain.Persistence;
+using Mobile.Domain.Plugin;
 using Mobile.Domain.Repositories.Collections.Filtering;
+using Mobile.Infrastructure.Partner;
+using Mobile.Infrastructure.Persistence;
 using StrongInject;
 
 namespace Mobile.Tests;
@@ -11,19 +16,32 @@ namespace Mobile.Tests;
 /// The parts' modules joined as the app joins them, with the two app threads started.
 /// </summary>
 [RegisterModule(typeof(Core.GeneratedAssemblyModule))]
-[RegisterModule(typeof(GeneratedAssemblyModule))]
+[RegisterModule(typeof(Core.Tools.Application.Instrumentation.Performance.Trackers.GeneratedAssemblyModule))]
 [RegisterModule(typeof(Mobile.Domain.GeneratedAssemblyModule))]
+[RegisterModule(typeof(Mobile.Infrastructure.GeneratedAssemblyModule))]
+[RegisterModule(typeof(Mobile.Infrastructure.Persistence.GeneratedAssemblyModule))]
 public partial class TestContainer
     : IContainer<IServerConnectionTimeMeasurementTracker>,
       IContainer<IServerAuthTimeMeasurementTracker>,
       IContainer<IPowerConsumingMainThreadTimerFactory>,
-      IContainer<IFilteredRepositoryItemsCollectionFactory>
+      IContainer<IFilteredRepositoryItemsCollectionFactory>,
+      IContainer<IPersistenceService>,
+      IContainer<IInviteAppNamePersistenceService>,
+      IContainer<IPluginsPersistenceService>,
+      IContainer<IThirdPartyIBParametersStorage>,
+      IContainer<IFileStorage>,
+      IContainer<IJsonPersistenceFormatter>,
+      IContainer<IStorageMigrator>
 {
     [Instance] private readonly IMainThreadDispatcher _mainThreadDispatcher;
     [Instance] private readonly IUIThreadDispatcher _uiThreadDispatcher;
+    [Instance] private readonly ApplicationSettings _settings;
 
-    public TestContainer()
+    /// <param name="dataFolder">The app's data folder; a new temporary one when null.</param>
+    public TestContainer(string dataFolder = null)
     {
+        DataFolder = dataFolder ?? Directory.CreateTempSubdirectory("mobile-tests").FullName;
+        _settings = new ApplicationSettings { DataFolder = DataFolder };
         Main = new SingleThreadDispatcher(ThreadKind.Main);
         UI = new SingleThreadDispatcher(ThreadKind.UserInterface);
         Main.Start();
@@ -32,6 +50,8 @@ public partial class TestContainer
         _uiThreadDispatcher = UI;
     }
 
+    public string DataFolder { get; }
+    public string StorageFile => Path.Combine(DataFolder, "settings.json");
     public SingleThreadDispatcher Main { get; }
     public SingleThreadDispatcher UI { get; }
 

@@ -1,0 +1,6 @@
+namespace Core.Mapper;
+
+public interface IObjectStorageFactory
+{
+    IObjectStorage Create();
+}

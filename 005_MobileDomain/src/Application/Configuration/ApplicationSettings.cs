@@ -1,0 +1,12 @@
+namespace Mobile.Domain.Application.Configuration;
+
+/// <summary>
+/// What the host gives the app at launch.
+/// </summary>
+public sealed class ApplicationSettings
+{
+    /// <summary>
+    /// The folder the app keeps its storage file in.
+    /// </summary>
+    public string DataFolder { get; init; }
+}

@@ -1,0 +1,10 @@
+namespace Mobile.Domain.Drawings;
+
+/// <summary>
+/// Stored by member name, so a member is not to be renamed.
+/// </summary>
+public enum DrawingType
+{
+    RiskReward,
+    Text
+}

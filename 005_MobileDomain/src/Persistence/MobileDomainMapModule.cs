@@ -1,0 +1,16 @@
+using Core.Mapper.Configuration;
+using Mobile.Domain.Plugin;
+
+namespace Mobile.Domain.Persistence
+{
+	public class MobileDomainMapModule : MapModule
+	{
+		public MobileDomainMapModule()
+		{
+			Register<ChartTutorialMemento>(() => new ChartTutorialMementoMap());
+			Register<ChartDrawingsSetUpSwitcherMemento>(() => new ChartDrawingsSetUpSwitcherMementoMap());
+			Register<PluginsMemento>(() => new PluginsMementoMap());
+			Register<PluginSettingsMemento>(() => new PluginSettingsMementoMap());
+		}
+	}
+}

@@ -1,0 +1,9 @@
+namespace Mobile.Domain.Persistence
+{
+	/// <summary>
+	/// Registered with the common maps; this version stores no values in it.
+	/// </summary>
+	public class ProxyConnectionsCollectionMemento
+	{
+	}
+}

@@ -1,0 +1,9 @@
+#nullable enable
+namespace Mobile.Infrastructure.Partner
+{
+    public interface IReferralTraderData
+    {
+        long TraderId { get; }
+        string? PlantId { get; }
+    }
+}

@@ -1,0 +1,9 @@
+using Core.Mapper.Configuration;
+using Mobile.Domain.Persistence;
+
+namespace Mobile.Infrastructure.Persistence.Mappings
+{
+    internal class PlantConnectionInfoMementoMap : ClassMap<PlantConnectionInfoMemento>
+    {
+    }
+}

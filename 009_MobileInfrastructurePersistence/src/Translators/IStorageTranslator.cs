@@ -1,0 +1,11 @@
+using Core.Mapper;
+using Mobile.Domain.Persistence;
+
+namespace Mobile.Infrastructure.Persistence.Translators
+{
+    public interface IStorageTranslator
+    {
+        IStorableMemento TryToTranslateToMemento(string identity, DynamicVariantType storage);
+        DynamicVariantType TryTranslateToStorage(IStorableMemento memento);
+    }
+}

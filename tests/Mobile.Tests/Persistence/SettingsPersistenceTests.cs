@@ -1,0 +1,56 @@
+using Mobile.Domain.Persistence;
+using Mobile.Domain.Plugin;
+using Xunit;
+
+namespace Mobile.Tests.Persistence;
+
+public class SettingsPersistenceTests
+{
+    [Fact]
+    public async Task InviteAppNameSurvivesAReloadAndReadsEmptyWhenUnset()
+    {
+        var first = new TestContainer();
+        var service = first.Get<IInviteAppNamePersistenceService>();
+        Assert.Equal(string.Empty, service.InviteAppName);
+
+        service.InviteAppName = "partner app";
+        await first.Get<IPersistenceService>().SaveMementoAsync<InviteAppNameMemento>();
+
+        Assert.Equal("partner app", new TestContainer(first.DataFolder).Get<IInviteAppNamePersistenceService>().InviteAppName);
+    }
+
+    [Fact]
+    public void UnknownPluginGetsDefaultsAndTheNextSortOrder()
+    {
+        var service = new TestContainer().Get<IPluginsPersistenceService>();
+
+        var first = service.GetMemento(10);
+        var second = service.GetMemento(20);
+
+        Assert.True(first.IsEnabled && first.ShowInTradeTabs && first.ShowInSymbolOverviewTabs && first.ShowInSymbolOverviewEmbedded);
+        Assert.Equal((1, 2), (first.SortOrder, second.SortOrder));
+        Assert.Same(first, service.GetMemento(10));
+    }
+
+    [Fact]
+    public async Task MoveKeepsTheOrdersOneToNAndSavePersistsThem()
+    {
+        var container = new TestContainer();
+        var service = container.Get<IPluginsPersistenceService>();
+        var ids = new long[] { 1, 2, 3, 4 };
+        foreach (var id in ids) service.GetMemento(id);
+        var sortingChanges = 0;
+        service.SortingChanged += () => sortingChanges++;
+
+        service.Move(4, 2);
+        Assert.Equal(new[] { 1, 3, 4, 2 }, ids.Select(id => service.GetMemento(id).SortOrder));
+        service.Move(1, 3);
+        Assert.Equal(new[] { 3, 2, 4, 1 }, ids.Select(id => service.GetMemento(id).SortOrder));
+        Assert.Equal(2, sortingChanges);
+
+        service.Save();
+        await container.Get<IPersistenceService>().SaveMementoAsync<PluginsMemento>();
+        var reloaded = new TestContainer(container.DataFolder).Get<IPluginsPersistenceService>();
+        Assert.Equal(new[] { 3, 2, 4, 1 }, ids.Select(id => reloaded.GetMemento(id).SortOrder));
+    }
+}
