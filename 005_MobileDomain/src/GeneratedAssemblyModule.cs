@@ -8,6 +8,8 @@ namespace Mobile.Domain
     [Register(typeof(Persistence.MobileDomainMapModule), Scope.SingleInstance, typeof(Core.Mapper.Configuration.MapModule))]
     [Register(typeof(Persistence.InviteAppNamePersistenceService), Scope.SingleInstance, typeof(Persistence.IInviteAppNamePersistenceService))]
     [Register(typeof(Plugin.PluginsPersistenceService), Scope.SingleInstance, typeof(Plugin.IPluginsPersistenceService))]
+    [Register(typeof(Application.Configuration.BuildConfiguration), Scope.SingleInstance, typeof(Application.Configuration.IBuildConfiguration))]
+    [Register(typeof(CId.Authentication.OAuthTokenStorage), Scope.SingleInstance, typeof(CId.Authentication.IOAuthTokenStorage))]
     public sealed class GeneratedAssemblyModule
     {
     }

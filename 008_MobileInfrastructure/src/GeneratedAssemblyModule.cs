@@ -5,6 +5,9 @@ namespace Mobile.Infrastructure
     [Register(typeof(MobileInfrastructureMapModule), Scope.SingleInstance, typeof(Core.Mapper.Configuration.MapModule))]
     [Register(typeof(Partner.MiriNexIBParametersStorage), Scope.SingleInstance, typeof(Domain.Partner.IMiriNexIBParametersStorage))]
     [Register(typeof(Partner.ThirdPartyIBParametersStorage), Scope.SingleInstance, typeof(Partner.IThirdPartyIBParametersStorage))]
+    [Register(typeof(Connection.CIdCommunicator), Scope.SingleInstance, typeof(Domain.CId.Authentication.ICIdCommunicator), typeof(Connection.CIdCommunicator))]
+    [Register(typeof(Connection.ServerCommunicator), Scope.SingleInstance, typeof(Domain.Connection.IServerCommunicator), typeof(Connection.ServerCommunicator))]
+    [Register(typeof(Connection.CIdLoginService), Scope.SingleInstance, typeof(Domain.Connection.ICIdMainConnectionStatusProvider), typeof(Domain.User.ICIdLoggedInUserService), typeof(Connection.CIdLoginService))]
     public sealed class GeneratedAssemblyModule
     {
     }

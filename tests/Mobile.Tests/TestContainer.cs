@@ -7,8 +7,11 @@ using Mobile.Domain.Persistence;
 using Mobile.Domain.Plugin;
 using Mobile.Domain.Repositories.Collections.Filtering;
 using Mobile.Infrastructure.Partner;
+using Mobile.Domain.CId.Authentication;
+using Mobile.Infrastructure.Connection;
 using Mobile.Infrastructure.Persistence;
 using StrongInject;
+using Stubs;
 
 namespace Mobile.Tests;
 
@@ -17,6 +20,7 @@ namespace Mobile.Tests;
 /// </summary>
 [RegisterModule(typeof(Core.GeneratedAssemblyModule))]
 [RegisterModule(typeof(Core.Tools.Application.Instrumentation.Performance.Trackers.GeneratedAssemblyModule))]
+[RegisterModule(typeof(Mobile.Connection.GeneratedAssemblyModule))]
 [RegisterModule(typeof(Mobile.Domain.GeneratedAssemblyModule))]
 [RegisterModule(typeof(Mobile.Infrastructure.GeneratedAssemblyModule))]
 [RegisterModule(typeof(Mobile.Infrastructure.Persistence.GeneratedAssemblyModule))]
@@ -31,17 +35,27 @@ public partial class TestContainer
       IContainer<IThirdPartyIBParametersStorage>,
       IContainer<IFileStorage>,
       IContainer<IJsonPersistenceFormatter>,
-      IContainer<IStorageMigrator>
+      IContainer<IStorageMigrator>,
+      IContainer<IOAuthTokenStorage>,
+      IContainer<CIdCommunicator>,
+      IContainer<ServerCommunicator>,
+      IContainer<CIdLoginService>
 {
     [Instance] private readonly IMainThreadDispatcher _mainThreadDispatcher;
     [Instance] private readonly IUIThreadDispatcher _uiThreadDispatcher;
     [Instance] private readonly ApplicationSettings _settings;
 
     /// <param name="dataFolder">The app's data folder; a new temporary one when null.</param>
-    public TestContainer(string dataFolder = null)
+    /// <param name="server">The stand-in servers the app connects to, if any.</param>
+    public TestContainer(string dataFolder = null, StandInServer server = null)
     {
         DataFolder = dataFolder ?? Directory.CreateTempSubdirectory("mobile-tests").FullName;
-        _settings = new ApplicationSettings { DataFolder = DataFolder };
+        _settings = new ApplicationSettings
+        {
+            DataFolder = DataFolder,
+            CIdEndPoint = server?.EndPoint(ServerKind.CId),
+            TradingEndPoint = server?.EndPoint(ServerKind.Trading)
+        };
         Main = new SingleThreadDispatcher(ThreadKind.Main);
         UI = new SingleThreadDispatcher(ThreadKind.UserInterface);
         Main.Start();

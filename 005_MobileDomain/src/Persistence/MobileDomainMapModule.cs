@@ -1,4 +1,5 @@
 using Core.Mapper.Configuration;
+using Mobile.Domain.CId.Authentication;
 using Mobile.Domain.Plugin;
 
 namespace Mobile.Domain.Persistence
@@ -11,6 +12,7 @@ namespace Mobile.Domain.Persistence
 			Register<ChartDrawingsSetUpSwitcherMemento>(() => new ChartDrawingsSetUpSwitcherMementoMap());
 			Register<PluginsMemento>(() => new PluginsMementoMap());
 			Register<PluginSettingsMemento>(() => new PluginSettingsMementoMap());
+			Register<OAuthTokenMemento>(() => new OAuthTokenMementoMap());
 		}
 	}
 }

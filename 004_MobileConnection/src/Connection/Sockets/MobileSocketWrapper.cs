@@ -61,7 +61,7 @@ namespace Mobile.Connection.Connection.Sockets
         private void HandleConnectWithTimeoutResult(Task connectTask, SocketLogger logger)
         {
             int connectTimeoutInMilliseconds = _connectTimeoutInSeconds * 1000;
-            connectTask.Wait(connectTimeoutInMilliseconds);
+            Task.WaitAny(new[] { connectTask }, connectTimeoutInMilliseconds);
             connectTask.HandleException().ContinueWith(result => { logger.Error(result.Exception); },
                                                        TaskContinuationOptions.OnlyOnFaulted);
 

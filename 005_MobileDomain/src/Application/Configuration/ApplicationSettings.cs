@@ -1,3 +1,5 @@
+using Mobile.Connection.Connection;
+
 namespace Mobile.Domain.Application.Configuration;
 
 /// <summary>
@@ -9,4 +11,8 @@ public sealed class ApplicationSettings
     /// The folder the app keeps its storage file in.
     /// </summary>
     public string DataFolder { get; init; }
+
+    public ConnectionEndPoint CIdEndPoint { get; init; }
+
+    public ConnectionEndPoint TradingEndPoint { get; init; }
 }

@@ -6,4 +6,12 @@ public static class StringExtensions
     {
         return string.IsNullOrEmpty(value);
     }
+
+    /// <summary>
+    /// True when the text has a character other than white space.
+    /// </summary>
+    public static bool HasChars(this string value)
+    {
+        return !string.IsNullOrWhiteSpace(value);
+    }
 }

@@ -1,6 +1,6 @@
 using System.Threading;
 
-namespace Core.Tools.Cancellation;
+namespace Core.Tools.Extensions;
 
 public static class CancellationTokenSourceExtensions
 {

@@ -1,0 +1,44 @@
+using System;
+using System.Collections.Generic;
+using Core.Protobuf.Common;
+using Core.Protobuf.Social;
+
+namespace Mobile.Connection.Connection.Protocol
+{
+    /// <summary>
+    /// The payload type number of each message class, in both directions.
+    /// </summary>
+    public static class ProtoMessageTypes
+    {
+        private static readonly Dictionary<uint, Type> _typesByPayloadType = new();
+        private static readonly Dictionary<Type, uint> _payloadTypesByType = new();
+
+        static ProtoMessageTypes()
+        {
+            Add<ProtoErrorRes>((uint)ProtoPayloadType.PROTO_ERROR_RES);
+            Add<ProtoHeartbeatEvent>((uint)ProtoPayloadType.PROTO_HEARTBEAT_EVENT);
+            Add<ProtoSLAuthTokenReq>((uint)ProtoSocialPayloadType.PROTO_SL_AUTH_TOKEN_REQ);
+            Add<ProtoSLAuthTokenRes>((uint)ProtoSocialPayloadType.PROTO_SL_AUTH_TOKEN_RES);
+            Add<ProtoSLProfileReq>((uint)ProtoSocialPayloadType.PROTO_SL_PROFILE_REQ);
+            Add<ProtoSLProfileRes>((uint)ProtoSocialPayloadType.PROTO_SL_PROFILE_RES);
+        }
+
+        public static bool TryGetType(uint payloadType, out Type type)
+        {
+            return _typesByPayloadType.TryGetValue(payloadType, out type);
+        }
+
+        public static uint GetPayloadType(Type type)
+        {
+            return _payloadTypesByType.TryGetValue(type, out var payloadType)
+                ? payloadType
+                : throw new ArgumentException($"{type.Name} has no payload type", nameof(type));
+        }
+
+        private static void Add<T>(uint payloadType)
+        {
+            _typesByPayloadType.Add(payloadType, typeof(T));
+            _payloadTypesByType.Add(typeof(T), payloadType);
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using Mobile.Domain.Persistence;
+
+namespace Mobile.Domain.CId.Authentication;
+
+public class OAuthTokenMemento : IRootMemento
+{
+    public string Token { get; set; }
+}

@@ -1,0 +1,250 @@
+// Stand-in for the broker's two servers, the account/social server (cID) and the trading server:
+// TLS listeners on 127.0.0.1 that speak the app's framed protocol and answer from the seed data.
+using System.Buffers.Binary;
+using System.Collections.Concurrent;
+using System.Net;
+using System.Net.Security;
+using System.Net.Sockets;
+using System.Security.Authentication;
+using Core.Protobuf.Common;
+using Core.Protobuf.Social;
+using Mobile.Connection.Connection;
+using Mobile.Connection.Connection.Protocol;
+
+namespace Stubs;
+
+public enum ServerKind
+{
+    CId,
+    Trading
+}
+
+public sealed class StandInServer : IDisposable
+{
+    public const string ServerName = "stand-in.test";
+
+    private readonly SeedData _seed;
+    private readonly Dictionary<ServerKind, TcpListener> _listeners = new();
+    private readonly ConcurrentDictionary<Session, byte> _sessions = new();
+    private readonly ConcurrentDictionary<Type, byte> _heldBackRequests = new();
+    private readonly CancellationTokenSource _stop = new();
+
+    public StandInServer(string seedFile = null)
+    {
+        _seed = SeedData.Load(seedFile ?? Path.Combine(AppContext.BaseDirectory, "seed.json"));
+
+        foreach (var kind in Enum.GetValues<ServerKind>())
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            _listeners.Add(kind, listener);
+            _ = AcceptLoopAsync(kind, listener);
+        }
+    }
+
+    public SeedData Seed => _seed;
+
+    /// <summary>
+    /// The server reached by IP address, as the settings give it.
+    /// </summary>
+    public ConnectionEndPoint EndPoint(ServerKind kind)
+    {
+        return new ConnectionEndPoint(null, IPAddress.Loopback.ToString(), ((IPEndPoint)_listeners[kind].LocalEndpoint).Port);
+    }
+
+    /// <summary>
+    /// Sends the event to every client connected to that server.
+    /// </summary>
+    public void Push(ServerKind kind, object message)
+    {
+        foreach (var session in _sessions.Keys.Where(session => session.Kind == kind))
+        {
+            session.Send(message, null);
+        }
+    }
+
+    /// <summary>
+    /// Requests of that type get no answer until released.
+    /// </summary>
+    public void HoldBack<TRequest>()
+    {
+        _heldBackRequests[typeof(TRequest)] = 0;
+    }
+
+    public void Release<TRequest>()
+    {
+        _heldBackRequests.TryRemove(typeof(TRequest), out _);
+    }
+
+    public void Dispose()
+    {
+        _stop.Cancel();
+
+        foreach (var listener in _listeners.Values)
+        {
+            listener.Stop();
+        }
+
+        foreach (var session in _sessions.Keys)
+        {
+            session.Dispose();
+        }
+    }
+
+    private async Task AcceptLoopAsync(ServerKind kind, TcpListener listener)
+    {
+        try
+        {
+            while (!_stop.IsCancellationRequested)
+            {
+                var client = await listener.AcceptTcpClientAsync(_stop.Token);
+                _ = ServeAsync(new Session(kind, client));
+            }
+        }
+        catch (Exception) when (_stop.IsCancellationRequested)
+        {
+        }
+    }
+
+    private async Task ServeAsync(Session session)
+    {
+        _sessions[session] = 0;
+
+        try
+        {
+            await session.Stream.AuthenticateAsServerAsync(TestCertificateAuthority.Instance.ServerCertificate);
+
+            while (await session.ReadFrameAsync(_stop.Token) is { } frame)
+            {
+                var (request, clientMsgId, _) = ProtoFrames.Decode(frame);
+
+                if (request != null && !_heldBackRequests.ContainsKey(request.GetType()))
+                {
+                    session.Send(Answer(session, request), clientMsgId);
+                }
+            }
+        }
+        catch (Exception) when (_stop.IsCancellationRequested || session.IsClosed)
+        {
+        }
+        catch (IOException)
+        {
+        }
+        catch (AuthenticationException)
+        {
+        }
+        finally
+        {
+            _sessions.TryRemove(session, out _);
+            session.Dispose();
+        }
+    }
+
+    private object Answer(Session session, object request)
+    {
+        switch (request)
+        {
+            case ProtoSLAuthTokenReq authentication:
+                var user = _seed.Users.FirstOrDefault(seedUser => seedUser.Token == authentication.Token);
+
+                if (user == null)
+                {
+                    return Error("RET_INVALID_DATA");
+                }
+
+                if (user.TokenState != TokenState.Valid)
+                {
+                    return Error(user.TokenState == TokenState.Expired ? "RET_TOKEN_EXPIRED" : "RET_TOKEN_REVOKED");
+                }
+
+                session.User = user;
+                return new ProtoSLAuthTokenRes();
+
+            case ProtoSLProfileReq:
+                return session.User == null
+                    ? Error("INVALID_REQUEST")
+                    : new ProtoSLProfileRes { UserId = session.User.UserId, Nickname = session.User.Nickname };
+
+            default:
+                return Error("INVALID_REQUEST");
+        }
+    }
+
+    private static ProtoErrorRes Error(string errorCode)
+    {
+        return new ProtoErrorRes { ErrorCode = errorCode };
+    }
+
+    private sealed class Session : IDisposable
+    {
+        private readonly TcpClient _client;
+        private readonly SemaphoreSlim _writeLock = new(1, 1);
+
+        public Session(ServerKind kind, TcpClient client)
+        {
+            Kind = kind;
+            _client = client;
+            Stream = new SslStream(client.GetStream());
+        }
+
+        public ServerKind Kind { get; }
+        public SslStream Stream { get; }
+        public SeedUser User { get; set; }
+        public bool IsClosed { get; private set; }
+
+        public async Task<byte[]> ReadFrameAsync(CancellationToken cancellationToken)
+        {
+            var length = new byte[ProtoFrames.LengthSize];
+
+            if (!await ReadExactlyAsync(length, cancellationToken))
+            {
+                return null;
+            }
+
+            var frame = new byte[BinaryPrimitives.ReadInt32BigEndian(length)];
+            return await ReadExactlyAsync(frame, cancellationToken) ? frame : null;
+        }
+
+        public void Send(object message, string clientMsgId)
+        {
+            var frame = ProtoFrames.Encode(message, clientMsgId);
+            _ = WriteAsync(frame);
+        }
+
+        public void Dispose()
+        {
+            IsClosed = true;
+            _client.Dispose();
+        }
+
+        private async Task<bool> ReadExactlyAsync(byte[] buffer, CancellationToken cancellationToken)
+        {
+            try
+            {
+                await Stream.ReadExactlyAsync(buffer, cancellationToken);
+                return true;
+            }
+            catch (EndOfStreamException)
+            {
+                return false;
+            }
+        }
+
+        private async Task WriteAsync(byte[] frame)
+        {
+            await _writeLock.WaitAsync();
+
+            try
+            {
+                await Stream.WriteAsync(frame);
+            }
+            catch (Exception) when (IsClosed)
+            {
+            }
+            finally
+            {
+                _writeLock.Release();
+            }
+        }
+    }
+}
