@@ -86,7 +86,10 @@ namespace Mobile.Connection.Connection.Channel
             }
             catch (Exception ex)
             {
-                _logger.Info(ex, "Read stopped");
+                if (!_cancellation.IsCancellationRequested)
+                {
+                    _logger.Info(ex, "Read stopped");
+                }
             }
 
             Close();

@@ -1,0 +1,111 @@
+using System;
+using System.Threading.Tasks;
+using Core.Tools.Application.Instrumentation;
+using Core.Tools.Application.Instrumentation.Log;
+using Core.Tools.Threading;
+using Core.Tools.Threading.Dispatcher;
+using Mobile.Domain.Application.Configuration;
+using Mobile.Domain.CId.Authentication;
+using Mobile.Domain.Connection;
+using Mobile.Domain.Persistence;
+using Mobile.Infrastructure.Connection;
+using StrongInject;
+
+namespace Mobile.Droid
+{
+    /// <summary>
+    /// The app as the phone starts it: it owns the container of every part and the two app threads.
+    /// The host hands in the settings and the platform's services.
+    /// </summary>
+    public sealed partial class MobileApplication : IDisposable
+    {
+        private static readonly ILogger _logger = LoggerFactory.GetClassLogger(nameof(MobileApplication));
+
+        private readonly SingleThreadDispatcher _mainThreadDispatcher = new(ThreadKind.Main);
+        private readonly SingleThreadDispatcher _uiThreadDispatcher = new(ThreadKind.UserInterface);
+        private readonly MobileContainer _container;
+
+        public MobileApplication(ApplicationSettings settings)
+        {
+            _container = new MobileContainer(settings, _mainThreadDispatcher, _uiThreadDispatcher);
+        }
+
+        /// <summary>
+        /// One of the app's services, for the host to work the app through.
+        /// </summary>
+        public T Get<T>() where T : class
+        {
+            return ((IContainer<T>)(object)_container).Resolve().Value;
+        }
+
+        /// <summary>
+        /// Starts the app threads, loads the saved settings, sets the app-wide services going,
+        /// connects to both servers and logs in when a token is stored. Completes when that is
+        /// done; a server that can not be reached leaves the app running without it.
+        /// </summary>
+        public async Task Start()
+        {
+            _mainThreadDispatcher.Start();
+            _uiThreadDispatcher.Start();
+            TestTools.AreEnabled = Get<IBuildConfiguration>().ShowTestTools;
+            Get<IPersistenceService>().Load();
+
+            var cIdConnected = ConnectAsync(Get<CIdCommunicator>().ConnectAsync, "account server");
+            await ConnectAsync(Get<ServerCommunicator>().ConnectAsync, "trading server");
+
+            if (await cIdConnected && Get<IOAuthTokenStorage>().Token != null)
+            {
+                await Get<CIdLoginService>().LogInAsync();
+            }
+        }
+
+        public void Dispose()
+        {
+            _container.Dispose();
+            _mainThreadDispatcher.Dispose();
+            _uiThreadDispatcher.Dispose();
+        }
+
+        private static async Task<bool> ConnectAsync(Func<Task> connect, string serverName)
+        {
+            try
+            {
+                await connect();
+                return true;
+            }
+            catch (Exception ex)
+            {
+                _logger.Warn(ex, "Can not connect to the " + serverName);
+                return false;
+            }
+        }
+
+        [RegisterModule(typeof(Core.GeneratedAssemblyModule))]
+        [RegisterModule(typeof(Core.Tools.Application.Instrumentation.Performance.Trackers.GeneratedAssemblyModule))]
+        [RegisterModule(typeof(Connection.GeneratedAssemblyModule))]
+        [RegisterModule(typeof(Domain.GeneratedAssemblyModule))]
+        [RegisterModule(typeof(Infrastructure.GeneratedAssemblyModule))]
+        [RegisterModule(typeof(Infrastructure.Persistence.GeneratedAssemblyModule))]
+        internal sealed partial class MobileContainer
+            : IContainer<IBuildConfiguration>,
+              IContainer<IPersistenceService>,
+              IContainer<IOAuthTokenStorage>,
+              IContainer<CIdCommunicator>,
+              IContainer<ServerCommunicator>,
+              IContainer<CIdLoginService>,
+              IContainer<ICIdMainConnectionStatusProvider>
+        {
+            [Instance] private readonly ApplicationSettings _settings;
+            [Instance] private readonly IMainThreadDispatcher _mainThreadDispatcher;
+            [Instance] private readonly IUIThreadDispatcher _uiThreadDispatcher;
+
+            public MobileContainer(ApplicationSettings settings, IMainThreadDispatcher mainThreadDispatcher,
+                IUIThreadDispatcher uiThreadDispatcher)
+            {
+                _settings = settings;
+                _mainThreadDispatcher = mainThreadDispatcher;
+                _uiThreadDispatcher = uiThreadDispatcher;
+            }
+        }
+    }
+}
