@@ -1,5 +1,6 @@
 // Stand-in data: the seed file the stand-in servers answer from (stubs/seed.json).
 using System.Text.Json;
+using System.Text.Json.Serialization;
 
 namespace Stubs;
 
@@ -9,11 +10,10 @@ public sealed class SeedData
 
     public static SeedData Load(string path)
     {
-        return JsonSerializer.Deserialize<SeedData>(File.ReadAllText(path));
+        return JsonSerializer.Deserialize<SeedData>(File.ReadAllText(path), new JsonSerializerOptions { Converters = { new JsonStringEnumConverter() } });
     }
 }
 
-[System.Text.Json.Serialization.JsonConverter(typeof(System.Text.Json.Serialization.JsonStringEnumConverter<TokenState>))]
 public enum TokenState
 {
     Valid,
@@ -27,4 +27,30 @@ public sealed class SeedUser
     public long UserId { get; set; }
     public string Nickname { get; set; }
     public TokenState TokenState { get; set; }
+    public List<SeedPlugin> Plugins { get; set; } = new();
+}
+
+/// <summary>
+/// A web plugin a seed user has access to.
+/// </summary>
+public sealed class SeedPlugin
+{
+    public long AlgorithmId { get; set; }
+    public Core.Protobuf.Social.ProtoSLAlgoType AlgorithmType { get; set; }
+    public string Title { get; set; }
+    public string Description { get; set; }
+    public string AuthorNickName { get; set; }
+    public long AuthorUserId { get; set; }
+    public string HashSum { get; set; }
+    public bool IsDraft { get; set; }
+
+    /// <summary>
+    /// A plugin whose metadata the server has lost: its data requests are refused.
+    /// </summary>
+    public bool NoMetadata { get; set; }
+
+    /// <summary>
+    /// The icon's bytes, base64; served over HTTP.
+    /// </summary>
+    public string Icon { get; set; }
 }

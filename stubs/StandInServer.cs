@@ -1,5 +1,6 @@
 // Stand-in for the broker's two servers, the account/social server (cID) and the trading server:
-// TLS listeners on 127.0.0.1 that speak the app's framed protocol and answer from the seed data.
+// TLS listeners on 127.0.0.1 that speak the app's framed protocol and answer from the seed data,
+// which a test may change before it pushes an event. Plugin icons come from IconHttpServer.
 using System.Buffers.Binary;
 using System.Collections.Concurrent;
 using System.Net;
@@ -32,6 +33,7 @@ public sealed class StandInServer : IDisposable
     public StandInServer(string seedFile = null)
     {
         _seed = SeedData.Load(seedFile ?? Path.Combine(AppContext.BaseDirectory, "seed.json"));
+        Icons = new IconHttpServer(_seed);
 
         foreach (var kind in Enum.GetValues<ServerKind>())
         {
@@ -43,6 +45,8 @@ public sealed class StandInServer : IDisposable
     }
 
     public SeedData Seed => _seed;
+
+    public IconHttpServer Icons { get; }
 
     /// <summary>
     /// The server reached by IP address, as the settings give it.
@@ -89,6 +93,8 @@ public sealed class StandInServer : IDisposable
         {
             session.Dispose();
         }
+
+        Icons.Dispose();
     }
 
     private async Task AcceptLoopAsync(ServerKind kind, TcpListener listener)
@@ -164,6 +170,40 @@ public sealed class StandInServer : IDisposable
                 return session.User == null
                     ? Error("INVALID_REQUEST")
                     : new ProtoSLProfileRes { UserId = session.User.UserId, Nickname = session.User.Nickname };
+
+            case ProtoSLAlgoAccessListReq when session.User != null:
+                var accessList = new ProtoSLAlgoAccessListRes();
+                accessList.Access.AddRange(session.User.Plugins.Select(plugin => new ProtoSLAlgoAccess
+                {
+                    AlgorithmId = plugin.AlgorithmId,
+                    AlgorithmType = plugin.AlgorithmType
+                }));
+                return accessList;
+
+            case ProtoSLAlgoSearchReq search when session.User != null:
+                var found = new ProtoSLAlgoSearchRes();
+                found.AlgoInfo.AddRange(session.User.Plugins
+                    .Where(plugin => search.AlgorithmId?.Contains(plugin.AlgorithmId) == true)
+                    .Select(plugin => new ProtoSLAlgoInfo
+                    {
+                        AlgoInfo = new ProtoSLAlgoBasicInfo
+                        {
+                            AlgorithmId = plugin.AlgorithmId,
+                            ProductTitle = plugin.Title,
+                            PictureUrl = Icons.IconUrl(plugin.AlgorithmId),
+                            Description = plugin.Description,
+                            HashSum = plugin.HashSum
+                        },
+                        NickName = plugin.AuthorNickName,
+                        UserId = plugin.AuthorUserId
+                    }));
+                return found;
+
+            case ProtoSLAlgoDataReq data when session.User != null:
+                var dataPlugin = session.User.Plugins.FirstOrDefault(plugin => plugin.AlgorithmId == data.AlgorithmId);
+                return dataPlugin == null || dataPlugin.NoMetadata
+                    ? Error("RET_INVALID_DATA")
+                    : new ProtoSLAlgoDataRes { Metadata = data.Metadata ? $"{{\"IsDraft\": {dataPlugin.IsDraft.ToString().ToLowerInvariant()}}}" : null };
 
             default:
                 return Error("INVALID_REQUEST");

@@ -10,6 +10,10 @@ namespace Mobile.Domain
     [Register(typeof(Plugin.PluginsPersistenceService), Scope.SingleInstance, typeof(Plugin.IPluginsPersistenceService))]
     [Register(typeof(Application.Configuration.BuildConfiguration), Scope.SingleInstance, typeof(Application.Configuration.IBuildConfiguration))]
     [Register(typeof(CId.Authentication.OAuthTokenStorage), Scope.SingleInstance, typeof(CId.Authentication.IOAuthTokenStorage))]
+    [Register(typeof(Plugin.PluginLoader), Scope.SingleInstance, typeof(Plugin.IPluginLoader))]
+    [Register(typeof(Plugin.PluginTranslator), Scope.SingleInstance, typeof(Plugin.IPluginTranslator))]
+    [Register(typeof(Plugin.PluginRepository), Scope.SingleInstance, typeof(Plugin.IPluginRepository))]
+    [Register(typeof(Plugin.PluginMetaDataParser), Scope.SingleInstance, typeof(Plugin.IPluginMetaDataParser))]
     public sealed class GeneratedAssemblyModule
     {
     }

@@ -4,10 +4,12 @@ using Core.Tools.Application.Instrumentation;
 using Core.Tools.Application.Instrumentation.Log;
 using Core.Tools.Threading;
 using Core.Tools.Threading.Dispatcher;
+using Mobile.Domain.Analytic;
 using Mobile.Domain.Application.Configuration;
 using Mobile.Domain.CId.Authentication;
 using Mobile.Domain.Connection;
 using Mobile.Domain.Persistence;
+using Mobile.Domain.Plugin;
 using Mobile.Infrastructure.Connection;
 using StrongInject;
 
@@ -24,10 +26,13 @@ namespace Mobile.Droid
         private readonly SingleThreadDispatcher _mainThreadDispatcher = new(ThreadKind.Main);
         private readonly SingleThreadDispatcher _uiThreadDispatcher = new(ThreadKind.UserInterface);
         private readonly MobileContainer _container;
+        private bool _isStarted;
 
-        public MobileApplication(ApplicationSettings settings)
+        /// <param name="settings">The server end points and the data folder.</param>
+        /// <param name="analyticService">The platform's analytics backend.</param>
+        public MobileApplication(ApplicationSettings settings, IAnalyticService analyticService)
         {
-            _container = new MobileContainer(settings, _mainThreadDispatcher, _uiThreadDispatcher);
+            _container = new MobileContainer(settings, analyticService, _mainThreadDispatcher, _uiThreadDispatcher);
         }
 
         /// <summary>
@@ -47,8 +52,10 @@ namespace Mobile.Droid
         {
             _mainThreadDispatcher.Start();
             _uiThreadDispatcher.Start();
+            _isStarted = true;
             TestTools.AreEnabled = Get<IBuildConfiguration>().ShowTestTools;
             Get<IPersistenceService>().Load();
+            await _uiThreadDispatcher.ExecuteAsync(() => Get<IPluginRepository>(), nameof(IPluginRepository));
 
             var cIdConnected = ConnectAsync(Get<CIdCommunicator>().ConnectAsync, "account server");
             await ConnectAsync(Get<ServerCommunicator>().ConnectAsync, "trading server");
@@ -59,9 +66,20 @@ namespace Mobile.Droid
             }
         }
 
+        /// <summary>
+        /// Stops the app's services, on the UI thread where its repositories live, and its threads.
+        /// </summary>
         public void Dispose()
         {
-            _container.Dispose();
+            if (_isStarted)
+            {
+                _uiThreadDispatcher.ExecuteAsync(_container.Dispose, nameof(Dispose)).Wait();
+            }
+            else
+            {
+                _container.Dispose();
+            }
+
             _mainThreadDispatcher.Dispose();
             _uiThreadDispatcher.Dispose();
         }
@@ -93,16 +111,20 @@ namespace Mobile.Droid
               IContainer<CIdCommunicator>,
               IContainer<ServerCommunicator>,
               IContainer<CIdLoginService>,
-              IContainer<ICIdMainConnectionStatusProvider>
+              IContainer<ICIdMainConnectionStatusProvider>,
+              IContainer<IPluginRepository>,
+              IContainer<IUIThreadDispatcher>
         {
             [Instance] private readonly ApplicationSettings _settings;
+            [Instance] private readonly IAnalyticService _analyticService;
             [Instance] private readonly IMainThreadDispatcher _mainThreadDispatcher;
             [Instance] private readonly IUIThreadDispatcher _uiThreadDispatcher;
 
-            public MobileContainer(ApplicationSettings settings, IMainThreadDispatcher mainThreadDispatcher,
-                IUIThreadDispatcher uiThreadDispatcher)
+            public MobileContainer(ApplicationSettings settings, IAnalyticService analyticService,
+                IMainThreadDispatcher mainThreadDispatcher, IUIThreadDispatcher uiThreadDispatcher)
             {
                 _settings = settings;
+                _analyticService = analyticService;
                 _mainThreadDispatcher = mainThreadDispatcher;
                 _uiThreadDispatcher = uiThreadDispatcher;
             }

@@ -8,6 +8,7 @@ namespace Mobile.Infrastructure
     [Register(typeof(Connection.CIdCommunicator), Scope.SingleInstance, typeof(Domain.CId.Authentication.ICIdCommunicator), typeof(Connection.CIdCommunicator))]
     [Register(typeof(Connection.ServerCommunicator), Scope.SingleInstance, typeof(Domain.Connection.IServerCommunicator), typeof(Connection.ServerCommunicator))]
     [Register(typeof(Connection.CIdLoginService), Scope.SingleInstance, typeof(Domain.Connection.ICIdMainConnectionStatusProvider), typeof(Domain.User.ICIdLoggedInUserService), typeof(Connection.CIdLoginService))]
+    [Register(typeof(Plugin.PluginIconRepository), Scope.SingleInstance, typeof(Domain.Plugin.IPluginIconRepository))]
     public sealed class GeneratedAssemblyModule
     {
     }

@@ -17,7 +17,7 @@ using var app = new MobileApplication(new ApplicationSettings
     DataFolder = dataFolder,
     CIdEndPoint = server.EndPoint(ServerKind.CId),
     TradingEndPoint = server.EndPoint(ServerKind.Trading)
-});
+}, new RecordingAnalyticService());
 app.Get<IOAuthTokenStorage>().Set(token);
 await app.Start();
 

@@ -1,9 +1,6 @@
-using Mobile.Domain.Application.Configuration;
 using Mobile.Domain.CId.Authentication;
 using Mobile.Domain.Connection;
-using Mobile.Droid;
 using Mobile.Infrastructure.Connection;
-using Stubs;
 using Xunit;
 
 namespace Mobile.Tests;
@@ -13,42 +10,30 @@ public class StartTests
     [Fact]
     public async Task AppStartsConnectsToBothServersAndLogsInWithTheStoredToken()
     {
-        using var server = new StandInServer();
-        var dataFolder = Directory.CreateTempSubdirectory("mobile-tests").FullName;
+        string dataFolder;
 
-        using (var first = StartApplication(server, dataFolder))
+        using (var first = new AppRun("token-bob"))
         {
-            first.Get<IOAuthTokenStorage>().Set("token-bob");
-            await first.Start();
+            await first.App.Start();
+            dataFolder = first.DataFolder;
         }
 
-        using var app = StartApplication(server, dataFolder);
-        await app.Start();
+        using var run = new AppRun(dataFolder: dataFolder);
+        await run.App.Start();
 
-        Assert.True(app.Get<CIdCommunicator>().IsReady);
-        Assert.True(app.Get<ServerCommunicator>().IsReady);
-        Assert.Equal(1002, app.Get<ICIdMainConnectionStatusProvider>().LoggedInUser.UserId);
+        Assert.True(run.App.Get<CIdCommunicator>().IsReady);
+        Assert.True(run.App.Get<ServerCommunicator>().IsReady);
+        Assert.Equal(1002, run.App.Get<ICIdMainConnectionStatusProvider>().LoggedInUser.UserId);
     }
 
     [Fact]
     public async Task AppWithoutATokenStartsLoggedOut()
     {
-        using var server = new StandInServer();
-        using var app = StartApplication(server, Directory.CreateTempSubdirectory("mobile-tests").FullName);
+        using var run = new AppRun();
 
-        await app.Start();
+        await run.App.Start();
 
-        Assert.True(app.Get<CIdCommunicator>().IsReady);
-        Assert.Null(app.Get<ICIdMainConnectionStatusProvider>().LoggedInUser);
-    }
-
-    private static MobileApplication StartApplication(StandInServer server, string dataFolder)
-    {
-        return new MobileApplication(new ApplicationSettings
-        {
-            DataFolder = dataFolder,
-            CIdEndPoint = server.EndPoint(ServerKind.CId),
-            TradingEndPoint = server.EndPoint(ServerKind.Trading)
-        });
+        Assert.True(run.App.Get<CIdCommunicator>().IsReady);
+        Assert.Null(run.App.Get<ICIdMainConnectionStatusProvider>().LoggedInUser);
     }
 }

@@ -39,11 +39,13 @@ public partial class TestContainer
       IContainer<IOAuthTokenStorage>,
       IContainer<CIdCommunicator>,
       IContainer<ServerCommunicator>,
-      IContainer<CIdLoginService>
+      IContainer<CIdLoginService>,
+      IContainer<IPluginRepository>
 {
     [Instance] private readonly IMainThreadDispatcher _mainThreadDispatcher;
     [Instance] private readonly IUIThreadDispatcher _uiThreadDispatcher;
     [Instance] private readonly ApplicationSettings _settings;
+    [Instance] private readonly Mobile.Domain.Analytic.IAnalyticService _analyticService = new RecordingAnalyticService();
 
     /// <param name="dataFolder">The app's data folder; a new temporary one when null.</param>
     /// <param name="server">The stand-in servers the app connects to, if any.</param>

@@ -12,7 +12,6 @@ using Mobile.Domain.CId.Authentication;
 using Mobile.Domain.Connection;
 using Mobile.Domain.Repositories.Collections;
 using Mobile.Domain.Repositories.Collections.Filtering;
-using Mobile.Domain.Repositories.Collections.Synchronization;
 
 namespace Mobile.Domain.Plugin
 {

@@ -5,8 +5,8 @@ using Core.Tools.Cancellation;
 using Core.Tools.Threading.Dispatcher;
 using Mobile.Connection.Connection;
 using Mobile.Domain.Application.Configuration;
-using Mobile.Domain.Application.Ready;
 using Mobile.Domain.CId.Authentication;
+using Mobile.Domain.Extensions;
 
 namespace Mobile.Infrastructure.Connection
 {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Threading;
 using System.Threading.Tasks;
 using Core.Protobuf.Server.Common;
 using Core.Tools.Threading;
@@ -14,7 +15,8 @@ namespace Mobile.Infrastructure.Connection
 {
     /// <summary>
     /// One server's connection: ready while it is up; pairs responses with their requests by CmdId
-    /// and hands events to the callbacks of their type, all on the main thread.
+    /// on the main thread, and hands events to the callbacks of their type on the app thread each
+    /// callback was registered on (the main thread for others).
     /// </summary>
     public abstract class CommunicatorBase : ReadyStatusProviderBase, IDisposable
     {
@@ -63,7 +65,18 @@ namespace Mobile.Infrastructure.Connection
 
         public IDisposable RegisterCallback<T>(Action<T, string> callback)
         {
-            Action<object, string> handler = (message, cmdId) => callback((T)message, cmdId);
+            var context = SynchronizationContext.Current;
+            Action<object, string> handler = (message, cmdId) =>
+            {
+                if (context == null || context == SynchronizationContext.Current)
+                {
+                    callback((T)message, cmdId);
+                }
+                else
+                {
+                    context.Post(_ => callback((T)message, cmdId), null);
+                }
+            };
 
             lock (_callbacks)
             {

@@ -21,6 +21,14 @@ namespace Mobile.Connection.Connection.Protocol
             Add<ProtoSLAuthTokenRes>((uint)ProtoSocialPayloadType.PROTO_SL_AUTH_TOKEN_RES);
             Add<ProtoSLProfileReq>((uint)ProtoSocialPayloadType.PROTO_SL_PROFILE_REQ);
             Add<ProtoSLProfileRes>((uint)ProtoSocialPayloadType.PROTO_SL_PROFILE_RES);
+            Add<ProtoSLAlgoAccessListReq>((uint)ProtoSocialPayloadType.PROTO_SL_ALGO_ACCESS_LIST_REQ);
+            Add<ProtoSLAlgoAccessListRes>((uint)ProtoSocialPayloadType.PROTO_SL_ALGO_ACCESS_LIST_RES);
+            Add<ProtoSLAlgoSearchReq>((uint)ProtoSocialPayloadType.PROTO_SL_ALGO_SEARCH_REQ);
+            Add<ProtoSLAlgoSearchRes>((uint)ProtoSocialPayloadType.PROTO_SL_ALGO_SEARCH_RES);
+            Add<ProtoSLAlgoDataReq>((uint)ProtoSocialPayloadType.PROTO_SL_ALGO_DATA_REQ);
+            Add<ProtoSLAlgoDataRes>((uint)ProtoSocialPayloadType.PROTO_SL_ALGO_DATA_RES);
+            Add<ProtoSLAlgoAccessChangeEvent>((uint)ProtoSocialPayloadType.PROTO_SL_ALGO_ACCESS_CHANGE_EVENT);
+            Add<ProtoSLAlgoHasChangesEvent>((uint)ProtoSocialPayloadType.PROTO_SL_ALGO_HAS_CHANGES_EVENT);
         }
 
         public static bool TryGetType(uint payloadType, out Type type)

@@ -24,8 +24,8 @@ public interface ICIdCommunicator : IReadyStatusProvider
     IPromise<PromiseResultWithResponse> SendRequest(object request);
 
     /// <summary>
-    /// Calls the callback on the main thread with each event of that type and its message id,
-    /// until the returned object is disposed.
+    /// Calls the callback with each event of that type and its message id, on the app thread it
+    /// was registered on, until the returned object is disposed.
     /// </summary>
     IDisposable RegisterCallback<T>(Action<T, string> callback);
 }

@@ -10,7 +10,7 @@ namespace Core.Tools.Threading.Dispatcher;
 
 /// <summary>
 /// Owns one thread of the given kind and runs the queued actions on it, one at a time, by
-/// priority. Actions queued before Start wait for it.
+/// priority. Actions queued before Start wait for it. Code awaited on the thread resumes on it.
 /// </summary>
 public sealed class SingleThreadDispatcher : IMainThreadDispatcher, IUIThreadDispatcher, IDisposable
 {
@@ -60,6 +60,7 @@ public sealed class SingleThreadDispatcher : IMainThreadDispatcher, IUIThreadDis
     private void Run()
     {
         ThreadAssert.CurrentThreadKind = _threadKind;
+        SynchronizationContext.SetSynchronizationContext(new DispatcherSynchronizationContext(this));
 
         while (true)
         {
@@ -81,6 +82,19 @@ public sealed class SingleThreadDispatcher : IMainThreadDispatcher, IUIThreadDis
             }
 
             queuedAction.Execute();
+        }
+    }
+
+    private sealed class DispatcherSynchronizationContext(SingleThreadDispatcher dispatcher) : SynchronizationContext
+    {
+        public override void Post(SendOrPostCallback callback, object state)
+        {
+            dispatcher.ExecuteAsync(() => callback(state), nameof(Post));
+        }
+
+        public override SynchronizationContext CreateCopy()
+        {
+            return this;
         }
     }
 

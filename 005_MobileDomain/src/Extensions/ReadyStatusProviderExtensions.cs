@@ -1,8 +1,9 @@
 using System;
 using System.Threading.Tasks;
 using Core.Tools.Cancellation;
+using Mobile.Domain.Application.Ready;
 
-namespace Mobile.Domain.Application.Ready;
+namespace Mobile.Domain.Extensions;
 
 public static class ReadyStatusProviderExtensions
 {

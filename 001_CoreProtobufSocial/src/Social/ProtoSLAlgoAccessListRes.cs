@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+using ProtoBuf;
+
+namespace Core.Protobuf.Social;
+
+[ProtoContract]
+public class ProtoSLAlgoAccessListRes
+{
+    [ProtoMember(1)]
+    public List<ProtoSLAlgoAccess> Access { get; set; } = new();
+}

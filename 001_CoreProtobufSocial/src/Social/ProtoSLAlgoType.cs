@@ -1,0 +1,10 @@
+using ProtoBuf;
+
+namespace Core.Protobuf.Social;
+
+[ProtoContract]
+public enum ProtoSLAlgoType
+{
+    Web = 1,
+    SlalgotypePlugin = 2
+}

@@ -1,0 +1,8 @@
+using Core.Protobuf.Social;
+
+namespace Mobile.Domain.Plugin;
+
+public interface IPluginTranslator
+{
+	IPluginInfo ToDomain(ProtoSLAlgoInfo protoObject);
+}

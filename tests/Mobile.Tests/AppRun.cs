@@ -1,0 +1,65 @@
+using Core.Tools.Threading.Dispatcher;
+using Mobile.Domain.Application.Configuration;
+using Mobile.Droid;
+using Stubs;
+
+namespace Mobile.Tests;
+
+/// <summary>
+/// The app started against the stand-in servers, as the host starts it.
+/// </summary>
+public sealed class AppRun : IDisposable
+{
+    public AppRun(string token = null, string dataFolder = null)
+    {
+        Server = new StandInServer();
+        DataFolder = dataFolder ?? Directory.CreateTempSubdirectory("mobile-tests").FullName;
+        App = new MobileApplication(new ApplicationSettings
+        {
+            DataFolder = DataFolder,
+            CIdEndPoint = Server.EndPoint(ServerKind.CId),
+            TradingEndPoint = Server.EndPoint(ServerKind.Trading)
+        }, Analytics);
+
+        if (token != null)
+        {
+            App.Get<Mobile.Domain.CId.Authentication.IOAuthTokenStorage>().Set(token);
+        }
+    }
+
+    public StandInServer Server { get; }
+    public RecordingAnalyticService Analytics { get; } = new();
+    public MobileApplication App { get; }
+    public string DataFolder { get; }
+
+    public async Task<T> OnUI<T>(Func<T> func)
+    {
+        T result = default;
+        await App.Get<IUIThreadDispatcher>().ExecuteAsync(() => result = func());
+        return result;
+    }
+
+    /// <summary>
+    /// Waits until the condition, checked on the UI thread, holds; fails after ten seconds.
+    /// </summary>
+    public async Task WaitUntil(Func<bool> condition)
+    {
+        var deadline = DateTime.UtcNow.AddSeconds(10);
+
+        while (!await OnUI(condition))
+        {
+            if (DateTime.UtcNow > deadline)
+            {
+                throw new TimeoutException("The app did not reach the expected state");
+            }
+
+            await Task.Delay(20);
+        }
+    }
+
+    public void Dispose()
+    {
+        App.Dispose();
+        Server.Dispose();
+    }
+}
