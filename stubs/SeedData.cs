@@ -28,6 +28,16 @@ public sealed class SeedUser
     public string Nickname { get; set; }
     public TokenState TokenState { get; set; }
     public List<SeedPlugin> Plugins { get; set; } = new();
+
+    /// <summary>
+    /// The agreements the user has not confirmed yet.
+    /// </summary>
+    public List<Core.Protobuf.Social.ProtoSLAgreementType> PendingAgreements { get; set; } = new();
+
+    /// <summary>
+    /// The server refuses this user's confirmations.
+    /// </summary>
+    public bool RefusesConfirmation { get; set; }
 }
 
 /// <summary>

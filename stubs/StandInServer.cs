@@ -27,7 +27,7 @@ public sealed class StandInServer : IDisposable
     private readonly SeedData _seed;
     private readonly Dictionary<ServerKind, TcpListener> _listeners = new();
     private readonly ConcurrentDictionary<Session, byte> _sessions = new();
-    private readonly ConcurrentDictionary<Type, byte> _heldBackRequests = new();
+    private readonly ConcurrentDictionary<Type, ConcurrentQueue<Action>> _heldBackAnswers = new();
     private readonly CancellationTokenSource _stop = new();
 
     public StandInServer(string seedFile = null)
@@ -68,16 +68,25 @@ public sealed class StandInServer : IDisposable
     }
 
     /// <summary>
-    /// Requests of that type get no answer until released.
+    /// Requests of that type are answered only when released.
     /// </summary>
     public void HoldBack<TRequest>()
     {
-        _heldBackRequests[typeof(TRequest)] = 0;
+        _heldBackAnswers[typeof(TRequest)] = new ConcurrentQueue<Action>();
     }
 
+    /// <summary>
+    /// Answers the held requests of that type and answers the later ones at once.
+    /// </summary>
     public void Release<TRequest>()
     {
-        _heldBackRequests.TryRemove(typeof(TRequest), out _);
+        if (_heldBackAnswers.TryRemove(typeof(TRequest), out var held))
+        {
+            foreach (var answer in held)
+            {
+                answer();
+            }
+        }
     }
 
     public void Dispose()
@@ -124,9 +133,20 @@ public sealed class StandInServer : IDisposable
             {
                 var (request, clientMsgId, _) = ProtoFrames.Decode(frame);
 
-                if (request != null && !_heldBackRequests.ContainsKey(request.GetType()))
+                if (request == null)
                 {
-                    session.Send(Answer(session, request), clientMsgId);
+                    continue;
+                }
+
+                void SendAnswer() => session.Send(Answer(session, request), clientMsgId);
+
+                if (_heldBackAnswers.TryGetValue(request.GetType(), out var held))
+                {
+                    held.Enqueue(SendAnswer);
+                }
+                else
+                {
+                    SendAnswer();
                 }
             }
         }
@@ -204,6 +224,20 @@ public sealed class StandInServer : IDisposable
                 return dataPlugin == null || dataPlugin.NoMetadata
                     ? Error("RET_INVALID_DATA")
                     : new ProtoSLAlgoDataRes { Metadata = data.Metadata ? $"{{\"IsDraft\": {dataPlugin.IsDraft.ToString().ToLowerInvariant()}}}" : null };
+
+            case ProtoSLAgreementsReq when session.User != null:
+                var agreements = new ProtoSLAgreementsRes();
+                agreements.PendingAgreements.AddRange(session.User.PendingAgreements);
+                return agreements;
+
+            case ProtoSLConfirmAgreementReq confirmation when session.User != null:
+                if (session.User.RefusesConfirmation)
+                {
+                    return Error("RET_INVALID_DATA");
+                }
+
+                session.User.PendingAgreements.Remove(confirmation.AgreementType);
+                return new ProtoSLConfirmAgreementRes();
 
             default:
                 return Error("INVALID_REQUEST");

@@ -14,6 +14,7 @@ namespace Mobile.Domain
     [Register(typeof(Plugin.PluginTranslator), Scope.SingleInstance, typeof(Plugin.IPluginTranslator))]
     [Register(typeof(Plugin.PluginRepository), Scope.SingleInstance, typeof(Plugin.IPluginRepository))]
     [Register(typeof(Plugin.PluginMetaDataParser), Scope.SingleInstance, typeof(Plugin.IPluginMetaDataParser))]
+    [Register(typeof(Localization.LinkLocalizationService), Scope.SingleInstance, typeof(Localization.ILinkLocalizationService))]
     public sealed class GeneratedAssemblyModule
     {
     }

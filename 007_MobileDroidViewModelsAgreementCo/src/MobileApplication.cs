@@ -4,6 +4,7 @@ using Core.Tools.Application.Instrumentation;
 using Core.Tools.Application.Instrumentation.Log;
 using Core.Tools.Threading;
 using Core.Tools.Threading.Dispatcher;
+using Mobile.Domain.AgreementConfirmation;
 using Mobile.Domain.Analytic;
 using Mobile.Domain.Application.Configuration;
 using Mobile.Domain.CId.Authentication;
@@ -11,6 +12,12 @@ using Mobile.Domain.Connection;
 using Mobile.Domain.Persistence;
 using Mobile.Domain.Plugin;
 using Mobile.Infrastructure.Connection;
+using Mobile.ViewModels.AgreementConfirm;
+using Mobile.ViewModels.Chart.FullScreenChart.Alerts;
+using Mobile.ViewModels.Controls.AddPlugin;
+using Mobile.ViewModels.Dialogs;
+using Mobile.ViewModels.Services.Browser;
+using Mobile.ViewModels.Services.Navigation;
 using StrongInject;
 
 namespace Mobile.Droid
@@ -30,9 +37,13 @@ namespace Mobile.Droid
 
         /// <param name="settings">The server end points and the data folder.</param>
         /// <param name="analyticService">The platform's analytics backend.</param>
-        public MobileApplication(ApplicationSettings settings, IAnalyticService analyticService)
+        /// <param name="browserService">The phone's browser.</param>
+        /// <param name="dialogPresenter">The platform's dialogs.</param>
+        public MobileApplication(ApplicationSettings settings, IAnalyticService analyticService,
+            IBrowserService browserService, IDialogPresenter dialogPresenter)
         {
-            _container = new MobileContainer(settings, analyticService, _mainThreadDispatcher, _uiThreadDispatcher);
+            _container = new MobileContainer(settings, analyticService, browserService, dialogPresenter,
+                _mainThreadDispatcher, _uiThreadDispatcher);
         }
 
         /// <summary>
@@ -55,7 +66,11 @@ namespace Mobile.Droid
             _isStarted = true;
             TestTools.AreEnabled = Get<IBuildConfiguration>().ShowTestTools;
             Get<IPersistenceService>().Load();
-            await _uiThreadDispatcher.ExecuteAsync(() => Get<IPluginRepository>(), nameof(IPluginRepository));
+            await _uiThreadDispatcher.ExecuteAsync(() =>
+            {
+                Get<IPluginRepository>();
+                Get<IAgreementConfirmationRepository>();
+            }, nameof(Start));
 
             var cIdConnected = ConnectAsync(Get<CIdCommunicator>().ConnectAsync, "account server");
             await ConnectAsync(Get<ServerCommunicator>().ConnectAsync, "trading server");
@@ -104,6 +119,8 @@ namespace Mobile.Droid
         [RegisterModule(typeof(Domain.GeneratedAssemblyModule))]
         [RegisterModule(typeof(Infrastructure.GeneratedAssemblyModule))]
         [RegisterModule(typeof(Infrastructure.Persistence.GeneratedAssemblyModule))]
+        [RegisterModule(typeof(global::Mobile.ViewModels.GeneratedAssemblyModule))]
+        [RegisterModule(typeof(GeneratedAssemblyModule))]
         internal sealed partial class MobileContainer
             : IContainer<IBuildConfiguration>,
               IContainer<IPersistenceService>,
@@ -113,18 +130,30 @@ namespace Mobile.Droid
               IContainer<CIdLoginService>,
               IContainer<ICIdMainConnectionStatusProvider>,
               IContainer<IPluginRepository>,
-              IContainer<IUIThreadDispatcher>
+              IContainer<IUIThreadDispatcher>,
+              IContainer<IAgreementConfirmationRepository>,
+              IContainer<INavigationService>,
+              IContainer<IDialogService>,
+              IContainer<IEulaViewModel>,
+              IContainer<IPluginButtonsControlViewModel>,
+              IContainer<IChartAlertMessageService>,
+              IContainer<IChartAlertMessageProvider>
         {
             [Instance] private readonly ApplicationSettings _settings;
             [Instance] private readonly IAnalyticService _analyticService;
+            [Instance] private readonly IBrowserService _browserService;
+            [Instance] private readonly IDialogPresenter _dialogPresenter;
             [Instance] private readonly IMainThreadDispatcher _mainThreadDispatcher;
             [Instance] private readonly IUIThreadDispatcher _uiThreadDispatcher;
 
             public MobileContainer(ApplicationSettings settings, IAnalyticService analyticService,
+                IBrowserService browserService, IDialogPresenter dialogPresenter,
                 IMainThreadDispatcher mainThreadDispatcher, IUIThreadDispatcher uiThreadDispatcher)
             {
                 _settings = settings;
                 _analyticService = analyticService;
+                _browserService = browserService;
+                _dialogPresenter = dialogPresenter;
                 _mainThreadDispatcher = mainThreadDispatcher;
                 _uiThreadDispatcher = uiThreadDispatcher;
             }

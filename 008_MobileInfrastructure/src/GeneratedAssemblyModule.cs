@@ -9,6 +9,7 @@ namespace Mobile.Infrastructure
     [Register(typeof(Connection.ServerCommunicator), Scope.SingleInstance, typeof(Domain.Connection.IServerCommunicator), typeof(Connection.ServerCommunicator))]
     [Register(typeof(Connection.CIdLoginService), Scope.SingleInstance, typeof(Domain.Connection.ICIdMainConnectionStatusProvider), typeof(Domain.User.ICIdLoggedInUserService), typeof(Connection.CIdLoginService))]
     [Register(typeof(Plugin.PluginIconRepository), Scope.SingleInstance, typeof(Domain.Plugin.IPluginIconRepository))]
+    [Register(typeof(AgreementConfirmation.AgreementConfirmationRepository), Scope.SingleInstance, typeof(Domain.AgreementConfirmation.IAgreementConfirmationRepository))]
     public sealed class GeneratedAssemblyModule
     {
     }

@@ -5,7 +5,11 @@ using Mobile.Domain.Application.Configuration;
 using Mobile.Domain.CId.Authentication;
 using Mobile.Domain.Connection;
 using Mobile.Droid;
+using Core.Tools.Threading.Dispatcher;
 using Mobile.Infrastructure.Connection;
+using Mobile.ViewModels.Base;
+using Mobile.ViewModels.Controls.AddPlugin;
+using Mobile.ViewModels.Services.Navigation;
 using Stubs;
 
 using var server = new StandInServer();
@@ -17,7 +21,7 @@ using var app = new MobileApplication(new ApplicationSettings
     DataFolder = dataFolder,
     CIdEndPoint = server.EndPoint(ServerKind.CId),
     TradingEndPoint = server.EndPoint(ServerKind.Trading)
-}, new RecordingAnalyticService());
+}, new RecordingAnalyticService(), new RecordingBrowserService(), new ScriptedDialogPresenter());
 app.Get<IOAuthTokenStorage>().Set(token);
 await app.Start();
 
@@ -26,3 +30,14 @@ Console.WriteLine($"Data folder: {dataFolder}");
 Console.WriteLine(user == null ? "Logged in: nobody" : $"Logged in: {user.Nickname} (user {user.UserId})");
 Console.WriteLine($"Account server ready: {app.Get<CIdCommunicator>().IsReady}");
 Console.WriteLine($"Trading server ready: {app.Get<ServerCommunicator>().IsReady}");
+
+// The plugin buttons: the add button inserts a sample button, whose tap opens its sheet.
+var navigation = app.Get<INavigationService>();
+await app.Get<IUIThreadDispatcher>().ExecuteAsync(() =>
+{
+    var buttons = app.Get<IPluginButtonsControlViewModel>();
+    buttons.Buttons.Single().TapCommand.Execute(null);
+    buttons.Buttons[0].TapCommand.Execute(null);
+    Console.WriteLine($"Plugin buttons: {string.Join(", ", buttons.Buttons.Select(button => button.Title))}");
+    Console.WriteLine($"Open sheet: {((ITitleProvider)navigation.OpenViewModels[^1]).Title}");
+});

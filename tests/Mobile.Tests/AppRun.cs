@@ -19,7 +19,7 @@ public sealed class AppRun : IDisposable
             DataFolder = DataFolder,
             CIdEndPoint = Server.EndPoint(ServerKind.CId),
             TradingEndPoint = Server.EndPoint(ServerKind.Trading)
-        }, Analytics);
+        }, Analytics, Browser, Dialogs);
 
         if (token != null)
         {
@@ -29,8 +29,14 @@ public sealed class AppRun : IDisposable
 
     public StandInServer Server { get; }
     public RecordingAnalyticService Analytics { get; } = new();
+    public RecordingBrowserService Browser { get; } = new();
+    public ScriptedDialogPresenter Dialogs { get; } = new();
     public MobileApplication App { get; }
     public string DataFolder { get; }
+
+    public T Get<T>() where T : class => App.Get<T>();
+
+    public Task OnUI(Action action) => App.Get<IUIThreadDispatcher>().ExecuteAsync(action);
 
     public async Task<T> OnUI<T>(Func<T> func)
     {

@@ -29,6 +29,10 @@ namespace Mobile.Connection.Connection.Protocol
             Add<ProtoSLAlgoDataRes>((uint)ProtoSocialPayloadType.PROTO_SL_ALGO_DATA_RES);
             Add<ProtoSLAlgoAccessChangeEvent>((uint)ProtoSocialPayloadType.PROTO_SL_ALGO_ACCESS_CHANGE_EVENT);
             Add<ProtoSLAlgoHasChangesEvent>((uint)ProtoSocialPayloadType.PROTO_SL_ALGO_HAS_CHANGES_EVENT);
+            Add<ProtoSLAgreementsReq>((uint)ProtoSocialPayloadType.PROTO_SL_AGREEMENTS_REQ);
+            Add<ProtoSLAgreementsRes>((uint)ProtoSocialPayloadType.PROTO_SL_AGREEMENTS_RES);
+            Add<ProtoSLConfirmAgreementReq>((uint)ProtoSocialPayloadType.PROTO_SL_CONFIRM_AGREEMENT_REQ);
+            Add<ProtoSLConfirmAgreementRes>((uint)ProtoSocialPayloadType.PROTO_SL_CONFIRM_AGREEMENT_RES);
         }
 
         public static bool TryGetType(uint payloadType, out Type type)

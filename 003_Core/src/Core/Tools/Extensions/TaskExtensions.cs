@@ -1,3 +1,4 @@
+using System;
 using System.Threading.Tasks;
 
 namespace Core.Tools.Extensions;
@@ -12,5 +13,19 @@ public static class TaskExtensions
     {
         task.ContinueWith(failed => _ = failed.Exception, TaskContinuationOptions.OnlyOnFaulted);
         return task;
+    }
+
+    /// <summary>
+    /// Ignores the cancellation of the task; other failures still surface.
+    /// </summary>
+    public static async Task HandleCancellation(this Task task)
+    {
+        try
+        {
+            await task;
+        }
+        catch (OperationCanceledException)
+        {
+        }
     }
 }

@@ -1,0 +1,9 @@
+using ProtoBuf;
+
+namespace Core.Protobuf.Social;
+
+[ProtoContract]
+public enum ProtoSLAgreementType
+{
+    Eula = 1
+}

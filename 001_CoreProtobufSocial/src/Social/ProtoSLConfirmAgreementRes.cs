@@ -1,0 +1,8 @@
+using ProtoBuf;
+
+namespace Core.Protobuf.Social;
+
+[ProtoContract]
+public class ProtoSLConfirmAgreementRes
+{
+}

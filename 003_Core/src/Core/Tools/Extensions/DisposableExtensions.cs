@@ -1,0 +1,21 @@
+using System;
+using System.Collections.Generic;
+
+namespace Core.Tools.Extensions;
+
+public static class DisposableExtensions
+{
+    /// <summary>
+    /// Hands the object to the collection, which disposes it with the others; returns the object.
+    /// </summary>
+    public static T AddTo<T>(this T disposable, ICollection<IDisposable> disposables) where T : IDisposable
+    {
+        disposables.Add(disposable);
+        return disposable;
+    }
+
+    public static void DisposeIfDisposable(this object value)
+    {
+        (value as IDisposable)?.Dispose();
+    }
+}

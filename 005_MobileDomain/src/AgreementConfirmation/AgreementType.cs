@@ -1,0 +1,6 @@
+namespace Mobile.Domain.AgreementConfirmation;
+
+public enum AgreementType
+{
+    Eula
+}

@@ -1,0 +1,7 @@
+namespace Mobile.ViewModels.Dialogs;
+
+public enum DialogButton
+{
+    Positive,
+    Negative
+}

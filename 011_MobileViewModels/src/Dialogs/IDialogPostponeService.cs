@@ -1,0 +1,11 @@
+using System;
+
+namespace Mobile.ViewModels.Dialogs;
+
+public interface IDialogPostponeService
+{
+    /// <summary>
+    /// Dialogs wait until every returned object is disposed.
+    /// </summary>
+    IDisposable PostponeDialogs();
+}

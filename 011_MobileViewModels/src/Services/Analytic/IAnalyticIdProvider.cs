@@ -1,0 +1,9 @@
+namespace Mobile.ViewModels.Services.Analytic;
+
+/// <summary>
+/// A screen's name in analytics.
+/// </summary>
+public interface IAnalyticIdProvider
+{
+    string AnalyticScreenId { get; }
+}

@@ -1,0 +1,9 @@
+namespace Mobile.ViewModels.Services.Browser;
+
+/// <summary>
+/// The phone's browser, handed in by the host.
+/// </summary>
+public interface IBrowserService
+{
+    void OpenSystemPreferredBrowser(string url);
+}
