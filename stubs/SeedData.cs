@@ -8,6 +8,11 @@ public sealed class SeedData
 {
     public List<SeedUser> Users { get; set; } = new();
 
+    /// <summary>
+    /// The trading server's symbols with their current prices.
+    /// </summary>
+    public List<SeedSymbol> Symbols { get; set; } = new();
+
     public static SeedData Load(string path)
     {
         return JsonSerializer.Deserialize<SeedData>(File.ReadAllText(path), new JsonSerializerOptions { Converters = { new JsonStringEnumConverter() } });
@@ -63,4 +68,15 @@ public sealed class SeedPlugin
     /// The icon's bytes, base64; served over HTTP.
     /// </summary>
     public string Icon { get; set; }
+}
+
+public sealed class SeedSymbol
+{
+    public long Id { get; set; }
+    public string Name { get; set; }
+    public bool Enabled { get; set; }
+    public int Digits { get; set; }
+    public int PipPosition { get; set; }
+    public double Bid { get; set; }
+    public double Ask { get; set; }
 }

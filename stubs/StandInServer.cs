@@ -8,6 +8,7 @@ using System.Net.Security;
 using System.Net.Sockets;
 using System.Security.Authentication;
 using Core.Protobuf.Common;
+using Core.Protobuf.Server;
 using Core.Protobuf.Social;
 using Mobile.Connection.Connection;
 using Mobile.Connection.Connection.Protocol;
@@ -238,6 +239,29 @@ public sealed class StandInServer : IDisposable
 
                 session.User.PendingAgreements.Remove(confirmation.AgreementType);
                 return new ProtoSLConfirmAgreementRes();
+
+            case ProtoSymbolsListReq:
+                var symbols = new ProtoSymbolsListRes();
+                symbols.Symbols.AddRange(_seed.Symbols.Select(symbol => new ProtoLightSymbol
+                {
+                    SymbolId = symbol.Id,
+                    SymbolName = symbol.Name,
+                    Enabled = symbol.Enabled,
+                    Digits = symbol.Digits,
+                    PipPosition = symbol.PipPosition
+                }));
+                return symbols;
+
+            case ProtoSubscribeSpotsReq subscription:
+                foreach (var symbol in _seed.Symbols.Where(symbol => subscription.SymbolId?.Contains(symbol.Id) == true))
+                {
+                    session.Send(new ProtoSpotEvent { SymbolId = symbol.Id, Bid = symbol.Bid, Ask = symbol.Ask }, null);
+                }
+
+                return new ProtoSubscribeSpotsRes();
+
+            case ProtoGetTrendbarsReq trendbars:
+                return new ProtoGetTrendbarsRes { SymbolId = trendbars.SymbolId };
 
             default:
                 return Error("INVALID_REQUEST");

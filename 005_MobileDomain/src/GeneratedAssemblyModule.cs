@@ -15,6 +15,11 @@ namespace Mobile.Domain
     [Register(typeof(Plugin.PluginRepository), Scope.SingleInstance, typeof(Plugin.IPluginRepository))]
     [Register(typeof(Plugin.PluginMetaDataParser), Scope.SingleInstance, typeof(Plugin.IPluginMetaDataParser))]
     [Register(typeof(Localization.LinkLocalizationService), Scope.SingleInstance, typeof(Localization.ILinkLocalizationService))]
+    [Register(typeof(ChartFrames.IsChartFramePeriodChangedToHeikinAshiService), Scope.SingleInstance, typeof(ChartFrames.IIsChartFramePeriodChangedToHeikinAshiService))]
+    [Register(typeof(Chart.FavoriteChartFramePeriodPersistenceService), Scope.SingleInstance, typeof(Chart.IFavoriteChartFramePeriodPersistenceService))]
+    [Register(typeof(Chart.Settings.ChartSettingsMediator), Scope.SingleInstance, typeof(Chart.Settings.IChartSettingsMediator))]
+    [Register(typeof(Repositories.Collections.Joint.JointRepositoryItemsCollectionFactory), Scope.SingleInstance, typeof(Repositories.Collections.Joint.IJointRepositoryItemsCollectionFactory))]
+    [Register(typeof(Repositories.Collections.Sorting.ViewModelCollectionFactory), Scope.SingleInstance, typeof(Repositories.Collections.Sorting.IViewModelCollectionFactory))]
     public sealed class GeneratedAssemblyModule
     {
     }

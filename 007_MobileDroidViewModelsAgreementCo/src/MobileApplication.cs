@@ -11,6 +11,15 @@ using Mobile.Domain.CId.Authentication;
 using Mobile.Domain.Connection;
 using Mobile.Domain.Persistence;
 using Mobile.Domain.Plugin;
+using Mobile.Domain.Symbols;
+using Mobile.Domain.TrendBars;
+using Mobile.Domain.Chart;
+using Mobile.Domain.Chart.Settings;
+using Mobile.ViewModels.Chart.Colors.Schemes;
+using Mobile.ViewModels.Chart.Context;
+using Mobile.ViewModels.Chart.FullScreenChart.Sheet;
+using Mobile.ViewModels.Chart.Symbol;
+using Mobile.ViewModels.Chart.Warnings;
 using Mobile.Infrastructure.Connection;
 using Mobile.ViewModels.AgreementConfirm;
 using Mobile.ViewModels.Chart.FullScreenChart.Alerts;
@@ -66,6 +75,7 @@ namespace Mobile.Droid
             _isStarted = true;
             TestTools.AreEnabled = Get<IBuildConfiguration>().ShowTestTools;
             Get<IPersistenceService>().Load();
+            await _mainThreadDispatcher.ExecuteAsync(() => Get<ISymbolRepository>(), nameof(ISymbolRepository));
             await _uiThreadDispatcher.ExecuteAsync(() =>
             {
                 Get<IPluginRepository>();
@@ -119,6 +129,7 @@ namespace Mobile.Droid
         [RegisterModule(typeof(Domain.GeneratedAssemblyModule))]
         [RegisterModule(typeof(Infrastructure.GeneratedAssemblyModule))]
         [RegisterModule(typeof(Infrastructure.Persistence.GeneratedAssemblyModule))]
+        [RegisterModule(typeof(Infrastructure.Server.Symbol.GeneratedAssemblyModule))]
         [RegisterModule(typeof(global::Mobile.ViewModels.GeneratedAssemblyModule))]
         [RegisterModule(typeof(GeneratedAssemblyModule))]
         internal sealed partial class MobileContainer
@@ -137,7 +148,17 @@ namespace Mobile.Droid
               IContainer<IEulaViewModel>,
               IContainer<IPluginButtonsControlViewModel>,
               IContainer<IChartAlertMessageService>,
-              IContainer<IChartAlertMessageProvider>
+              IContainer<IChartAlertMessageProvider>,
+              IContainer<IMainThreadDispatcher>,
+              IContainer<ISymbolRepository>,
+              IContainer<ITrendbarRepository>,
+              IContainer<IChartContext>,
+              IContainer<Mobile.AlgoModel.Chart.IThreadSafeChartContext>,
+              IContainer<Func<string, IChartSymbolProvider>>,
+              IContainer<IChartFramePeriodSheetViewModelFactory>,
+              IContainer<IUIThreadChartHangingRequestsWarningsViewModel>,
+              IContainer<ILightThemeScheme2ChartColorProvider>,
+              IContainer<IChartSettingsMediator>
         {
             [Instance] private readonly ApplicationSettings _settings;
             [Instance] private readonly IAnalyticService _analyticService;

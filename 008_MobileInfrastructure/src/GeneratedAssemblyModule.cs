@@ -10,6 +10,7 @@ namespace Mobile.Infrastructure
     [Register(typeof(Connection.CIdLoginService), Scope.SingleInstance, typeof(Domain.Connection.ICIdMainConnectionStatusProvider), typeof(Domain.User.ICIdLoggedInUserService), typeof(Connection.CIdLoginService))]
     [Register(typeof(Plugin.PluginIconRepository), Scope.SingleInstance, typeof(Domain.Plugin.IPluginIconRepository))]
     [Register(typeof(AgreementConfirmation.AgreementConfirmationRepository), Scope.SingleInstance, typeof(Domain.AgreementConfirmation.IAgreementConfirmationRepository))]
+    [Register(typeof(Chart.TrendbarRepository), Scope.SingleInstance, typeof(Domain.Chart.IHangingTrendbarRequestsInfoProvider), typeof(Domain.TrendBars.ITrendbarRepository))]
     public sealed class GeneratedAssemblyModule
     {
     }

@@ -1,4 +1,10 @@
+using Mobile.ViewModels.Chart;
+using Mobile.ViewModels.Chart.Colors.Schemes;
 using Mobile.ViewModels.Chart.FullScreenChart.Alerts;
+using Mobile.ViewModels.Chart.FullScreenChart.Sheet;
+using Mobile.ViewModels.Chart.Settings.Period;
+using Mobile.ViewModels.Chart.Symbol;
+using Mobile.ViewModels.Chart.Warnings;
 using Mobile.ViewModels.Controls.AddPlugin;
 using Mobile.ViewModels.Controls.AddPlugin.BottomSheet;
 using Mobile.ViewModels.Dialogs;
@@ -17,6 +23,17 @@ namespace Mobile.ViewModels
     [Register(typeof(PluginInfoBottomSheetViewModel), Scope.InstancePerDependency, typeof(IPluginInfoBottomSheetViewModel), typeof(PluginInfoBottomSheetViewModel))]
     [Register(typeof(PluginReorderBottomSheetViewModel), Scope.InstancePerDependency, typeof(IPluginReorderBottomSheetViewModel), typeof(PluginReorderBottomSheetViewModel))]
     [Register(typeof(ChartAlertMessageService), Scope.SingleInstance, typeof(IChartAlertMessageService), typeof(IChartAlertMessageProvider))]
+    [Register(typeof(ChartFramePeriodSheetViewModelFactory), Scope.InstancePerDependency, typeof(IChartFramePeriodSheetViewModelFactory))]
+    [Register(typeof(ChartFramePeriodItemComparer), Scope.InstancePerDependency, typeof(IChartFramePeriodItemComparer))]
+    [Register(typeof(ChartFramePeriodFooterViewModelFactory), Scope.InstancePerDependency, typeof(IChartFramePeriodFooterViewModelFactory))]
+    [Register(typeof(FavoriteChartFramePeriodViewModelFactory), Scope.InstancePerDependency, typeof(IFavoriteChartFramePeriodViewModelFactory))]
+    [Register(typeof(PeriodSelectorTabbedViewModel), Scope.InstancePerDependency, typeof(IPeriodSelectorTabbedViewModel))]
+    [Register(typeof(ChartSymbolProvider), Scope.InstancePerDependency, typeof(IChartSymbolProvider))]
+    [Register(typeof(ChartSymbolWrapper), Scope.SingleInstance, typeof(IChartSymbolWrapper))]
+    [Register(typeof(ChartContext), Scope.SingleInstance, typeof(IChartContext), typeof(Mobile.AlgoModel.Chart.IThreadSafeChartContext))]
+    [Register(typeof(MainThreadChartHangingRequestsWarningsViewModel), Scope.InstancePerDependency, typeof(IMainThreadChartHangingRequestsWarningsViewModel))]
+    [Register(typeof(UIThreadChartHangingRequestsWarningsViewModel), Scope.SingleInstance, typeof(IUIThreadChartHangingRequestsWarningsViewModel))]
+    [Register(typeof(LightThemeScheme2ChartColorProvider), Scope.SingleInstance, typeof(ILightThemeScheme2ChartColorProvider))]
     public sealed class GeneratedAssemblyModule
     {
     }

@@ -6,6 +6,10 @@ using Mobile.Domain.CId.Authentication;
 using Mobile.Domain.Connection;
 using Mobile.Droid;
 using Core.Tools.Threading.Dispatcher;
+using Mobile.AlgoModel.Chart;
+using Mobile.Domain.ChartFrames;
+using Mobile.Domain.TrendBars;
+using Mobile.ViewModels.Chart.FullScreenChart.Sheet;
 using Mobile.Infrastructure.Connection;
 using Mobile.ViewModels.Base;
 using Mobile.ViewModels.Controls.AddPlugin;
@@ -41,3 +45,9 @@ await app.Get<IUIThreadDispatcher>().ExecuteAsync(() =>
     Console.WriteLine($"Plugin buttons: {string.Join(", ", buttons.Buttons.Select(button => button.Title))}");
     Console.WriteLine($"Open sheet: {((ITitleProvider)navigation.OpenViewModels[^1]).Title}");
 });
+
+// The chart period sheet: the favourite periods by kind and value, the picker button last.
+var period = new ChartFramePeriodContext(app.Get<IMainThreadDispatcher>(), new StandardTimeFramePeriod(TimeFrame.H1));
+await app.Get<IUIThreadDispatcher>().ExecuteAsync(() => Console.WriteLine("Period sheet: " + string.Join(", ",
+    app.Get<IChartFramePeriodSheetViewModelFactory>().Create(app.Get<IThreadSafeChartContext>(), period, new ChartJsonContext())
+        .Items.Select(item => item is IFavoriteChartFramePeriodViewModel favourite ? favourite.Title : "More..."))));

@@ -10,7 +10,7 @@ namespace Mobile.Tests;
 /// </summary>
 public sealed class AppRun : IDisposable
 {
-    public AppRun(string token = null, string dataFolder = null)
+    public AppRun(string token = null, string dataFolder = null, TimeSpan? trendbarRequestTimeout = null)
     {
         Server = new StandInServer();
         DataFolder = dataFolder ?? Directory.CreateTempSubdirectory("mobile-tests").FullName;
@@ -18,7 +18,8 @@ public sealed class AppRun : IDisposable
         {
             DataFolder = DataFolder,
             CIdEndPoint = Server.EndPoint(ServerKind.CId),
-            TradingEndPoint = Server.EndPoint(ServerKind.Trading)
+            TradingEndPoint = Server.EndPoint(ServerKind.Trading),
+            TrendbarRequestTimeout = trendbarRequestTimeout ?? TimeSpan.FromSeconds(10)
         }, Analytics, Browser, Dialogs);
 
         if (token != null)
@@ -37,6 +38,8 @@ public sealed class AppRun : IDisposable
     public T Get<T>() where T : class => App.Get<T>();
 
     public Task OnUI(Action action) => App.Get<IUIThreadDispatcher>().ExecuteAsync(action);
+
+    public Task OnMain(Action action) => App.Get<IMainThreadDispatcher>().ExecuteAsync(action);
 
     public async Task<T> OnUI<T>(Func<T> func)
     {

@@ -1,4 +1,5 @@
 using Core.Mapper.Configuration;
+using Mobile.Domain.Chart;
 using Mobile.Domain.CId.Authentication;
 using Mobile.Domain.Plugin;
 
@@ -13,6 +14,8 @@ namespace Mobile.Domain.Persistence
 			Register<PluginsMemento>(() => new PluginsMementoMap());
 			Register<PluginSettingsMemento>(() => new PluginSettingsMementoMap());
 			Register<OAuthTokenMemento>(() => new OAuthTokenMementoMap());
+			Register<FavoriteChartFramePeriodsMemento>(() => new FavoriteChartFramePeriodsMementoMap());
+			Register<ChartFramePeriodMemento>(() => new ChartFramePeriodMementoMap());
 		}
 	}
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Core.Protobuf.Common;
+using Core.Protobuf.Server;
 using Core.Protobuf.Social;
 
 namespace Mobile.Connection.Connection.Protocol
@@ -29,6 +30,13 @@ namespace Mobile.Connection.Connection.Protocol
             Add<ProtoSLAlgoDataRes>((uint)ProtoSocialPayloadType.PROTO_SL_ALGO_DATA_RES);
             Add<ProtoSLAlgoAccessChangeEvent>((uint)ProtoSocialPayloadType.PROTO_SL_ALGO_ACCESS_CHANGE_EVENT);
             Add<ProtoSLAlgoHasChangesEvent>((uint)ProtoSocialPayloadType.PROTO_SL_ALGO_HAS_CHANGES_EVENT);
+            Add<ProtoSymbolsListReq>((uint)ProtoPayloadType.PROTO_SYMBOLS_LIST_REQ);
+            Add<ProtoSymbolsListRes>((uint)ProtoPayloadType.PROTO_SYMBOLS_LIST_RES);
+            Add<ProtoSubscribeSpotsReq>((uint)ProtoPayloadType.PROTO_SUBSCRIBE_SPOTS_REQ);
+            Add<ProtoSubscribeSpotsRes>((uint)ProtoPayloadType.PROTO_SUBSCRIBE_SPOTS_RES);
+            Add<ProtoSpotEvent>((uint)ProtoPayloadType.PROTO_SPOT_EVENT);
+            Add<ProtoGetTrendbarsReq>((uint)ProtoPayloadType.PROTO_GET_TRENDBARS_REQ);
+            Add<ProtoGetTrendbarsRes>((uint)ProtoPayloadType.PROTO_GET_TRENDBARS_RES);
             Add<ProtoSLAgreementsReq>((uint)ProtoSocialPayloadType.PROTO_SL_AGREEMENTS_REQ);
             Add<ProtoSLAgreementsRes>((uint)ProtoSocialPayloadType.PROTO_SL_AGREEMENTS_RES);
             Add<ProtoSLConfirmAgreementReq>((uint)ProtoSocialPayloadType.PROTO_SL_CONFIRM_AGREEMENT_REQ);

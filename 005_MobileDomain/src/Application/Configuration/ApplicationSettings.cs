@@ -15,4 +15,9 @@ public sealed class ApplicationSettings
     public ConnectionEndPoint CIdEndPoint { get; init; }
 
     public ConnectionEndPoint TradingEndPoint { get; init; }
+
+    /// <summary>
+    /// How long a chart's trendbar request may go unanswered before it counts as hanging.
+    /// </summary>
+    public TimeSpan TrendbarRequestTimeout { get; init; } = TimeSpan.FromSeconds(10);
 }

@@ -7,7 +7,7 @@ namespace Mobile.Domain.Repositories.Collections;
 /// <summary>
 /// A read-only view of a repository's items with their change events.
 /// </summary>
-public interface IRepositoryItems<T> : IEnumerable<T>
+public interface IRepositoryItems<T> : IEnumerable<T>, IRepositoryItemsChangeNotifier
 {
     int Count { get; }
     bool Contains(T item);
@@ -18,5 +18,4 @@ public interface IRepositoryItems<T> : IEnumerable<T>
     event Action Changed;
 
     IEvent<IRepositoryItemsEventsListener<T>> ItemsEvents { get; }
-    IEvent<IRepositoryItemsChangedEventListener> ChangedEvent { get; }
 }

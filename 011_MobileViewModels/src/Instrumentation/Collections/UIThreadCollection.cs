@@ -7,9 +7,10 @@ using Core.Tools.Threading.Asserts;
 namespace Mobile.ViewModels.Instrumentation.Collections;
 
 /// <summary>
-/// A read-only view of an observable list for the UI thread, which every read checks.
+/// A read-only view of an observable list for the UI thread, which every read checks. Disposing
+/// it disposes the list when that is disposable.
 /// </summary>
-public sealed class UIThreadCollection<T> : IReadOnlyList<T>, INotifyCollectionChanged
+public sealed class UIThreadCollection<T> : IReadOnlyList<T>, INotifyCollectionChanged, IDisposable
 {
     private readonly ObservableCollection<T> _source;
 
@@ -51,5 +52,10 @@ public sealed class UIThreadCollection<T> : IReadOnlyList<T>, INotifyCollectionC
     IEnumerator IEnumerable.GetEnumerator()
     {
         return GetEnumerator();
+    }
+
+    public void Dispose()
+    {
+        (_source as IDisposable)?.Dispose();
     }
 }

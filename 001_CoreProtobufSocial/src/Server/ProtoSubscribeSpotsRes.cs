@@ -1,0 +1,8 @@
+using ProtoBuf;
+
+namespace Core.Protobuf.Server;
+
+[ProtoContract]
+public class ProtoSubscribeSpotsRes
+{
+}

@@ -1,0 +1,5 @@
+namespace Mobile.AlgoModel.Chart;
+
+public sealed class ChartJsonContext : IChartJsonContext
+{
+}

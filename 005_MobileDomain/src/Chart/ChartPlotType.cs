@@ -1,0 +1,7 @@
+namespace Mobile.Domain.Chart;
+
+public enum ChartPlotType
+{
+    Candlestick,
+    HeikinAshi
+}

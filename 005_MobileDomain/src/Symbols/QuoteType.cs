@@ -1,0 +1,7 @@
+namespace Mobile.Domain.Symbols;
+
+public enum QuoteType
+{
+    Bid,
+    Ask
+}

@@ -1,0 +1,5 @@
+namespace Mobile.ViewModels.Chart.FullScreenChart.Sheet;
+
+public interface IChartFramePeriodItemComparer : IComparer<IChartFramePeriodViewModelBase>
+{
+}
