@@ -16,6 +16,8 @@ using Mobile.Domain.TrendBars;
 using Mobile.Domain.Chart;
 using Mobile.Domain.Chart.Settings;
 using Mobile.ViewModels.Chart.Colors.Schemes;
+using Mobile.ViewModels.Chart.Drawings.DrawingModels.RiskReward;
+using Mobile.ViewModels.Chart.Drawings.DrawingModels.Text;
 using Mobile.ViewModels.Chart.Context;
 using Mobile.ViewModels.Chart.FullScreenChart.Sheet;
 using Mobile.ViewModels.Chart.Symbol;
@@ -158,7 +160,13 @@ namespace Mobile.Droid
               IContainer<IChartFramePeriodSheetViewModelFactory>,
               IContainer<IUIThreadChartHangingRequestsWarningsViewModel>,
               IContainer<ILightThemeScheme2ChartColorProvider>,
-              IContainer<IChartSettingsMediator>
+              IContainer<IChartSettingsMediator>,
+              IContainer<IRiskRewardRenderingModelFactory>,
+              IContainer<IRiskRewardCreateRenderingModelService>,
+              IContainer<IRiskRewardGetStepsForValidSizeService>,
+              IContainer<IRiskRewardCoordinatesValidationService>,
+              IContainer<IGetRiskRewardCoordinatesService>,
+              IContainer<ITextRenderingModelFactory>
         {
             [Instance] private readonly ApplicationSettings _settings;
             [Instance] private readonly IAnalyticService _analyticService;

@@ -1,5 +1,8 @@
 using Mobile.ViewModels.Chart;
 using Mobile.ViewModels.Chart.Colors.Schemes;
+using Mobile.ViewModels.Chart.Drawings.DrawingModels.RiskReward;
+using Mobile.ViewModels.Chart.Drawings.DrawingModels.Text;
+using Mobile.ViewModels.Chart.Panels.Drawings;
 using Mobile.ViewModels.Chart.FullScreenChart.Alerts;
 using Mobile.ViewModels.Chart.FullScreenChart.Sheet;
 using Mobile.ViewModels.Chart.Settings.Period;
@@ -34,6 +37,15 @@ namespace Mobile.ViewModels
     [Register(typeof(MainThreadChartHangingRequestsWarningsViewModel), Scope.InstancePerDependency, typeof(IMainThreadChartHangingRequestsWarningsViewModel))]
     [Register(typeof(UIThreadChartHangingRequestsWarningsViewModel), Scope.SingleInstance, typeof(IUIThreadChartHangingRequestsWarningsViewModel))]
     [Register(typeof(LightThemeScheme2ChartColorProvider), Scope.SingleInstance, typeof(ILightThemeScheme2ChartColorProvider))]
+    [Register(typeof(FullRectangleCoordinatesFactory), Scope.SingleInstance, typeof(IFullRectangleCoordinatesFactory))]
+    [Register(typeof(RiskRewardRenderingModelFactory), Scope.SingleInstance, typeof(IRiskRewardRenderingModelFactory))]
+    [Register(typeof(RiskRewardCreateRenderingModelService), Scope.SingleInstance, typeof(IRiskRewardCreateRenderingModelService))]
+    [Register(typeof(RiskRewardGetStepsForValidSizeService), Scope.SingleInstance, typeof(IRiskRewardGetStepsForValidSizeService))]
+    [Register(typeof(RiskRewardCoordinatesValidationService), Scope.SingleInstance, typeof(IRiskRewardCoordinatesValidationService))]
+    [Register(typeof(GetRiskRewardCoordinatesService), Scope.SingleInstance, typeof(IGetRiskRewardCoordinatesService))]
+    [Register(typeof(TextRenderingModelFactory), Scope.SingleInstance, typeof(ITextRenderingModelFactory))]
+    [Register(typeof(LineParametersFactory), Scope.SingleInstance, typeof(ILineParametersFactory))]
+    [Register(typeof(TextParametersFactory), Scope.SingleInstance, typeof(ITextParametersFactory))]
     public sealed class GeneratedAssemblyModule
     {
     }

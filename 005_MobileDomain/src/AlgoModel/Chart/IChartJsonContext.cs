@@ -5,4 +5,10 @@ namespace Mobile.AlgoModel.Chart;
 /// </summary>
 public interface IChartJsonContext
 {
+    /// <summary>
+    /// The dates the chart is locked to; null when it follows the scroll.
+    /// </summary>
+    ChartDateRange? ChartDateRange { get; set; }
 }
+
+public sealed record ChartDateRange(DateTime From, DateTime To);

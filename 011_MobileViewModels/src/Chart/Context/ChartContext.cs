@@ -1,10 +1,11 @@
 using Mobile.AlgoModel.Chart;
-using Mobile.Domain.Chart;
+using Mobile.ViewModels.Chart.Animations;
+using Mobile.ViewModels.Chart.Context.ViewPort;
 
 namespace Mobile.ViewModels.Chart.Context;
 
 /// <summary>
-/// The state of one chart.
+/// The state of one chart. It opens on the bars from the start of the day, one minute each.
 /// </summary>
 public sealed class ChartContext : IChartContext, IThreadSafeChartContext
 {
@@ -18,4 +19,14 @@ public sealed class ChartContext : IChartContext, IThreadSafeChartContext
     public IValueContext<object> SelectedSheetContext { get; } = new ValueContext<object>(null);
 
     public IValueContext<ChartPlotType> ChartPlotTypeContext { get; } = new ValueContext<ChartPlotType>(ChartPlotType.Candlestick);
+
+    public IViewPort ViewPort { get; } = new ViewPort.ViewPort(0, DateTime.UtcNow.Date);
+
+    public ZoomParameters ZoomParameters { get; set; } = new(10, TimeSpan.FromMinutes(1));
+
+    public FlingEffect FlingEffect { get; } = new();
+
+    public ScrollState ScrollState { get; } = new();
+
+    public IChartJsonContext ChartJsonContext { get; } = new ChartJsonContext();
 }

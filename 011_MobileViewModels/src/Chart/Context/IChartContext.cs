@@ -1,3 +1,7 @@
+using Mobile.AlgoModel.Chart;
+using Mobile.ViewModels.Chart.Animations;
+using Mobile.ViewModels.Chart.Context.ViewPort;
+
 namespace Mobile.ViewModels.Chart.Context;
 
 public interface IChartContext
@@ -6,4 +10,10 @@ public interface IChartContext
     /// The chart's main symbol.
     /// </summary>
     IChartSymbolWrapper SymbolWrapper { get; }
+
+    IViewPort ViewPort { get; }
+    ZoomParameters ZoomParameters { get; }
+    FlingEffect FlingEffect { get; }
+    ScrollState ScrollState { get; }
+    IChartJsonContext ChartJsonContext { get; }
 }

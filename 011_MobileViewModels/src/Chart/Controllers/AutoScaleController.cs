@@ -5,7 +5,6 @@ using Mobile.ViewModels.Chart.Context;
 using Mobile.ViewModels.Chart.Context.ViewPort;
 using Mobile.ViewModels.Chart.Extensions;
 using Mobile.ViewModels.Chart.Panels;
-using Mobile.ViewModels.Extensions;
 using Core.Tools.Performance;
 
 namespace Mobile.ViewModels.Chart.Controllers

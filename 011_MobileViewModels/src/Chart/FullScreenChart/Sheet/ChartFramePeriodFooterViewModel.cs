@@ -7,7 +7,7 @@ namespace Mobile.ViewModels.Chart.FullScreenChart.Sheet
 	using Chart.Settings.Period;
 	using Commands.Navigation;
 	using Core.Tools.Application.Instrumentation.Log;
-	using Services.Navigation;
+	using Mobile.ViewModels.Services.Navigation;
 
 	/// <summary>
 	/// The trailing button of the period sheet; clicking it opens the full period picker and closes

@@ -5,7 +5,7 @@ namespace Mobile.ViewModels.Chart.FullScreenChart.Sheet
 	using Chart.Settings.Period;
 	using Commands.Navigation;
 	using Core.Container;
-	using Services.Navigation;
+	using Mobile.ViewModels.Services.Navigation;
 
 	/// <summary>
 	/// A new factory per resolve; it only passes its shared services along with the per-chart

@@ -1,0 +1,8 @@
+namespace Mobile.Domain.Drawings.RiskReward;
+
+public enum RiskRewardMovingLineType
+{
+    TopLineMoving,
+    MiddleLineMoving,
+    BottomLineMoving
+}

@@ -1,0 +1,7 @@
+namespace Mobile.Domain.Protection;
+
+public enum ProtectionType
+{
+    StopLoss,
+    TakeProfit
+}

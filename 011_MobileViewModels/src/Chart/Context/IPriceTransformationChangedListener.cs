@@ -1,0 +1,6 @@
+namespace Mobile.ViewModels.Chart.Context;
+
+public interface IPriceTransformationChangedListener
+{
+    void OnYTransformationChanged();
+}

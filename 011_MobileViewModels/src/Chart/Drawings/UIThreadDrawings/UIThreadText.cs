@@ -1,0 +1,3 @@
+namespace Mobile.ViewModels.Chart.Drawings.UIThreadDrawings;
+
+public sealed record UIThreadText(string DrawingId, DrawingStyle Style, string Text) : IUIThreadText;
