@@ -43,6 +43,22 @@ public sealed class SeedUser
     /// The server refuses this user's confirmations.
     /// </summary>
     public bool RefusesConfirmation { get; set; }
+
+    public List<SeedAccount> Accounts { get; set; } = new();
+}
+
+/// <summary>
+/// A trading account of a seed user with its pending orders.
+/// </summary>
+public sealed class SeedAccount
+{
+    public long TraderLogin { get; set; }
+    public string PlantId { get; set; }
+    public string Environment { get; set; }
+    public string BrokerName { get; set; }
+    public long? ParentAccountId { get; set; }
+    public string Token { get; set; }
+    public List<Core.Protobuf.Server.ProtoOrder> Orders { get; set; } = new();
 }
 
 /// <summary>

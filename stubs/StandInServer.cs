@@ -50,6 +50,16 @@ public sealed class StandInServer : IDisposable
     public IconHttpServer Icons { get; }
 
     /// <summary>
+    /// The order amendments received, in order.
+    /// </summary>
+    public ConcurrentQueue<ProtoAmendOrderReq> AmendRequests { get; } = new();
+
+    /// <summary>
+    /// The symbols whose market depth was asked for, in order.
+    /// </summary>
+    public ConcurrentQueue<long> MarketDepthRequests { get; } = new();
+
+    /// <summary>
     /// The server reached by IP address, as the settings give it.
     /// </summary>
     public ConnectionEndPoint EndPoint(ServerKind kind)
@@ -240,6 +250,58 @@ public sealed class StandInServer : IDisposable
                 session.User.PendingAgreements.Remove(confirmation.AgreementType);
                 return new ProtoSLConfirmAgreementRes();
 
+            case ProtoSLTraderAccountListReq when session.User != null:
+                var accounts = new ProtoSLTraderAccountListRes();
+                accounts.Accounts.AddRange(session.User.Accounts.Select(account => new ProtoSLTraderAccount
+                {
+                    TraderLogin = account.TraderLogin,
+                    PlantId = account.PlantId,
+                    Environment = account.Environment,
+                    BrokerName = account.BrokerName,
+                    ParentAccountId = account.ParentAccountId,
+                    Token = account.Token
+                }));
+                return accounts;
+
+            case ProtoTraderAuthReq authorization:
+                session.Account = _seed.Users.SelectMany(user => user.Accounts)
+                    .FirstOrDefault(account => account.TraderLogin == authorization.TraderLogin && account.Token == authorization.Token);
+                return session.Account == null
+                    ? new Core.Protobuf.Server.Common.ProtoTraderAuthTokenErrorRes { ErrorCode = ProtoResultCode.RetTicketExpired }
+                    : new ProtoTraderAuthRes();
+
+            case ProtoOrderListReq when session.Account != null:
+                var orders = new ProtoOrderListRes();
+                orders.Orders.AddRange(session.Account.Orders);
+                return orders;
+
+            case ProtoAmendOrderReq amendment when session.Account != null:
+                AmendRequests.Enqueue(amendment);
+                var order = session.Account.Orders.FirstOrDefault(pending => pending.OrderId == amendment.OrderId);
+
+                if (order == null)
+                {
+                    return Error("RET_INVALID_DATA");
+                }
+
+                order.EntryPrice = amendment.Price;
+                order.StopTriggerMethod = amendment.StopTriggerMethod;
+                order.Volume = amendment.Volume;
+                order.ExpirationTimestamp = amendment.ExpirationTimestamp;
+                order.RelativeStopLoss = amendment.RelativeStopLoss;
+                order.StopLoss = amendment.RelativeStopLoss.HasValue ? order.StopLoss : null;
+                order.StopLossTriggerMethod = amendment.StopLossTriggerMethod;
+                order.TrailingStopLoss = amendment.TrailingStopLoss;
+                order.GuaranteedStopLoss = amendment.GuaranteedStopLoss;
+                order.RelativeTakeProfit = amendment.RelativeTakeProfit;
+                order.SlippageInPips = amendment.SlippageInPips;
+                session.Send(new ProtoExecutionEvent { Order = order }, null);
+                return new ProtoAmendOrderRes();
+
+            case ProtoMarketDepthReq depth:
+                MarketDepthRequests.Enqueue(depth.SymbolId);
+                return new ProtoMarketDepthRes { SymbolId = depth.SymbolId };
+
             case ProtoSymbolsListReq:
                 var symbols = new ProtoSymbolsListRes();
                 symbols.Symbols.AddRange(_seed.Symbols.Select(symbol => new ProtoLightSymbol
@@ -288,6 +350,7 @@ public sealed class StandInServer : IDisposable
         public ServerKind Kind { get; }
         public SslStream Stream { get; }
         public SeedUser User { get; set; }
+        public SeedAccount Account { get; set; }
         public bool IsClosed { get; private set; }
 
         public async Task<byte[]> ReadFrameAsync(CancellationToken cancellationToken)

@@ -2,7 +2,7 @@ using StrongInject;
 
 namespace Mobile.Domain
 {
-    [Register(typeof(Promises.PromiseFactory), Scope.SingleInstance, typeof(Promises.IPromiseFactory))]
+    [Register(typeof(Async.PromiseFactory), Scope.SingleInstance, typeof(Async.IPromiseFactory))]
     [Register(typeof(Repositories.Collections.RepositoryItemsCollectionFactory), Scope.SingleInstance, typeof(Repositories.Collections.IRepositoryItemsCollectionFactory))]
     [Register(typeof(Repositories.Collections.Filtering.FilteredRepositoryItemsCollectionFactory), Scope.SingleInstance, typeof(Repositories.Collections.Filtering.IFilteredRepositoryItemsCollectionFactory))]
     [Register(typeof(Persistence.MobileDomainMapModule), Scope.SingleInstance, typeof(Core.Mapper.Configuration.MapModule))]
@@ -20,6 +20,9 @@ namespace Mobile.Domain
     [Register(typeof(Chart.Settings.ChartSettingsMediator), Scope.SingleInstance, typeof(Chart.Settings.IChartSettingsMediator))]
     [Register(typeof(Repositories.Collections.Joint.JointRepositoryItemsCollectionFactory), Scope.SingleInstance, typeof(Repositories.Collections.Joint.IJointRepositoryItemsCollectionFactory))]
     [Register(typeof(Repositories.Collections.Sorting.ViewModelCollectionFactory), Scope.SingleInstance, typeof(Repositories.Collections.Sorting.IViewModelCollectionFactory))]
+    [Register(typeof(Symbols.Quotes.SpotQuoteSubscriptionPromiseManager), Scope.SingleInstance, typeof(Symbols.Quotes.ISpotQuoteSubscriptionPromiseManager))]
+    [Register(typeof(Symbols.MarketDepth.RefreshMarketDepthLoop), Scope.InstancePerDependency, typeof(Symbols.MarketDepth.IRefreshMarketDepthLoop))]
+    [Register(typeof(Symbols.MarketDepth.Cached.MarkedDepthScheduledRefreshService), Scope.InstancePerDependency, typeof(Symbols.MarketDepth.Cached.IMarkedDepthScheduledRefreshService))]
     public sealed class GeneratedAssemblyModule
     {
     }

@@ -11,7 +11,14 @@ using Mobile.Domain.CId.Authentication;
 using Mobile.Domain.Connection;
 using Mobile.Domain.Persistence;
 using Mobile.Domain.Plugin;
+using Mobile.Domain.Account;
+using Mobile.Domain.Repositories.Account;
 using Mobile.Domain.Symbols;
+using Mobile.Domain.Symbols.MarketDepth.Cached;
+using Mobile.Domain.Symbols.Quotes;
+using Mobile.Domain.Trading.Orders;
+using Mobile.ViewModels.Chart.Trades.PendingOrders;
+using Mobile.ViewModels.Chart.Trades.Positions.Protection;
 using Mobile.Domain.TrendBars;
 using Mobile.Domain.Chart;
 using Mobile.Domain.Chart.Settings;
@@ -77,7 +84,13 @@ namespace Mobile.Droid
             _isStarted = true;
             TestTools.AreEnabled = Get<IBuildConfiguration>().ShowTestTools;
             Get<IPersistenceService>().Load();
-            await _mainThreadDispatcher.ExecuteAsync(() => Get<ISymbolRepository>(), nameof(ISymbolRepository));
+            await _mainThreadDispatcher.ExecuteAsync(() =>
+            {
+                Get<ISymbolRepository>();
+                Get<IAccountsFromAllBrokersRepository>();
+                Get<ICurrentTraderAccountProvider>();
+                Get<IOrderRepository>();
+            }, nameof(Start));
             await _uiThreadDispatcher.ExecuteAsync(() =>
             {
                 Get<IPluginRepository>();
@@ -166,7 +179,15 @@ namespace Mobile.Droid
               IContainer<IRiskRewardGetStepsForValidSizeService>,
               IContainer<IRiskRewardCoordinatesValidationService>,
               IContainer<IGetRiskRewardCoordinatesService>,
-              IContainer<ITextRenderingModelFactory>
+              IContainer<ITextRenderingModelFactory>,
+              IContainer<IAccountsFromAllBrokersRepository>,
+              IContainer<ICurrentTraderAccountProvider>,
+              IContainer<IOrderRepository>,
+              IContainer<Func<IOrder, IPanelContext, PendingOrderEntryPriceViewModel>>,
+              IContainer<IProtectionAdditionDetector>,
+              IContainer<ISpotQuoteSubscriptionPromiseManager>,
+              IContainer<IMarkedDepthScheduledRefreshService>,
+              IContainer<Core.Tools.Timers.PowerConsumingTimer.IPowerConsumingMainThreadTimerFactory>
         {
             [Instance] private readonly ApplicationSettings _settings;
             [Instance] private readonly IAnalyticService _analyticService;

@@ -11,6 +11,10 @@ namespace Mobile.Infrastructure
     [Register(typeof(Plugin.PluginIconRepository), Scope.SingleInstance, typeof(Domain.Plugin.IPluginIconRepository))]
     [Register(typeof(AgreementConfirmation.AgreementConfirmationRepository), Scope.SingleInstance, typeof(Domain.AgreementConfirmation.IAgreementConfirmationRepository))]
     [Register(typeof(Chart.TrendbarRepository), Scope.SingleInstance, typeof(Domain.Chart.IHangingTrendbarRequestsInfoProvider), typeof(Domain.TrendBars.ITrendbarRepository))]
+    [Register(typeof(Account.AccountsFromAllBrokersRepository), Scope.SingleInstance, typeof(Domain.Repositories.Account.IAccountsFromAllBrokersRepository))]
+    [Register(typeof(Account.CurrentTraderAccountProvider), Scope.SingleInstance, typeof(Domain.Account.ICurrentTraderAccountProvider))]
+    [Register(typeof(Trading.OrderRepository), Scope.SingleInstance, typeof(Domain.Trading.Orders.IOrderRepository))]
+    [Register(typeof(Trading.TradingCommandService), Scope.SingleInstance, typeof(Domain.Trading.ITradingCommandService))]
     public sealed class GeneratedAssemblyModule
     {
     }

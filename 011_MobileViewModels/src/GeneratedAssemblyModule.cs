@@ -7,6 +7,10 @@ using Mobile.ViewModels.Chart.FullScreenChart.Alerts;
 using Mobile.ViewModels.Chart.FullScreenChart.Sheet;
 using Mobile.ViewModels.Chart.Settings.Period;
 using Mobile.ViewModels.Chart.Symbol;
+using Mobile.ViewModels.Chart.Trades.PendingOrders;
+using Mobile.ViewModels.Chart.Trades.Positions.EntryPrice;
+using Mobile.ViewModels.Chart.Trades.Positions.Protection;
+using Mobile.ViewModels.Orders.Factories;
 using Mobile.ViewModels.Chart.Warnings;
 using Mobile.ViewModels.Controls.AddPlugin;
 using Mobile.ViewModels.Controls.AddPlugin.BottomSheet;
@@ -46,6 +50,11 @@ namespace Mobile.ViewModels
     [Register(typeof(TextRenderingModelFactory), Scope.SingleInstance, typeof(ITextRenderingModelFactory))]
     [Register(typeof(LineParametersFactory), Scope.SingleInstance, typeof(ILineParametersFactory))]
     [Register(typeof(TextParametersFactory), Scope.SingleInstance, typeof(ITextParametersFactory))]
+    [Register(typeof(OrderCommandFactory), Scope.SingleInstance, typeof(IOrderCommandFactory))]
+    [Register(typeof(EntryPriceValidatableValueSource), Scope.SingleInstance, typeof(IEntryPriceValidatableValueSource))]
+    [Register(typeof(PendingOrderDetailsViewModel), Scope.InstancePerDependency, typeof(IPendingOrderDetailsViewModel))]
+    [Register(typeof(PendingOrderEntryPriceViewModel), Scope.InstancePerDependency)]
+    [Register(typeof(ProtectionAdditionDetector), Scope.SingleInstance, typeof(IProtectionAdditionDetector))]
     public sealed class GeneratedAssemblyModule
     {
     }

@@ -6,8 +6,9 @@ namespace Mobile.Domain.Application.Ready;
 
 /// <summary>
 /// Ready when every wrapped provider is; raises its events when that combined state changes.
+/// Dispose stops following the providers.
 /// </summary>
-public class ReadyStatusWrapper : IReadyStatusProviderExtended
+public class ReadyStatusWrapper : IReadyStatusProviderExtended, IDisposable
 {
     private readonly IReadyStatusProvider[] _providers;
 
@@ -29,6 +30,21 @@ public class ReadyStatusWrapper : IReadyStatusProviderExtended
 
     private bool AllReady => _providers.All(provider => provider.IsReady);
 
+    public virtual void Dispose()
+    {
+        foreach (var provider in _providers)
+        {
+            provider.IsReadyChanged -= OnProviderIsReadyChanged;
+        }
+    }
+
+    /// <summary>
+    /// Runs when the combined state has changed, before IsReadyChanged is raised.
+    /// </summary>
+    protected virtual void OnBeforeIsReadyChangedRaised()
+    {
+    }
+
     private void OnProviderIsReadyChanged()
     {
         var isReady = AllReady;
@@ -39,6 +55,7 @@ public class ReadyStatusWrapper : IReadyStatusProviderExtended
         }
 
         IsReady = isReady;
+        OnBeforeIsReadyChangedRaised();
         IsReadyChanged.Raise();
 
         if (isReady)

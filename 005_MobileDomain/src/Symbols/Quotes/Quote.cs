@@ -1,3 +1,3 @@
 namespace Mobile.Domain.Symbols.Quotes;
 
-public readonly record struct Quote(decimal Price);
+public readonly record struct Quote(decimal Value);

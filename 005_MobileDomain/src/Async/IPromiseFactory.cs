@@ -1,6 +1,8 @@
 using System.Threading;
 
-namespace Mobile.Domain.Promises;
+using Mobile.Domain.Promises;
+
+namespace Mobile.Domain.Async;
 
 public interface IPromiseFactory
 {

@@ -1,7 +1,9 @@
 using System.Threading;
 using Core.Container;
 
-namespace Mobile.Domain.Promises;
+using Mobile.Domain.Promises;
+
+namespace Mobile.Domain.Async;
 
 [Export(InstanceKind.Single, typeof(IPromiseFactory))]
 public sealed class PromiseFactory : IPromiseFactory

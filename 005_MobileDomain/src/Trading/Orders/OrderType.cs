@@ -1,0 +1,7 @@
+namespace Mobile.Domain.Trading.Orders;
+
+public enum OrderType
+{
+    Limit,
+    Stop
+}

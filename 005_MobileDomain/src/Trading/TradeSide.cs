@@ -1,0 +1,7 @@
+namespace Mobile.Domain.Trading;
+
+public enum TradeSide
+{
+    Buy,
+    Sell
+}
