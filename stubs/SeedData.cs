@@ -13,6 +13,16 @@ public sealed class SeedData
     /// </summary>
     public List<SeedSymbol> Symbols { get; set; } = new();
 
+    /// <summary>
+    /// How far the trading server's clock is ahead of this machine's.
+    /// </summary>
+    public int ServerTimeOffsetMinutes { get; set; }
+
+    /// <summary>
+    /// The economic calendar, its times counted from the server's now.
+    /// </summary>
+    public List<SeedEconomicEvent> EconomicEvents { get; set; } = new();
+
     public static SeedData Load(string path)
     {
         return JsonSerializer.Deserialize<SeedData>(File.ReadAllText(path), new JsonSerializerOptions { Converters = { new JsonStringEnumConverter() } });
@@ -58,6 +68,8 @@ public sealed class SeedAccount
     public string BrokerName { get; set; }
     public long? ParentAccountId { get; set; }
     public string Token { get; set; }
+    public int AccessRights { get; set; }
+    public bool BrokerSuspended { get; set; }
     public List<Core.Protobuf.Server.ProtoOrder> Orders { get; set; } = new();
 }
 
@@ -95,4 +107,14 @@ public sealed class SeedSymbol
     public int PipPosition { get; set; }
     public double Bid { get; set; }
     public double Ask { get; set; }
+    public string BaseAsset { get; set; }
+    public string QuoteAsset { get; set; }
+}
+
+public sealed class SeedEconomicEvent
+{
+    public string Name { get; set; }
+    public string Asset { get; set; }
+    public int MinutesFromNow { get; set; }
+    public int Volatility { get; set; }
 }

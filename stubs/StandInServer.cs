@@ -79,6 +79,23 @@ public sealed class StandInServer : IDisposable
     }
 
     /// <summary>
+    /// The partner attributions received: nickname and link.
+    /// </summary>
+    public ConcurrentQueue<(string Nickname, string Link)> Attributions { get; } = new();
+
+    private DateTime ServerNow => DateTime.UtcNow.AddMinutes(_seed.ServerTimeOffsetMinutes);
+
+    /// <summary>
+    /// Sends the user's current account list as a change event.
+    /// </summary>
+    public void PushAccountList(SeedUser user)
+    {
+        var changed = new ProtoSLTraderAccountListChangedEvent();
+        changed.Accounts.AddRange(ToProto(user.Accounts));
+        Push(ServerKind.CId, changed);
+    }
+
+    /// <summary>
     /// Requests of that type are answered only when released.
     /// </summary>
     public void HoldBack<TRequest>()
@@ -252,16 +269,28 @@ public sealed class StandInServer : IDisposable
 
             case ProtoSLTraderAccountListReq when session.User != null:
                 var accounts = new ProtoSLTraderAccountListRes();
-                accounts.Accounts.AddRange(session.User.Accounts.Select(account => new ProtoSLTraderAccount
-                {
-                    TraderLogin = account.TraderLogin,
-                    PlantId = account.PlantId,
-                    Environment = account.Environment,
-                    BrokerName = account.BrokerName,
-                    ParentAccountId = account.ParentAccountId,
-                    Token = account.Token
-                }));
+                accounts.Accounts.AddRange(ToProto(session.User.Accounts));
                 return accounts;
+
+            case ProtoSLAttributeReq attribution:
+                Attributions.Enqueue((attribution.Nickname, attribution.Link));
+                return new ProtoSLAttributeRes();
+
+            case ProtoServerTimeReq:
+                return new ProtoServerTimeRes { Timestamp = new DateTimeOffset(ServerNow).ToUnixTimeMilliseconds() };
+
+            case ProtoEconomicCalendarReq calendar:
+                var news = new ProtoEconomicCalendarRes();
+                news.Events.AddRange(_seed.EconomicEvents
+                    .Where(seedEvent => seedEvent.Asset == calendar.BaseAsset || seedEvent.Asset == calendar.QuoteAsset)
+                    .Select(seedEvent => new ProtoEconomicEvent
+                    {
+                        Name = seedEvent.Name,
+                        Timestamp = new DateTimeOffset(ServerNow.AddMinutes(seedEvent.MinutesFromNow)).ToUnixTimeMilliseconds(),
+                        Volatility = seedEvent.Volatility
+                    })
+                    .Where(economicEvent => economicEvent.Timestamp >= calendar.FromTimestamp && economicEvent.Timestamp <= calendar.ToTimestamp));
+                return news;
 
             case ProtoTraderAuthReq authorization:
                 session.Account = _seed.Users.SelectMany(user => user.Accounts)
@@ -310,7 +339,9 @@ public sealed class StandInServer : IDisposable
                     SymbolName = symbol.Name,
                     Enabled = symbol.Enabled,
                     Digits = symbol.Digits,
-                    PipPosition = symbol.PipPosition
+                    PipPosition = symbol.PipPosition,
+                    BaseAsset = symbol.BaseAsset,
+                    QuoteAsset = symbol.QuoteAsset
                 }));
                 return symbols;
 
@@ -328,6 +359,21 @@ public sealed class StandInServer : IDisposable
             default:
                 return Error("INVALID_REQUEST");
         }
+    }
+
+    private static IEnumerable<ProtoSLTraderAccount> ToProto(IEnumerable<SeedAccount> accounts)
+    {
+        return accounts.Select(account => new ProtoSLTraderAccount
+        {
+            TraderLogin = account.TraderLogin,
+            PlantId = account.PlantId,
+            Environment = account.Environment,
+            BrokerName = account.BrokerName,
+            ParentAccountId = account.ParentAccountId,
+            Token = account.Token,
+            AccessRights = account.AccessRights,
+            BrokerSuspended = account.BrokerSuspended
+        });
     }
 
     private static ProtoErrorRes Error(string errorCode)

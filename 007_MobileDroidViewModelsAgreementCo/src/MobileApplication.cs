@@ -12,6 +12,14 @@ using Mobile.Domain.Connection;
 using Mobile.Domain.Persistence;
 using Mobile.Domain.Plugin;
 using Mobile.Domain.Account;
+using Mobile.Domain.Application.Ready;
+using Mobile.Domain.EconomicCalendar;
+using Mobile.Domain.Time;
+using Mobile.Infrastructure.Conversion;
+using Mobile.Infrastructure.Partner;
+using Mobile.Infrastructure.WebView;
+using Mobile.ViewModels.Notifications;
+using Mobile.ViewModels.Services.Advertising;
 using Mobile.Domain.Repositories.Account;
 using Mobile.Domain.Symbols;
 using Mobile.Domain.Symbols.MarketDepth.Cached;
@@ -90,6 +98,8 @@ namespace Mobile.Droid
                 Get<IAccountsFromAllBrokersRepository>();
                 Get<ICurrentTraderAccountProvider>();
                 Get<IOrderRepository>();
+                Get<ITimeService>();
+                Get<ICurrentAccountAccessRevokeMonitor>();
             }, nameof(Start));
             await _uiThreadDispatcher.ExecuteAsync(() =>
             {
@@ -187,7 +197,22 @@ namespace Mobile.Droid
               IContainer<IProtectionAdditionDetector>,
               IContainer<ISpotQuoteSubscriptionPromiseManager>,
               IContainer<IMarkedDepthScheduledRefreshService>,
-              IContainer<Core.Tools.Timers.PowerConsumingTimer.IPowerConsumingMainThreadTimerFactory>
+              IContainer<Core.Tools.Timers.PowerConsumingTimer.IPowerConsumingMainThreadTimerFactory>,
+              IContainer<ICurrentAccountAccessRevokeMonitor>,
+              IContainer<ISharingAccountsNotificationService>,
+              IContainer<IMobileNotificationAggregator>,
+              IContainer<IPopupNotificationService>,
+              IContainer<ITimeService>,
+              IContainer<IReadyMonitorProvider>,
+              IContainer<IMainNewsInfoProvider>,
+              IContainer<IMiriNexDeepLinkIBParametersDetector>,
+              IContainer<IUtmParametersStorage>,
+              IContainer<IBranchParametersListener>,
+              IContainer<IFirebaseDynamicLinkParametersListener>,
+              IContainer<IThirdPartyIBParametersStorage>,
+              IContainer<IWebViewMessageTypeParser>,
+              IContainer<ITradingAccountInfoRepository>,
+              IContainer<IServerCommunicator>
         {
             [Instance] private readonly ApplicationSettings _settings;
             [Instance] private readonly IAnalyticService _analyticService;

@@ -9,6 +9,7 @@ namespace Mobile.Infrastructure
         {
             Register<MiriNexIBParametersMemento>(() => new MiriNexIBParametersMementoMap());
             Register<ReferralParametersMemento>(() => new ReferralParametersMementoMap());
+            Register<UtmParametersMemento>(() => new UtmParametersMementoMap());
         }
     }
 }

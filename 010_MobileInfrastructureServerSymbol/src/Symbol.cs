@@ -9,18 +9,22 @@ namespace Mobile.Infrastructure.Server.Symbol
     /// </summary>
     public sealed class Symbol : ISymbol
     {
-        public Symbol(long id, string name, bool isEnabled, DigitsInfo digitsInfo)
+        public Symbol(long id, string name, bool isEnabled, DigitsInfo digitsInfo, IAsset baseAsset, IAsset quoteAsset)
         {
             Id = id;
             Name = name;
             IsEnabled = isEnabled;
             DigitsInfo = digitsInfo;
+            BaseAsset = baseAsset;
+            QuoteAsset = quoteAsset;
         }
 
         public long Id { get; }
         public string Name { get; }
         public bool IsEnabled { get; }
         public DigitsInfo DigitsInfo { get; }
+        public IAsset BaseAsset { get; }
+        public IAsset QuoteAsset { get; }
         public Quote? Ask { get; private set; }
         public Quote? Bid { get; private set; }
 

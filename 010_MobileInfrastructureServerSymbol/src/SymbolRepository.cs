@@ -84,7 +84,8 @@ namespace Mobile.Infrastructure.Server.Symbol
                 _requestedSymbolIds.Clear();
                 _subscribedSymbolIds.Clear();
                 _symbols.ReplaceWithNewItems(((ProtoSymbolsListRes)result.Response).Symbols.Select(symbol =>
-                    new Symbol(symbol.SymbolId, symbol.SymbolName, symbol.Enabled, new DigitsInfo(symbol.Digits, symbol.PipPosition))));
+                    new Symbol(symbol.SymbolId, symbol.SymbolName, symbol.Enabled, new DigitsInfo(symbol.Digits, symbol.PipPosition),
+                    new Asset(symbol.BaseAsset), new Asset(symbol.QuoteAsset))));
                 IsReady = true;
             });
         }

@@ -11,6 +11,9 @@ using Mobile.Domain.ChartFrames;
 using Mobile.Domain.TrendBars;
 using Mobile.ViewModels.Chart.FullScreenChart.Sheet;
 using Mobile.Infrastructure.Connection;
+using Mobile.Infrastructure.Conversion;
+using Mobile.Infrastructure.Partner;
+using Mobile.Infrastructure.WebView;
 using Mobile.ViewModels.Base;
 using Mobile.ViewModels.Controls.AddPlugin;
 using Mobile.ViewModels.Services.Navigation;
@@ -51,3 +54,10 @@ var period = new ChartFramePeriodContext(app.Get<IMainThreadDispatcher>(), new S
 await app.Get<IUIThreadDispatcher>().ExecuteAsync(() => Console.WriteLine("Period sheet: " + string.Join(", ",
     app.Get<IChartFramePeriodSheetViewModelFactory>().Create(app.Get<IThreadSafeChartContext>(), period, new ChartJsonContext())
         .Items.Select(item => item is IFavoriteChartFramePeriodViewModel favourite ? favourite.Title : "More..."))));
+
+// What the phone delivers: the deep link the app was opened by, the install's referral
+// parameters and a message a web view posted.
+app.Get<IMiriNexDeepLinkIBParametersDetector>().SaveIBParametersFromDeepLinkIfExist("https://app.example/open?u=partner1&utm_source=host");
+await app.Get<IUIThreadDispatcher>().ExecuteAsync(() => app.Get<IBranchParametersListener>()
+    .OnBranchParametersReceived(new Dictionary<string, object> { ["af_sub4"] = "12345", ["af_sub3"] = "plant-x" }));
+Console.WriteLine($"Web view message routed to: {app.Get<IWebViewMessageTypeParser>().Parse("{\"type\":\"Invite/friend\"}")}");

@@ -41,6 +41,13 @@ public sealed class AppRun : IDisposable
 
     public Task OnMain(Action action) => App.Get<IMainThreadDispatcher>().ExecuteAsync(action);
 
+    public async Task<T> OnMainAsync<T>(Func<T> func)
+    {
+        T result = default;
+        await OnMain(() => result = func());
+        return result;
+    }
+
     public async Task<T> OnUI<T>(Func<T> func)
     {
         T result = default;

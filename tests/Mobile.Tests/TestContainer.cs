@@ -40,7 +40,8 @@ public partial class TestContainer
       IContainer<CIdCommunicator>,
       IContainer<ServerCommunicator>,
       IContainer<CIdLoginService>,
-      IContainer<IPluginRepository>
+      IContainer<IPluginRepository>,
+      IContainer<Mobile.Domain.Partner.IMiriNexIBParametersStorage>
 {
     [Instance] private readonly IMainThreadDispatcher _mainThreadDispatcher;
     [Instance] private readonly IUIThreadDispatcher _uiThreadDispatcher;

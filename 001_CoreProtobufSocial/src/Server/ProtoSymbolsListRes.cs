@@ -27,4 +27,13 @@ public class ProtoLightSymbol
 
     [ProtoMember(5)]
     public int PipPosition { get; set; }
+
+    /// <summary>
+    /// The base and quote assets by the names the economic calendar knows them by.
+    /// </summary>
+    [ProtoMember(6)]
+    public string BaseAsset { get; set; }
+
+    [ProtoMember(7)]
+    public string QuoteAsset { get; set; }
 }

@@ -46,4 +46,17 @@ public class ProtoSLTraderAccount
     /// </summary>
     [ProtoMember(6)]
     public string Token { get; set; }
+
+    /// <summary>
+    /// The user's rights on the account: 0 owner, 1 view access, 2 management requested,
+    /// 3 management.
+    /// </summary>
+    [ProtoMember(7)]
+    public int AccessRights { get; set; }
+
+    /// <summary>
+    /// Whether the account's broker is suspended.
+    /// </summary>
+    [ProtoMember(8)]
+    public bool BrokerSuspended { get; set; }
 }

@@ -1,5 +1,5 @@
 using System;
-using Core.Tools.Timers;
+using Core.Tools.Timers.Timer;
 using Core.Tools.Timers.PowerConsumingTimer;
 
 namespace Mobile.Domain.Promises;

@@ -10,6 +10,9 @@ public interface ISymbol : ILightSymbol
 {
     DigitsInfo DigitsInfo { get; }
 
+    IAsset BaseAsset { get; }
+    IAsset QuoteAsset { get; }
+
     /// <summary>
     /// Null until the first quote.
     /// </summary>

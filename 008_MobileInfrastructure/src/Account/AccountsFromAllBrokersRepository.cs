@@ -76,7 +76,8 @@ namespace Mobile.Infrastructure.Account
         private void SetAccounts(List<ProtoSLTraderAccount> accounts, bool isReady = true)
         {
             AllLinkedAccounts = accounts.Select(account => new CIdTraderAccount(account.TraderLogin, account.PlantId,
-                account.Environment, account.BrokerName, account.ParentAccountId, account.Token)).ToArray();
+                account.Environment, account.BrokerName, account.ParentAccountId, account.Token,
+                (AccountAccessRights)account.AccessRights, account.BrokerSuspended)).ToArray();
             IsReady = isReady;
             AccountsChanged?.Invoke();
         }

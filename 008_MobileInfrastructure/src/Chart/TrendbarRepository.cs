@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Core.Container;
 using Core.Protobuf.Server;
-using Core.Tools.Timers;
+using Core.Tools.Timers.Timer;
 using Core.Tools.Timers.PowerConsumingTimer;
 using Mobile.Domain.Application.Configuration;
 using Mobile.Domain.Application.Ready;

@@ -7,7 +7,6 @@ using Core.Tools.Extensions;
 using Core.Tools.Threading.Asserts;
 using Core.Tools.Threading.Dispatcher;
 using JetBrains.Annotations;
-using Mobile.Infrastructure.Analytic.CustomInAppEvents;
 using Mobile.Infrastructure.Conversion;
 
 #nullable enable

@@ -23,8 +23,8 @@ namespace Mobile.Infrastructure.Trading
     /// there, it authorizes the account with its token and reads its orders, then follows the
     /// execution events. Created on the main thread.
     /// </summary>
-    [Export(InstanceKind.Single, typeof(IOrderRepository))]
-    public sealed class OrderRepository : ReadyStatusProviderBase, IOrderRepository, IDisposable
+    [Export(InstanceKind.Single, typeof(IOrderRepository), typeof(ITradingAccountInfoRepository))]
+    public sealed class OrderRepository : ReadyStatusProviderBase, IOrderRepository, ITradingAccountInfoRepository, IDisposable
     {
         private static readonly ILogger _logger = LoggerFactory.GetClassLogger(nameof(OrderRepository));
 

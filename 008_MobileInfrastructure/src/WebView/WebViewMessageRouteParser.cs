@@ -1,6 +1,5 @@
 using System.Text.Json;
 using System.Text.Json.Nodes;
-using Mobile.Domain.Application.Instrumentation;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;

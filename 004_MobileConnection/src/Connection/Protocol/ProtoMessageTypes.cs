@@ -50,6 +50,12 @@ namespace Mobile.Connection.Connection.Protocol
             Add<ProtoSLTraderAccountListReq>((uint)ProtoSocialPayloadType.PROTO_SL_TRADER_ACCOUNT_LIST_REQ);
             Add<ProtoSLTraderAccountListRes>((uint)ProtoSocialPayloadType.PROTO_SL_TRADER_ACCOUNT_LIST_RES);
             Add<ProtoSLTraderAccountListChangedEvent>((uint)ProtoSocialPayloadType.PROTO_SL_TRADER_ACCOUNT_LIST_CHANGED_EVENT);
+            Add<ProtoServerTimeReq>((uint)ProtoPayloadType.PROTO_SERVER_TIME_REQ);
+            Add<ProtoServerTimeRes>((uint)ProtoPayloadType.PROTO_SERVER_TIME_RES);
+            Add<ProtoEconomicCalendarReq>((uint)ProtoPayloadType.PROTO_ECONOMIC_CALENDAR_REQ);
+            Add<ProtoEconomicCalendarRes>((uint)ProtoPayloadType.PROTO_ECONOMIC_CALENDAR_RES);
+            Add<ProtoSLAttributeReq>((uint)ProtoSocialPayloadType.PROTO_SL_ATTRIBUTE_REQ);
+            Add<ProtoSLAttributeRes>((uint)ProtoSocialPayloadType.PROTO_SL_ATTRIBUTE_RES);
             Add<ProtoSLAgreementsReq>((uint)ProtoSocialPayloadType.PROTO_SL_AGREEMENTS_REQ);
             Add<ProtoSLAgreementsRes>((uint)ProtoSocialPayloadType.PROTO_SL_AGREEMENTS_RES);
             Add<ProtoSLConfirmAgreementReq>((uint)ProtoSocialPayloadType.PROTO_SL_CONFIRM_AGREEMENT_REQ);

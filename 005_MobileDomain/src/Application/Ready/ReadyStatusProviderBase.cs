@@ -23,12 +23,12 @@ public abstract class ReadyStatusProviderBase : IReadyStatusProviderExtended
         get => _isReady;
         protected set
         {
-            ThreadAssert.AlwaysThreadIs(_threadKind);
-
             if (_isReady == value)
             {
                 return;
             }
+
+            ThreadAssert.AlwaysThreadIs(_threadKind);
 
             _isReady = value;
             IsReadyChanged.Raise();

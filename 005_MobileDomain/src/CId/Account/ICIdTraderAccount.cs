@@ -19,4 +19,8 @@ public interface ICIdTraderAccount
     /// What the trading server authorizes the account with.
     /// </summary>
     string Token { get; }
+
+    AccountAccessRights AccessRights { get; }
+
+    bool IsBrokerSuspended { get; }
 }

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Core.Container;
-using Core.Tools.Timers;
+using Core.Tools.Timers.Timer;
 using Core.Tools.Timers.PowerConsumingTimer;
 
 namespace Mobile.Domain.Symbols.MarketDepth;

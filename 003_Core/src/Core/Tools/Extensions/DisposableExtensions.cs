@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Core.Tools.Extensions;
 
@@ -17,5 +18,13 @@ public static class DisposableExtensions
     public static void DisposeIfDisposable(this object value)
     {
         (value as IDisposable)?.Dispose();
+    }
+
+    public static void DisposeAll<T>(this IEnumerable<T> disposables) where T : IDisposable
+    {
+        foreach (var disposable in disposables.ToArray())
+        {
+            disposable.Dispose();
+        }
     }
 }

@@ -14,4 +14,9 @@ public static class StringExtensions
     {
         return !string.IsNullOrWhiteSpace(value);
     }
+
+    public static string Format(this string format, params object[] args)
+    {
+        return string.Format(format, args);
+    }
 }

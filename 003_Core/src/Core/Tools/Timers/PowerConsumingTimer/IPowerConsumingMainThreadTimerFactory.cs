@@ -1,3 +1,5 @@
+using Core.Tools.Timers.Timer;
+
 namespace Core.Tools.Timers.PowerConsumingTimer;
 
 public interface IPowerConsumingMainThreadTimerFactory

@@ -1,8 +1,8 @@
 using System;
-using System.Threading;
 using Core.Container;
 using Core.Tools.Extensions;
 using Core.Tools.Threading.Dispatcher;
+using Core.Tools.Timers.Timer;
 
 namespace Core.Tools.Timers.PowerConsumingTimer;
 
@@ -24,13 +24,13 @@ public sealed class PowerConsumingMainThreadTimerFactory : IPowerConsumingMainTh
     private sealed class PowerConsumingMainThreadTimer : IPowerConsumingMainThreadTimer
     {
         private readonly IMainThreadDispatcher _mainThreadDispatcher;
-        private readonly Timer _timer;
+        private readonly global::System.Threading.Timer _timer;
         private volatile bool _disposed;
 
         public PowerConsumingMainThreadTimer(IMainThreadDispatcher mainThreadDispatcher)
         {
             _mainThreadDispatcher = mainThreadDispatcher;
-            _timer = new Timer(_ => _mainThreadDispatcher.ExecuteAsync(RaiseTick, nameof(PowerConsumingMainThreadTimer)));
+            _timer = new global::System.Threading.Timer(_ => _mainThreadDispatcher.ExecuteAsync(RaiseTick, nameof(PowerConsumingMainThreadTimer)));
         }
 
         public TimeSpan Interval { get; set; }

@@ -1,4 +1,4 @@
-namespace Core.Tools.Timers;
+namespace Core.Tools.Timers.Timer;
 
 public enum ScheduleMode
 {

@@ -1,0 +1,9 @@
+namespace Mobile.Domain.Account;
+
+public enum AccountSharingStatus
+{
+    NotShared,
+    GrantedAccess,
+    RequestedManagement,
+    GrantedManagement
+}

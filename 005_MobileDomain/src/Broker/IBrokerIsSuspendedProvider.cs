@@ -1,0 +1,6 @@
+namespace Mobile.Domain.Broker;
+
+public interface IBrokerIsSuspendedProvider
+{
+    bool IsSuspended(string brokerName);
+}

@@ -1,0 +1,5 @@
+using System;
+
+namespace Mobile.Domain.EconomicCalendar.TimeFilter;
+
+public sealed record DateTimeInterval(DateTime StartUtc, DateTime EndUtc);

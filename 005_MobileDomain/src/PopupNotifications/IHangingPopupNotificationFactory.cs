@@ -1,0 +1,6 @@
+namespace Mobile.Domain.PopupNotifications;
+
+public interface IHangingPopupNotificationFactory
+{
+    IHangingPopupNotification CreateInformation(string title, string description);
+}

@@ -1,0 +1,7 @@
+using Mobile.Domain.Application.Ready;
+
+namespace Mobile.Domain.Time;
+
+public interface IServerDateTimeRepository : IReadyStatusProvider
+{
+}
