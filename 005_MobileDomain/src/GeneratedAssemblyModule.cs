@@ -23,6 +23,7 @@ namespace Mobile.Domain
     [Register(typeof(Symbols.Quotes.SpotQuoteSubscriptionPromiseManager), Scope.SingleInstance, typeof(Symbols.Quotes.ISpotQuoteSubscriptionPromiseManager))]
     [Register(typeof(Symbols.MarketDepth.RefreshMarketDepthLoop), Scope.InstancePerDependency, typeof(Symbols.MarketDepth.IRefreshMarketDepthLoop))]
     [Register(typeof(Symbols.MarketDepth.Cached.MarkedDepthScheduledRefreshService), Scope.InstancePerDependency, typeof(Symbols.MarketDepth.Cached.IMarkedDepthScheduledRefreshService))]
+    [Register(typeof(AlgoModel.Chart.ChartRepository), Scope.SingleInstance, typeof(AlgoModel.Chart.IChartRepository))]
     public sealed class GeneratedAssemblyModule
     {
     }

@@ -44,6 +44,9 @@ using Mobile.ViewModels.Controls.AddPlugin;
 using Mobile.ViewModels.Dialogs;
 using Mobile.ViewModels.Services.Browser;
 using Mobile.ViewModels.Services.Navigation;
+using Mobile.AlgoModel.Chart;
+using Mobile.Domain.Context;
+using Mobile.ViewModels.Apps.TradeApp.SymbolOverview.MainTab;
 using StrongInject;
 
 namespace Mobile.Droid
@@ -212,7 +215,9 @@ namespace Mobile.Droid
               IContainer<IThirdPartyIBParametersStorage>,
               IContainer<IWebViewMessageTypeParser>,
               IContainer<ITradingAccountInfoRepository>,
-              IContainer<IServerCommunicator>
+              IContainer<IServerCommunicator>,
+              IContainer<Func<ISymbolContext, long?, SymbolOverviewMainTabViewModel>>,
+              IContainer<IChartRepository>
         {
             [Instance] private readonly ApplicationSettings _settings;
             [Instance] private readonly IAnalyticService _analyticService;

@@ -15,6 +15,15 @@ using Mobile.ViewModels.Chart.Warnings;
 using Mobile.ViewModels.Controls.AddPlugin;
 using Mobile.ViewModels.Controls.AddPlugin.BottomSheet;
 using Mobile.ViewModels.Dialogs;
+using Mobile.ViewModels.Apps.TradeApp.Orders;
+using Mobile.ViewModels.Apps.TradeApp.Orders.CreateOrder.ParametersFactory;
+using Mobile.ViewModels.Apps.TradeApp.SymbolOverview;
+using Mobile.ViewModels.Apps.TradeApp.SymbolOverview.MainTab;
+using Mobile.ViewModels.Apps.TradeApp.SymbolOverview.MainTab.Cards;
+using Mobile.ViewModels.Apps.TradeApp.SymbolOverview.MainTab.Cards.Autochartists;
+using Mobile.ViewModels.Apps.TradeApp.SymbolOverview.MainTab.Cards.Details;
+using Mobile.ViewModels.Base.TabToolbarItems;
+using Mobile.ViewModels.Symbols.Info;
 using StrongInject;
 
 namespace Mobile.ViewModels
@@ -55,6 +64,22 @@ namespace Mobile.ViewModels
     [Register(typeof(PendingOrderDetailsViewModel), Scope.InstancePerDependency, typeof(IPendingOrderDetailsViewModel))]
     [Register(typeof(PendingOrderEntryPriceViewModel), Scope.InstancePerDependency)]
     [Register(typeof(ProtectionAdditionDetector), Scope.SingleInstance, typeof(IProtectionAdditionDetector))]
+    [Register(typeof(SymbolOverviewMainTabViewModel), Scope.InstancePerDependency)]
+    [Register(typeof(SymbolOverviewChartCardViewModel), Scope.InstancePerDependency, typeof(ISymbolOverviewChartCardViewModel))]
+    [Register(typeof(SymbolOverviewSentimentsCardViewModel), Scope.InstancePerDependency, typeof(ISymbolOverviewSentimentsCardViewModel))]
+    [Register(typeof(SymbolOverviewMarketDepthCardViewModel), Scope.InstancePerDependency, typeof(ISymbolOverviewMarketDepthCardViewModel))]
+    [Register(typeof(SymbolOverviewNewsCardViewModel), Scope.InstancePerDependency, typeof(ISymbolOverviewNewsCardViewModel))]
+    [Register(typeof(SymbolOverviewSymbolDescriptionCardViewModel), Scope.InstancePerDependency, typeof(ISymbolOverviewSymbolDescriptionCardViewModel))]
+    [Register(typeof(SymbolOverviewAutochartistsCardViewModel), Scope.InstancePerDependency, typeof(ISymbolOverviewAutochartistsCardViewModel))]
+    [Register(typeof(SymbolOverviewDetailsCardViewModel), Scope.InstancePerDependency, typeof(ISymbolOverviewDetailsCardViewModel))]
+    [Register(typeof(SymbolOverviewPriceAlertCardViewModel), Scope.InstancePerDependency, typeof(ISymbolOverviewPriceAlertCardViewModel))]
+    [Register(typeof(SymbolOverviewTradeStatisticsCardViewModelFactory), Scope.SingleInstance, typeof(ISymbolOverviewTradeStatisticsCardViewModelFactory))]
+    [Register(typeof(SymbolOverviewMarketHoursCardViewModelFactory), Scope.SingleInstance, typeof(ISymbolOverviewMarketHoursCardViewModelFactory))]
+    [Register(typeof(SymbolOverviewLeverageCardViewModelFactory), Scope.SingleInstance, typeof(ISymbolOverviewLeverageCardViewModelFactory))]
+    [Register(typeof(SymbolOverviewPluginsCardViewModelFactory), Scope.SingleInstance, typeof(ISymbolOverviewPluginsCardViewModelFactory))]
+    [Register(typeof(CreateOrderActionButtonViewModelFactory), Scope.SingleInstance, typeof(ICreateOrderActionButtonViewModelFactory))]
+    [Register(typeof(CreateMarketOrderParametersFromSymbolContextFactory), Scope.InstancePerDependency, typeof(ICreateMarketOrderParametersFromSymbolContextFactory))]
+    [Register(typeof(SymbolOverviewTabViewModelToolbarItemsProvider), Scope.InstancePerDependency, typeof(ISymbolOverviewTabViewModelToolbarItemsProvider))]
     public sealed class GeneratedAssemblyModule
     {
     }

@@ -9,6 +9,10 @@ using Core.Tools.Threading.Dispatcher;
 using Mobile.AlgoModel.Chart;
 using Mobile.Domain.ChartFrames;
 using Mobile.Domain.TrendBars;
+using Mobile.Domain.Context;
+using Mobile.Domain.Extensions;
+using Mobile.Domain.Symbols;
+using Mobile.ViewModels.Apps.TradeApp.SymbolOverview.MainTab;
 using Mobile.ViewModels.Chart.FullScreenChart.Sheet;
 using Mobile.Infrastructure.Connection;
 using Mobile.Infrastructure.Conversion;
@@ -54,6 +58,23 @@ var period = new ChartFramePeriodContext(app.Get<IMainThreadDispatcher>(), new S
 await app.Get<IUIThreadDispatcher>().ExecuteAsync(() => Console.WriteLine("Period sheet: " + string.Join(", ",
     app.Get<IChartFramePeriodSheetViewModelFactory>().Create(app.Get<IThreadSafeChartContext>(), period, new ChartJsonContext())
         .Items.Select(item => item is IFavoriteChartFramePeriodViewModel favourite ? favourite.Title : "More..."))));
+
+// The symbol overview's main tab for EURUSD, whose cards are built once the charts are ready.
+await app.Get<ISymbolRepository>().ReadyAsync();
+ISymbol eurusd = null;
+SymbolOverviewMainTabViewModel overview = null;
+await app.Get<IMainThreadDispatcher>().ExecuteAsync(() => eurusd = app.Get<ISymbolRepository>().GetSymbolModelByName("EURUSD").Result.SymbolModel);
+await app.Get<IUIThreadDispatcher>().ExecuteAsync(() =>
+{
+    overview = app.Get<Func<ISymbolContext, long?, SymbolOverviewMainTabViewModel>>()(new SymbolContext(eurusd), null);
+    overview.OnActivated();
+});
+while (overview.SymbolOverviewPluginsCardViewModel == null)
+{
+    await Task.Delay(20);
+}
+
+Console.WriteLine($"Symbol overview: {overview.Title} of {overview.SymbolOverviewDetailsCardViewModel.SymbolContext.Symbol.Name}, cards built");
 
 // What the phone delivers: the deep link the app was opened by, the install's referral
 // parameters and a message a web view posted.

@@ -1,0 +1,8 @@
+namespace Mobile.ViewModels.Controls.ActionButton;
+
+/// <summary>
+/// The floating button of a screen's main action.
+/// </summary>
+public interface IActionButtonViewModel : IViewModel
+{
+}
