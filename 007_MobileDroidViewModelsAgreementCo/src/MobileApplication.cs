@@ -2,6 +2,7 @@ using System;
 using System.Threading.Tasks;
 using Core.Tools.Application.Instrumentation;
 using Core.Tools.Application.Instrumentation.Log;
+using Core.Tools.Application.Instrumentation.Performance.Trackers;
 using Core.Tools.Threading;
 using Core.Tools.Threading.Dispatcher;
 using Mobile.Domain.AgreementConfirmation;
@@ -217,7 +218,9 @@ namespace Mobile.Droid
               IContainer<ITradingAccountInfoRepository>,
               IContainer<IServerCommunicator>,
               IContainer<Func<ISymbolContext, long?, SymbolOverviewMainTabViewModel>>,
-              IContainer<IChartRepository>
+              IContainer<IChartRepository>,
+              IContainer<IServerConnectionTimeMeasurementTracker>,
+              IContainer<IServerAuthTimeMeasurementTracker>
         {
             [Instance] private readonly ApplicationSettings _settings;
             [Instance] private readonly IAnalyticService _analyticService;

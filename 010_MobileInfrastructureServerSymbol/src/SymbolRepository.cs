@@ -5,6 +5,7 @@ namespace Mobile.Infrastructure.Server.Symbol
     using System.Linq;
     using Core.Container;
     using Core.Protobuf.Server;
+    using Core.Tools.Application.Instrumentation.Performance.Trackers;
     using Core.Tools.Threading;
     using Mobile.Domain.Application.Ready;
     using Mobile.Domain.Connection;
@@ -29,13 +30,16 @@ namespace Mobile.Infrastructure.Server.Symbol
         private readonly HashSet<long> _subscribedSymbolIds = new();
         private readonly Lazy<ISpotQuoteSubscriptionPromiseManager> _spotQuoteSubscriptionPromiseManager;
         private readonly IDisposable _spotSubscription;
+        private readonly IServerAuthTimeMeasurementTracker _authTimeMeasurementTracker;
 
         public SymbolRepository(IServerCommunicator serverCommunicator,
-            Lazy<ISpotQuoteSubscriptionPromiseManager> spotQuoteSubscriptionPromiseManager)
+            Lazy<ISpotQuoteSubscriptionPromiseManager> spotQuoteSubscriptionPromiseManager,
+            IServerAuthTimeMeasurementTracker authTimeMeasurementTracker)
             : base(ThreadKind.Main)
         {
             _serverCommunicator = serverCommunicator;
             _spotQuoteSubscriptionPromiseManager = spotQuoteSubscriptionPromiseManager;
+            _authTimeMeasurementTracker = authTimeMeasurementTracker;
             _spotSubscription = _serverCommunicator.RegisterCallback<ProtoSpotEvent>(OnSpotEvent);
             _serverCommunicator.IsReadyChanged += OnServerIsReadyChanged;
             OnServerIsReadyChanged();
@@ -92,6 +96,7 @@ namespace Mobile.Infrastructure.Server.Symbol
 
         private void OnSpotEvent(ProtoSpotEvent spotEvent, string cmdId)
         {
+            _authTimeMeasurementTracker.MarkQuoteReceived();
             (_symbols.FirstOrDefault(symbol => symbol.Id == spotEvent.SymbolId) as Symbol)?.UpdateQuotes(spotEvent.Bid, spotEvent.Ask);
         }
     }

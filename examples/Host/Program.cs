@@ -5,6 +5,7 @@ using Mobile.Domain.Application.Configuration;
 using Mobile.Domain.CId.Authentication;
 using Mobile.Domain.Connection;
 using Mobile.Droid;
+using Core.Tools.Application.Instrumentation.Performance.Trackers;
 using Core.Tools.Threading.Dispatcher;
 using Mobile.AlgoModel.Chart;
 using Mobile.Domain.ChartFrames;
@@ -34,6 +35,8 @@ using var app = new MobileApplication(new ApplicationSettings
     TradingEndPoint = server.EndPoint(ServerKind.Trading)
 }, new RecordingAnalyticService(), new RecordingBrowserService(), new ScriptedDialogPresenter());
 app.Get<IOAuthTokenStorage>().Set(token);
+var authMeasured = new TaskCompletionSource();
+app.Get<IServerAuthTimeMeasurementTracker>().AllMeasurementsReadyChanged += () => authMeasured.TrySetResult();
 await app.Start();
 
 var user = app.Get<ICIdMainConnectionStatusProvider>().LoggedInUser;
@@ -41,6 +44,11 @@ Console.WriteLine($"Data folder: {dataFolder}");
 Console.WriteLine(user == null ? "Logged in: nobody" : $"Logged in: {user.Nickname} (user {user.UserId})");
 Console.WriteLine($"Account server ready: {app.Get<CIdCommunicator>().IsReady}");
 Console.WriteLine($"Trading server ready: {app.Get<ServerCommunicator>().IsReady}");
+
+// The telemetry of the trading connection and of the trader log-in, once its first quote came.
+await Task.WhenAny(authMeasured.Task, Task.Delay(TimeSpan.FromSeconds(5)));
+Console.WriteLine("Connection telemetry: " + Format(app.Get<IServerConnectionTimeMeasurementTracker>()));
+Console.WriteLine("Auth telemetry: " + Format(app.Get<IServerAuthTimeMeasurementTracker>()));
 
 // The plugin buttons: the add button inserts a sample button, whose tap opens its sheet.
 var navigation = app.Get<INavigationService>();
@@ -82,3 +90,6 @@ app.Get<IMiriNexDeepLinkIBParametersDetector>().SaveIBParametersFromDeepLinkIfEx
 await app.Get<IUIThreadDispatcher>().ExecuteAsync(() => app.Get<IBranchParametersListener>()
     .OnBranchParametersReceived(new Dictionary<string, object> { ["af_sub4"] = "12345", ["af_sub3"] = "plant-x" }));
 Console.WriteLine($"Web view message routed to: {app.Get<IWebViewMessageTypeParser>().Parse("{\"type\":\"Invite/friend\"}")}");
+
+static string Format(ITechDataProvider provider) =>
+    string.Join(", ", provider.ToDictionary().Select(pair => $"{pair.Key}={pair.Value}"));

@@ -36,7 +36,7 @@ namespace Mobile.Infrastructure.Connection
             _connection.Closed += () => _mainThreadDispatcher.ExecuteAsync(OnClosed, GetType().Name + ".OnClosed");
         }
 
-        public async Task ConnectAsync()
+        public virtual async Task ConnectAsync()
         {
             await _connection.ConnectAsync();
             await _mainThreadDispatcher.ExecuteAsync(() => IsReady = true, GetType().Name + ".Connected");

@@ -5,6 +5,7 @@ using Core.Container;
 using Core.Protobuf.Server;
 using Core.Protobuf.Server.Common;
 using Core.Tools.Application.Instrumentation.Log;
+using Core.Tools.Application.Instrumentation.Performance.Trackers;
 using Core.Tools.Threading;
 using Mobile.Connection.Extensions;
 using Mobile.Domain.Account;
@@ -31,16 +32,18 @@ namespace Mobile.Infrastructure.Trading
         private readonly IServerCommunicator _serverCommunicator;
         private readonly ICurrentTraderAccountProvider _currentTraderAccountProvider;
         private readonly ISymbolRepository _symbolRepository;
+        private readonly IServerAuthTimeMeasurementTracker _authTimeMeasurementTracker;
         private readonly Dictionary<long, Order> _orders = new();
         private readonly IDisposable _executionSubscription;
 
         public OrderRepository(IServerCommunicator serverCommunicator, ICurrentTraderAccountProvider currentTraderAccountProvider,
-            ISymbolRepository symbolRepository)
+            ISymbolRepository symbolRepository, IServerAuthTimeMeasurementTracker authTimeMeasurementTracker)
             : base(ThreadKind.Main)
         {
             _serverCommunicator = serverCommunicator;
             _currentTraderAccountProvider = currentTraderAccountProvider;
             _symbolRepository = symbolRepository;
+            _authTimeMeasurementTracker = authTimeMeasurementTracker;
             _executionSubscription = serverCommunicator.RegisterCallback<ProtoExecutionEvent>((execution, _) => OnOrderReported(execution.Order));
             _serverCommunicator.IsReadyChanged += Authorize;
             _currentTraderAccountProvider.CurrentTraderAccountChanged += Authorize;
@@ -68,7 +71,9 @@ namespace Mobile.Infrastructure.Trading
                 return;
             }
 
+            _authTimeMeasurementTracker.MarkAuthStarted();
             await _symbolRepository.ReadyAsync();
+            _authTimeMeasurementTracker.MarkAuthRequestSent();
             var authorization = await ToTask(_serverCommunicator.SendRequest(new ProtoTraderAuthReq { TraderLogin = account.TraderLogin, Token = account.Token }));
 
             if (!authorization.Succeed)
@@ -78,6 +83,7 @@ namespace Mobile.Infrastructure.Trading
                 return;
             }
 
+            _authTimeMeasurementTracker.MarkAuthenticated();
             var orders = await ToTask(_serverCommunicator.SendRequest(new ProtoOrderListReq { TraderLogin = account.TraderLogin }));
 
             if (orders.Succeed && account == _currentTraderAccountProvider.CurrentTraderAccount)

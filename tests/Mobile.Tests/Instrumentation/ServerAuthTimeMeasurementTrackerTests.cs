@@ -14,19 +14,39 @@ public class ServerAuthTimeMeasurementTrackerTests
         new TestContainer().Get<IServerAuthTimeMeasurementTracker>();
 
     [Fact]
-    public void AllFourTimesAreMeasuredAndNotifiedOncePerCycle()
+    public async Task TheTraderLogInIsMeasuredOnceTheFirstQuoteCame()
+    {
+        using var run = new AppRun("token-alice");
+        var tracker = run.Get<IServerAuthTimeMeasurementTracker>();
+        var notifications = 0;
+        var measured = new TaskCompletionSource();
+        tracker.AllMeasurementsReadyChanged += () =>
+        {
+            notifications++;
+            measured.TrySetResult();
+        };
+        AssertAllTimesNull(tracker);
+
+        await run.App.Start();
+        await measured.Task.WaitAsync(TimeSpan.FromSeconds(10));
+
+        var values = await run.OnMainAsync(tracker.ToDictionary);
+        Assert.All(TimeKeys, key => Assert.NotNull(values[key]));
+        Assert.Equal(1, notifications);
+    }
+
+    [Fact]
+    public void ResetClearsTheTimesAndAllowsOneMoreNotification()
     {
         var notifications = 0;
         _tracker.AllMeasurementsReadyChanged += () => notifications++;
-        AssertAllTimesNull();
 
         RunCycle();
         _tracker.MarkAuthenticated();
         Assert.Equal(1, notifications);
-        Assert.All(TimeKeys, key => Assert.NotNull(_tracker.ToDictionary()[key]));
 
         _tracker.Reset();
-        AssertAllTimesNull();
+        AssertAllTimesNull(_tracker);
 
         RunCycle();
         Assert.Equal(2, notifications);
@@ -74,9 +94,9 @@ public class ServerAuthTimeMeasurementTrackerTests
         _tracker.MarkQuoteReceived();
     }
 
-    private void AssertAllTimesNull()
+    private static void AssertAllTimesNull(IServerAuthTimeMeasurementTracker tracker)
     {
-        var values = _tracker.ToDictionary();
+        var values = tracker.ToDictionary();
         Assert.Equal("cserver_authorized", values["message_type"]);
         Assert.All(TimeKeys, key => Assert.True(values.ContainsKey(key) && values[key] == null));
     }

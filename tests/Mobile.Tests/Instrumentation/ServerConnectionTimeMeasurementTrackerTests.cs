@@ -9,21 +9,32 @@ public class ServerConnectionTimeMeasurementTrackerTests
         new TestContainer().Get<IServerConnectionTimeMeasurementTracker>();
 
     [Fact]
-    public void ConnectionTimeIsNullUntilMeasuredAndNotifiesOncePerCycle()
+    public async Task TheStartMeasuresTheTradingConnectionOnce()
+    {
+        using var run = new AppRun();
+        var tracker = run.Get<IServerConnectionTimeMeasurementTracker>();
+        var notifications = 0;
+        tracker.AllMeasurementsReadyChanged += () => notifications++;
+        var before = tracker.ToDictionary();
+        Assert.Equal("cserver_connected", before["message_type"]);
+        Assert.True(before.ContainsKey("connection_time") && before["connection_time"] == null);
+
+        await run.App.Start();
+
+        Assert.NotNull(tracker.ToDictionary()["connection_time"]);
+        Assert.Equal(1, notifications);
+    }
+
+    [Fact]
+    public void ResetClearsTheTimeAndAllowsOneMoreNotification()
     {
         var notifications = 0;
         _tracker.AllMeasurementsReadyChanged += () => notifications++;
-
-        var before = _tracker.ToDictionary();
-        Assert.Equal("cserver_connected", before["message_type"]);
-        Assert.True(before.ContainsKey("connection_time"));
-        Assert.Null(before["connection_time"]);
 
         _tracker.MarkConnectionStarted();
         _tracker.MarkConnected();
         _tracker.MarkConnected();
         Assert.Equal(1, notifications);
-        Assert.NotNull(_tracker.ToDictionary()["connection_time"]);
 
         _tracker.Reset();
         Assert.Null(_tracker.ToDictionary()["connection_time"]);
