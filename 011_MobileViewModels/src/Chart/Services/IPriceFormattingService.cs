@@ -1,6 +1,8 @@
 namespace Mobile.ViewModels.Chart.Services;
 
+/// <summary>
+/// How a panel's prices are written; a panel context only carries it.
+/// </summary>
 public interface IPriceFormattingService
 {
-    string Format(double price, int digits);
 }
