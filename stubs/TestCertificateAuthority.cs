@@ -17,7 +17,7 @@ public sealed class TestCertificateAuthority
     private TestCertificateAuthority(string serverName)
     {
         using var authorityKey = RSA.Create(2048);
-        var authorityRequest = new CertificateRequest("CN=Mobile Stand-in Test CA", authorityKey, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
+        var authorityRequest = new CertificateRequest($"CN=Mobile Stand-in Test CA {Guid.NewGuid()}", authorityKey, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
         authorityRequest.CertificateExtensions.Add(new X509BasicConstraintsExtension(true, false, 0, true));
         authorityRequest.CertificateExtensions.Add(new X509KeyUsageExtension(X509KeyUsageFlags.KeyCertSign | X509KeyUsageFlags.CrlSign, true));
         _authority = authorityRequest.CreateSelfSigned(DateTimeOffset.UtcNow.AddDays(-1), DateTimeOffset.UtcNow.AddDays(7));

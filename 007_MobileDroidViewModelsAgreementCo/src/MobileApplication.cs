@@ -7,6 +7,7 @@ using Core.Tools.Threading;
 using Core.Tools.Threading.Dispatcher;
 using Mobile.Domain.AgreementConfirmation;
 using Mobile.Domain.Analytic;
+using Mobile.Domain.Partner;
 using Mobile.Domain.Application.Configuration;
 using Mobile.Domain.CId.Authentication;
 using Mobile.Domain.Connection;
@@ -220,7 +221,10 @@ namespace Mobile.Droid
               IContainer<Func<ISymbolContext, long?, SymbolOverviewMainTabViewModel>>,
               IContainer<IChartRepository>,
               IContainer<IServerConnectionTimeMeasurementTracker>,
-              IContainer<IServerAuthTimeMeasurementTracker>
+              IContainer<IServerAuthTimeMeasurementTracker>,
+              IContainer<IInviteAppNamePersistenceService>,
+              IContainer<IPluginsPersistenceService>,
+              IContainer<IMiriNexIBParametersStorage>
         {
             [Instance] private readonly ApplicationSettings _settings;
             [Instance] private readonly IAnalyticService _analyticService;

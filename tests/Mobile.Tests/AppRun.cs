@@ -58,11 +58,22 @@ public sealed class AppRun : IDisposable
     /// <summary>
     /// Waits until the condition, checked on the UI thread, holds; fails after ten seconds.
     /// </summary>
-    public async Task WaitUntil(Func<bool> condition)
+    public Task WaitUntil(Func<bool> condition) => WaitFor(() => OnUI(condition));
+
+    /// <summary>
+    /// Waits until the app's storage file holds the text; fails after ten seconds.
+    /// </summary>
+    public Task WaitUntilStored(string text)
+    {
+        var file = Path.Combine(DataFolder, "settings.json");
+        return WaitFor(() => Task.FromResult(File.Exists(file) && File.ReadAllText(file).Contains(text)));
+    }
+
+    private static async Task WaitFor(Func<Task<bool>> condition)
     {
         var deadline = DateTime.UtcNow.AddSeconds(10);
 
-        while (!await OnUI(condition))
+        while (!await condition())
         {
             if (DateTime.UtcNow > deadline)
             {

@@ -6,7 +6,6 @@ using Mobile.Domain.Application.Configuration;
 using Mobile.Domain.Persistence;
 using Mobile.Domain.Plugin;
 using Mobile.Domain.Repositories.Collections.Filtering;
-using Mobile.Infrastructure.Partner;
 using Mobile.Domain.CId.Authentication;
 using Mobile.Infrastructure.Connection;
 using Mobile.Infrastructure.Persistence;
@@ -32,7 +31,6 @@ public partial class TestContainer
       IContainer<IPersistenceService>,
       IContainer<IInviteAppNamePersistenceService>,
       IContainer<IPluginsPersistenceService>,
-      IContainer<IThirdPartyIBParametersStorage>,
       IContainer<IFileStorage>,
       IContainer<IJsonPersistenceFormatter>,
       IContainer<IStorageMigrator>,
@@ -40,8 +38,7 @@ public partial class TestContainer
       IContainer<CIdCommunicator>,
       IContainer<ServerCommunicator>,
       IContainer<CIdLoginService>,
-      IContainer<IPluginRepository>,
-      IContainer<Mobile.Domain.Partner.IMiriNexIBParametersStorage>
+      IContainer<IPluginRepository>
 {
     [Instance] private readonly IMainThreadDispatcher _mainThreadDispatcher;
     [Instance] private readonly IUIThreadDispatcher _uiThreadDispatcher;

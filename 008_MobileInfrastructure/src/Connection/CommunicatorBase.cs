@@ -116,7 +116,7 @@ namespace Mobile.Infrastructure.Connection
 
             if (promise != null)
             {
-                promise.RaiseCompleted(new PromiseResultWithResponse(message.ResponseOrEvent is not IErrorResponse,
+                promise.RaiseCompleted(new PromiseResultWithResponse(message.ResponseOrEvent is not (IErrorResponse or IProtoTraderAuthErrorResponse),
                     message.ResponseOrEvent, null));
                 return;
             }

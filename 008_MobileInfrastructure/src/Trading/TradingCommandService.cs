@@ -1,3 +1,4 @@
+using System.Threading;
 using Core.Container;
 using Core.Tools.Application.Instrumentation.Log;
 using Mobile.Domain.Connection;
@@ -21,6 +22,7 @@ namespace Mobile.Infrastructure.Trading
 
         public void ExecuteCommandWithNotification(ITradingCommand command)
         {
+            var context = SynchronizationContext.Current;
             _serverCommunicator.SendRequest(command.Request).OnCompleted(result =>
             {
                 if (!result.Succeed)
@@ -28,7 +30,14 @@ namespace Mobile.Infrastructure.Trading
                     _logger.Info("{0} was refused", command.Request.GetType().Name);
                 }
 
-                command.Complete(result);
+                if (context == null)
+                {
+                    command.Complete(result);
+                }
+                else
+                {
+                    context.Post(_ => command.Complete(result), null);
+                }
             });
         }
     }

@@ -1,3 +1,6 @@
+using Core.Protobuf.Server;
+using Core.Tools.Application.Instrumentation.Performance.Trackers;
+using Mobile.Domain.Account;
 using Mobile.Domain.CId.Authentication;
 using Mobile.Domain.Connection;
 using Mobile.Infrastructure.Connection;
@@ -41,5 +44,21 @@ public class LoginTests
         Assert.True(signedOut);
         Assert.Null(login.LoggedInUser);
         Assert.Null(container.Get<IOAuthTokenStorage>().Token);
+    }
+
+    [Fact]
+    public async Task RefusedTraderTokenLeavesTheAccountUnauthorized()
+    {
+        using var run = new AppRun("token-alice");
+        run.Server.HoldBack<ProtoTraderAuthReq>();
+        await run.App.Start();
+        await run.WaitUntil(() => run.Get<ICurrentTraderAccountProvider>().CurrentTraderAccount != null);
+
+        run.Server.Seed.Users[0].Accounts[0].Token = "acct-5001-renewed";
+        run.Server.Release<ProtoTraderAuthReq>();
+        await Task.Delay(300);
+
+        Assert.Null(await run.OnMainAsync(() => run.Get<IServerAuthTimeMeasurementTracker>().ToDictionary()["cserver_auth_success_time"]));
+        Assert.False(run.Get<Mobile.Domain.Trading.Orders.IOrderRepository>().IsReady);
     }
 }

@@ -42,7 +42,7 @@ public class NewsAndPopupsTests
         var shown = new List<IPopupNotification>();
         popups.Added += shown.Add;
         popups.BroughtIntoView += shown.Add;
-        var delayed = new Popup(TimeSpan.FromMilliseconds(100));
+        var delayed = new Popup(TimeSpan.FromMilliseconds(500));
         var immediate = new Popup(TimeSpan.FromHours(1));
 
         popups.ShowNotification(delayed);

@@ -3,7 +3,6 @@ using Core.Tools.Threading;
 using Core.Tools.Threading.Asserts;
 using Mobile.Domain.CId.Authentication;
 using Mobile.Domain.Partner;
-using Mobile.Domain.Persistence;
 using Mobile.Domain.Symbols;
 using Mobile.Infrastructure.Conversion;
 using Mobile.Infrastructure.Partner;
@@ -44,16 +43,17 @@ public class PartnerAndWebViewTests
     [Fact]
     public async Task PartnerParametersSurviveARestart()
     {
-        var first = new TestContainer();
+        using var first = new AppRun();
         var storage = first.Get<IMiriNexIBParametersStorage>();
         storage.SetNicknameParameter("partner1");
-        storage.SetPartnerId("p-9");
-        await first.Get<IPersistenceService>().SaveMementoAsync<MiriNexIBParametersMemento>();
+        storage.SetInviteLink("https://app.example/invite/p-9");
+        await first.WaitUntilStored("https://app.example/invite/p-9");
 
-        var restored = new TestContainer(first.DataFolder).Get<IMiriNexIBParametersStorage>();
-        Assert.Equal(("partner1", "p-9"), (restored.Nickname, restored.PartnerId));
+        using var restarted = new AppRun(dataFolder: first.DataFolder);
+        var restored = restarted.Get<IMiriNexIBParametersStorage>();
+        Assert.Equal(("partner1", "https://app.example/invite/p-9"), (restored.Nickname, restored.InviteLink));
         restored.Clear();
-        Assert.Null(restored.PartnerId);
+        Assert.Null(restored.InviteLink);
     }
 
     [Fact]

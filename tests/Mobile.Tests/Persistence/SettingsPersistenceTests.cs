@@ -7,16 +7,17 @@ namespace Mobile.Tests.Persistence;
 public class SettingsPersistenceTests
 {
     [Fact]
-    public async Task InviteAppNameSurvivesAReloadAndReadsEmptyWhenUnset()
+    public async Task InviteAppNameSurvivesARestartAndReadsEmptyWhenUnset()
     {
-        var first = new TestContainer();
+        using var first = new AppRun();
         var service = first.Get<IInviteAppNamePersistenceService>();
         Assert.Equal(string.Empty, service.InviteAppName);
 
         service.InviteAppName = "partner app";
-        await first.Get<IPersistenceService>().SaveMementoAsync<InviteAppNameMemento>();
+        await first.WaitUntilStored("partner app");
 
-        Assert.Equal("partner app", new TestContainer(first.DataFolder).Get<IInviteAppNamePersistenceService>().InviteAppName);
+        using var restarted = new AppRun(dataFolder: first.DataFolder);
+        Assert.Equal("partner app", restarted.Get<IInviteAppNamePersistenceService>().InviteAppName);
     }
 
     [Fact]
@@ -33,10 +34,10 @@ public class SettingsPersistenceTests
     }
 
     [Fact]
-    public async Task MoveKeepsTheOrdersOneToNAndSavePersistsThem()
+    public async Task MoveKeepsTheOrdersOneToNAndSaveKeepsThemForARestart()
     {
-        var container = new TestContainer();
-        var service = container.Get<IPluginsPersistenceService>();
+        using var first = new AppRun();
+        var service = first.Get<IPluginsPersistenceService>();
         var ids = new long[] { 1, 2, 3, 4 };
         foreach (var id in ids) service.GetMemento(id);
         var sortingChanges = 0;
@@ -49,8 +50,10 @@ public class SettingsPersistenceTests
         Assert.Equal(2, sortingChanges);
 
         service.Save();
-        await container.Get<IPersistenceService>().SaveMementoAsync<PluginsMemento>();
-        var reloaded = new TestContainer(container.DataFolder).Get<IPluginsPersistenceService>();
+        await first.WaitUntilStored(nameof(PluginsMemento));
+
+        using var restarted = new AppRun(dataFolder: first.DataFolder);
+        var reloaded = restarted.Get<IPluginsPersistenceService>();
         Assert.Equal(new[] { 3, 2, 4, 1 }, ids.Select(id => reloaded.GetMemento(id).SortOrder));
     }
 }

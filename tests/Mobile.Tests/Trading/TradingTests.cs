@@ -1,3 +1,5 @@
+using Core.Tools.Threading;
+using Core.Tools.Threading.Asserts;
 using Mobile.Domain.Analytic.Events;
 using Mobile.Domain.Extensions;
 using Mobile.Domain.Promises;
@@ -27,12 +29,15 @@ public class TradingTests
         var panel = new PanelContext("price", run.Get<IChartContext>(), null, new PriceFormattingService());
         var line = await run.OnUI(() => run.Get<Func<IOrder, IPanelContext, PendingOrderEntryPriceViewModel>>()(order, panel));
 
+        var priceThreads = new List<ThreadKind?>();
         await run.OnUI(() =>
         {
-            line.Price = 1.0795;
+            line.Price = 1.07950001;
+            line.PropertyChanged += (_, _) => priceThreads.Add(ThreadAssert.CurrentThreadKind);
             line.TouchUp();
         });
         await run.WaitUntil(() => order.EntryPrice == 1.0795m && line.Price == 1.0795);
+        Assert.Equal(ThreadKind.UserInterface, Assert.Single(priceThreads));
 
         var amend = run.Server.AmendRequests.Single();
         Assert.Equal((7001L, 1.0795, 0, 100000d, 1893456000000L, 20d, 1, true, false, 40d, 3d),
