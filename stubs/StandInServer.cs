@@ -60,11 +60,12 @@ public sealed class StandInServer : IDisposable
     public ConcurrentQueue<long> MarketDepthRequests { get; } = new();
 
     /// <summary>
-    /// The server reached by IP address, as the settings give it.
+    /// The server reached by IP address, with its certificate's thumbprint, as the settings give it.
     /// </summary>
     public ConnectionEndPoint EndPoint(ServerKind kind)
     {
-        return new ConnectionEndPoint(null, IPAddress.Loopback.ToString(), ((IPEndPoint)_listeners[kind].LocalEndpoint).Port);
+        return new ConnectionEndPoint(null, IPAddress.Loopback.ToString(), ((IPEndPoint)_listeners[kind].LocalEndpoint).Port,
+            TestCertificateAuthority.Instance.ServerCertificate.Thumbprint);
     }
 
     /// <summary>

@@ -12,7 +12,7 @@ namespace Mobile.Tests.Connection;
 public class ConnectionTests
 {
     [Fact]
-    public void TlsConnectionByIpAcceptsTheNameMismatchOnly()
+    public void TlsConnectionByIpAcceptsTheNameMismatchOfThePinnedCertificateOnly()
     {
         using var server = new StandInServer();
         var factory = new SslStreamFactory(new SocketFactory());
@@ -24,6 +24,10 @@ public class ConnectionTests
 
         var byWrongName = new ConnectionEndPoint("localhost", byIp.IPAddressToConnect, byIp.Port);
         var error = Assert.ThrowsAny<Exception>(() => factory.Create(byWrongName));
+        Assert.IsAssignableFrom<AuthenticationException>(error.InnerException ?? error);
+
+        var byIpWithoutThumbprint = new ConnectionEndPoint(null, byIp.IPAddressToConnect, byIp.Port);
+        error = Assert.ThrowsAny<Exception>(() => factory.Create(byIpWithoutThumbprint));
         Assert.IsAssignableFrom<AuthenticationException>(error.InnerException ?? error);
     }
 

@@ -124,11 +124,12 @@ namespace Mobile.Connection.Connection.Sockets
             }
 
             if (!_connectionEndPoint.Host.HasChars() &&
-                sslPolicyErrors == SslPolicyErrors.RemoteCertificateNameMismatch)
+                sslPolicyErrors == SslPolicyErrors.RemoteCertificateNameMismatch &&
+                string.Equals(certificate?.GetCertHashString(), _connectionEndPoint.CertificateThumbprint, StringComparison.OrdinalIgnoreCase))
             {
                 _logger.Info(
-                    "CTXM-11767 Skip SSL certificate name check for IP connection. We need to check thumbprint " +
-                    (certificate?.GetCertHashString() ?? "'no certificate'") + " here.");
+                    "CTXM-11767 Skip SSL certificate name check for IP connection. The thumbprint " +
+                    certificate.GetCertHashString() + " is the expected one.");
                 return true;
             }
 
