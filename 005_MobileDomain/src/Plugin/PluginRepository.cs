@@ -62,7 +62,7 @@ namespace Mobile.Domain.Plugin
 
 		/// <summary>
 		/// Returns the cached plugin if there is one. Otherwise it fetches the plugin and caches it
-		/// if found. Returns null when the loader finds nothing.
+		/// if found and not a draft. Returns null when the loader finds nothing.
 		/// </summary>
 		public async Task<IPluginInfo?> GetOrLoadById(long id)
 		{
@@ -74,7 +74,7 @@ namespace Mobile.Domain.Plugin
 
 			var loadedPlugin = await _pluginLoader.LoadById(id);
 
-			if (loadedPlugin != null)
+			if (loadedPlugin != null && !loadedPlugin.IsDraft)
 			{
 				_repositoryItems.Add(loadedPlugin);
 			}

@@ -20,7 +20,7 @@ public class ChartColorsAndSettingsTests
     }
 
     [Fact]
-    public void MediatorAnswersFailuresAndPostsTheGetHandlersValue()
+    public void MediatorAnswersFailuresAndPostsTheGivenSettings()
     {
         using var run = new AppRun();
         var mediator = run.Get<IChartSettingsMediator>();
@@ -33,7 +33,8 @@ public class ChartColorsAndSettingsTests
 
         mediator.RegisterGetChartSettingsHandler(() => current);
         mediator.RegisterPostChartSettingsHandler(settings => posted = settings);
-        mediator.PostChartSettings(new ChartSettingsRootDto());
-        Assert.Same(current, posted);
+        var given = new ChartSettingsRootDto();
+        mediator.PostChartSettings(given);
+        Assert.Same(given, posted);
     }
 }

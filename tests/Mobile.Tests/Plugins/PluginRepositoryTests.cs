@@ -66,9 +66,9 @@ public class PluginRepositoryTests
         var repository = run.App.Get<IPluginRepository>();
         await repository.ReadyAsync().WaitAsync(TimeSpan.FromSeconds(10));
 
-        var draft = await await run.OnUI(() => repository.GetOrLoadById(103));
-        Assert.Same(draft, await await run.OnUI(() => repository.GetOrLoadById(103)));
-        Assert.Contains(draft, await run.OnUI(() => repository.Plugins.ToArray()));
+        var loaded = await await run.OnUI(() => repository.GetOrLoadById(104));
+        Assert.Same(loaded, await await run.OnUI(() => repository.GetOrLoadById(104)));
+        Assert.Contains(loaded, await run.OnUI(() => repository.Plugins.ToArray()));
 
         run.App.Get<IOAuthTokenStorage>().Set("token-bob");
         await run.App.Get<CIdLoginService>().LogInAsync();

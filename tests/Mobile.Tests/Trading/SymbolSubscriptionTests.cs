@@ -65,6 +65,27 @@ public class SymbolSubscriptionTests
     }
 
     [Fact]
+    public async Task SymbolRemovedBeforeItsFirstLoadIsNotRefreshed()
+    {
+        using var run = new AppRun();
+        await run.App.Start();
+        var symbols = run.Get<ISymbolRepository>();
+        await symbols.ReadyAsync().WaitAsync(TimeSpan.FromSeconds(10));
+        var depth = run.Get<IMarkedDepthScheduledRefreshService>();
+
+        await run.OnMain(() =>
+        {
+            var gbpusd = symbols.GetSymbolModelByName("GBPUSD").Result.SymbolModel;
+            depth.AddSymbol(gbpusd);
+            depth.RemoveSymbol(gbpusd);
+            depth.AddSymbol(symbols.GetSymbolModelByName("EURUSD").Result.SymbolModel);
+        });
+        await run.WaitUntil(() => run.Server.MarketDepthRequests.Count >= 5);
+
+        Assert.Equal(new long[] { 2, 1, 1, 1, 1 }, run.Server.MarketDepthRequests.Take(5));
+    }
+
+    [Fact]
     public async Task ReadinessChangeClearsTheLoop()
     {
         using var run = new AppRun();

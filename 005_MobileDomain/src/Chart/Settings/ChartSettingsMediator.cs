@@ -129,7 +129,7 @@ public class ChartSettingsMediator : IChartSettingsMediator
     }
 
     /// <summary>
-    ///     Posts the current chart settings to the registered post handler
+    ///     Posts the given chart settings, or the current ones when none are given, to the registered post handler
     /// </summary>
     public void PostChartSettings(ChartSettingsRootDto settings)
     {
@@ -143,11 +143,11 @@ public class ChartSettingsMediator : IChartSettingsMediator
 
         try
         {
-            // The posted value comes from the registered get handler. When that handler is missing
-            // or fails, null comes back and nothing is posted. Get handler failures are already
-            // caught inside HandleGetChartSettings, so the catch below only sees exceptions from
-            // the post handler.
-            var currentSettings = HandleGetChartSettings();
+            // Without given settings the posted value comes from the registered get handler. When
+            // that handler is missing or fails, null comes back and nothing is posted. Get handler
+            // failures are already caught inside HandleGetChartSettings, so the catch below only
+            // sees exceptions from the post handler.
+            var currentSettings = settings ?? HandleGetChartSettings();
             if (currentSettings != null) _postChartSettingsHandler(currentSettings);
         }
         catch (Exception ex)

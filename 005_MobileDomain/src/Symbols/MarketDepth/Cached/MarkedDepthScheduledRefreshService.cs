@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Mobile.Domain.Application.Ready;
 using Mobile.Domain.Promises;
 using Mobile.Domain.Symbols;
@@ -10,6 +11,7 @@ namespace Mobile.Domain.Symbols.MarketDepth.Cached
     {
         private readonly IMarketDepthRefreshService _marketDepthRefreshService;
         private readonly IRefreshMarketDepthLoop _refreshMarketDepthLoop;
+        private readonly HashSet<ISymbol> _symbolsAwaitingFirstLoad = new HashSet<ISymbol>();
 
         public MarkedDepthScheduledRefreshService( IMarketDepthRefreshService marketDepthRefreshService, Func<IRefreshMarketDepthLoop> refreshMarketDepthLoopFactory )
             : base( marketDepthRefreshService )
@@ -23,12 +25,19 @@ namespace Mobile.Domain.Symbols.MarketDepth.Cached
 
         public void AddSymbol( ISymbol symbolModel )
         {
-            // A symbol joins the loop only after its first depth load completes.
-            _marketDepthRefreshService.RefreshMarketDepthFor( symbolModel ).OnCompleted( result => _refreshMarketDepthLoop.AddSymbol( symbolModel ) );
+            // A symbol joins the loop only after its first depth load completes, unless it was
+            // removed or the loop cleared meanwhile.
+            _symbolsAwaitingFirstLoad.Add( symbolModel );
+            _marketDepthRefreshService.RefreshMarketDepthFor( symbolModel ).OnCompleted( result =>
+            {
+                if ( _symbolsAwaitingFirstLoad.Remove( symbolModel ) )
+                    _refreshMarketDepthLoop.AddSymbol( symbolModel );
+            } );
         }
 
         public void RemoveSymbol( ISymbol symbolModel )
         {
+            _symbolsAwaitingFirstLoad.Remove( symbolModel );
             _refreshMarketDepthLoop.RemoveSymbol( symbolModel );
         }
 
@@ -36,6 +45,7 @@ namespace Mobile.Domain.Symbols.MarketDepth.Cached
         {
             base.OnBeforeIsReadyChangedRaised();
             // Clears the loop before the readiness change is raised, so listeners see it empty.
+            _symbolsAwaitingFirstLoad.Clear();
             _refreshMarketDepthLoop.Clear();
         }
 
