@@ -215,9 +215,9 @@ namespace Mobile.Infrastructure.Persistence
             {
                 try
                 {
-                    // Parse errors are logged and replaced by an empty dictionary here, so they
-                    // never reach the catch in LoadStorageFrom; read errors above this try still
-                    // propagate to it.
+                    // Parse errors are logged and handed on as a SerializationException, so the
+                    // catch in LoadStorageFrom reports a Failure; read errors above this try
+                    // propagate to it as they are.
                     var storages = _jsonPersistenceFormatter.Deserialize(jsonString);
 
                     return storages;
@@ -227,9 +227,8 @@ namespace Mobile.Infrastructure.Persistence
                     _logger.Info(ex);
                     _logger.Info("Filename: " + jsonFilename);
                     _logger.DevError("Exception; Can not load settings from json file");
+                    throw new SerializationException("Can not load settings from json file " + jsonFilename, ex);
                 }
-
-                return new Dictionary<string, DynamicVariantType>();
             }
         }
 

@@ -334,10 +334,9 @@ namespace Mobile.Infrastructure.Persistence
                             _logger.Info($"Type {valueElement}");
                             _logger.DevError("Reading unsupported object value");
 
-                            // Write stores the type's FullName without an assembly name.
-                            // Type.GetType then only finds types in the calling assembly or the
-                            // core library. Otherwise it returns null, and the Deserialize call
-                            // below throws.
+                            // Write stores the type's assembly-qualified name, which Type.GetType
+                            // finds in its assembly. A name it cannot resolve gives null, and the
+                            // Deserialize call below throws.
                             System.Type genericType = System.Type.GetType(valueType);
                             object deserialized = JsonSerializer.Deserialize(valueElement.GetPropertyCaseInsensitive(ValuesPropertyName), genericType, options);
                             result.Add(name, deserialized);
@@ -672,7 +671,7 @@ namespace Mobile.Infrastructure.Persistence
 
                     writer.WriteStartObject();
                     writer.WritePropertyName(TypePropertyName);
-                    writer.WriteStringValue(variantType.Value.GetType().FullName);
+                    writer.WriteStringValue(variantType.Value.GetType().AssemblyQualifiedName);
                     writer.WritePropertyName(ValuesPropertyName);
                     JsonSerializer.Serialize(writer, variantType.Value, options);
                     writer.WriteEndObject();

@@ -93,7 +93,8 @@ public class StorageTests
             ("LongBool", new Dictionary<long, bool> { [3] = true }),
             ("LongLong", new Dictionary<long, long> { [4] = 40 }),
             ("LongString", new Dictionary<long, string> { [6] = "six" }),
-            ("StringString", new Dictionary<string, string> { ["a"] = "b" }));
+            ("StringString", new Dictionary<string, string> { ["a"] = "b" }),
+            ("OtherAssembly", new Uri("https://example.test/")));
         var storage = new Dictionary<string, DynamicVariantType> { ["root"] = value };
 
         var json = formatter.Serialize(storage);
@@ -104,12 +105,18 @@ public class StorageTests
         Assert.Equal(1.5m, restored["Double"]);
         Assert.Equal("nested", ((DynamicVariantType)((Dictionary<ChartColorParameter, IObjectStorage>)restored["ByColor"])[ChartColorParameter.Grid])["Name"]);
         Assert.Equal(40L, ((Dictionary<long, long>)restored["LongLong"])[4]);
+        Assert.Equal(new Uri("https://example.test/"), restored["OtherAssembly"]);
     }
 
     [Fact]
-    public void UnreadableFileGivesAFailedLoadWithAnEmptyStorage()
+    public void CorruptedOrUnreadableFileGivesAFailedLoadWithAnEmptyStorage()
     {
         var container = new TestContainer();
+        File.WriteAllText(container.StorageFile, "[{\"key\":");
+        var corrupted = container.Get<IFileStorage>().LoadStorageFrom(Path.Combine(container.DataFolder, "settings"));
+        Assert.False(corrupted.IsStorageDecryptable);
+        Assert.Empty(corrupted.Storage);
+
         File.WriteAllText(container.StorageFile, "[]");
         using var locked = new FileStream(container.StorageFile, FileMode.Open, FileAccess.ReadWrite, FileShare.None);
 
