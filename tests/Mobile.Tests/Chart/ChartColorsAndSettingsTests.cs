@@ -16,6 +16,7 @@ public class ChartColorsAndSettingsTests
 
         Assert.All(Enum.GetValues<ChartColorParameter>(), parameter => Assert.Equal(255, colors.GetColor(parameter).A));
         Assert.Equal(Argb.From(255, 255, 255, 255), colors.GetColor(ChartColorParameter.Background));
+        Assert.Equal(colors.GetColor(ChartColorParameter.BullFillHeikinAshi), colors.GetColor(ChartColorParameter.BullOutlineHeikinAshi));
         Assert.Throws<ArgumentOutOfRangeException>(() => colors.GetColor((ChartColorParameter)999));
     }
 

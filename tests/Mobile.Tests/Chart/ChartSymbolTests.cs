@@ -28,5 +28,12 @@ public class ChartSymbolTests
         Assert.Equal(ThreadKind.UserInterface, await quotesThread.Task.WaitAsync(TimeSpan.FromSeconds(10)));
         await run.WaitUntil(() => wrapper.UIThreadSymbol.Bid == new Quote(1.1m));
         Assert.Equal(new Quote(1.08521m), wrapper.UIThreadSymbol.Ask);
+
+        ((IDisposable)provider).Dispose();
+        run.Server.Push(ServerKind.Trading, new ProtoSpotEvent { SymbolId = 1, Bid = 1.2 });
+        await run.WaitUntil(() => wrapper.MainThreadSymbol.Bid == new Quote(1.2m));
+        await run.OnMain(() => { });
+        await run.OnUI(() => { });
+        Assert.Equal(new Quote(1.1m), wrapper.UIThreadSymbol.Bid);
     }
 }

@@ -57,6 +57,13 @@ public class PanelTests
         });
         Assert.Equal(new YTransformation(0.0005, 1.4), Rounded(panelContext.YTransformation));
 
+        await run.OnUI(() => chart.FlingEffect.Start(1000));
+        await Task.Delay(1100);
+        panel.VisiblePriceRange = (1.1, 1.3);
+        await run.OnUI(() => chart.ViewPort.XCoordinate = new ChartXCoordinate(5, 0));
+        Assert.Equal(new YTransformation(0.0005, 1.3), Rounded(panelContext.YTransformation));
+        await run.OnUI(chart.FlingEffect.Finish);
+
         panel.ScaleMode = ScaleMode.AutoForAllPanels;
         panel.VisiblePriceRange = (1.0, 1.4);
         chart.ScrollState.ScrollingPanelContext = new PanelContext("indicator", chart, null, new PriceFormattingService());

@@ -92,7 +92,7 @@ namespace Mobile.ViewModels.Chart.Controllers
                     _panelViewModel.ScaleMode == ScaleMode.AutoForAllPanels && IsAnotherPanelScrolling())
                 {
                     // If any panel scrolls by animation, all panels should be scaled with the same animation
-                    int scaleAnimationTime = _flingTimeMilliseconds - (DateTime.UtcNow - _flingStartedTime).Milliseconds;
+                    int scaleAnimationTime = _flingTimeMilliseconds - (int)(DateTime.UtcNow - _flingStartedTime).TotalMilliseconds;
                     // Animates over the time left in the fling so the rescale ends together with
                     // the scroll; for example, an 800 ms fling with 300 ms elapsed gives 500.
                     AutoScaleWithAnimation(scaleAnimationTime);

@@ -108,9 +108,13 @@ namespace Mobile.ViewModels.Chart.Symbol
 
         public void Dispose()
         {
-            // Detaching runs on the main thread, where the handler was attached.
-            _mainThreadDispatcher.ExecuteAsync(() => _symbolRepository.Value.Ready -= OnSymbolRepositoryReady,
-                "ChartSymbolProvider.Dispose");
+            // Detaching runs on the main thread, where the handlers were attached.
+            _mainThreadDispatcher.ExecuteAsync(() =>
+            {
+                _symbolRepository.Value.Ready -= OnSymbolRepositoryReady;
+                if (_symbolModel != null)
+                    _symbolModel.QuotesChanged -= OnQuotesChangedMainThread;
+            }, "ChartSymbolProvider.Dispose");
         }
     }
 }

@@ -30,7 +30,7 @@ public class LightThemeScheme2ChartColorProvider : ILightThemeScheme2ChartColorP
     private readonly Argb _bearOutline = Argb.From(a: 255, r: 253, g: 0, b: 42);
     private readonly Argb _bearFill = Argb.From(a: 255, r: 253, g: 0, b: 42);
 
-    private readonly Argb _bullOutlineHeikinAshi = Argb.From(a: 255, r: 253, g: 0, b: 42);
+    private readonly Argb _bullOutlineHeikinAshi = Argb.From(a: 255, r: 70, g: 150, b: 250);
     private readonly Argb _bullFillHeikinAshi = Argb.From(a: 255, r: 70, g: 150, b: 250);
     private readonly Argb _bearOutlineHeikinAshi = Argb.From(a: 255, r: 255, g: 100, b: 100);
     private readonly Argb _bearFillHeikinAshi = Argb.From(a: 255, r: 255, g: 100, b: 100);

@@ -39,6 +39,7 @@ namespace Mobile.ViewModels.Apps.TradeApp.SymbolOverview.MainTab
         private readonly ISymbolOverviewTradeStatisticsCardViewModelFactory _symbolOverviewTradeStatisticsCardViewModelFactory;
         private readonly ISymbolOverviewTabViewModelToolbarItemsProvider _tabToolbarItemsProvider;
         protected readonly ISymbolContext SymbolContext;
+        private bool _isDisposed;
 
         private ISymbolOverviewAutochartistsCardViewModel _symbolOverviewAutochartistsCardViewModel;
 
@@ -287,6 +288,10 @@ namespace Mobile.ViewModels.Apps.TradeApp.SymbolOverview.MainTab
         {
             await _chartRepository.ReadyAsync();
 
+            // A tab disposed during the wait builds no cards, as nothing would dispose them.
+            if (_isDisposed)
+                return;
+
             // One measurement covers the whole card build; each card inside CreateCards is
             // measured again on its own.
             using (SystemTrace.Measure())
@@ -367,6 +372,7 @@ namespace Mobile.ViewModels.Apps.TradeApp.SymbolOverview.MainTab
         /// </summary>
         public override void Dispose()
         {
+            _isDisposed = true;
             (SymbolOverviewChartCardViewModel as IDisposable)?.Dispose();
             SymbolOverviewAutochartistsCardViewModel?.Dispose();
             SymbolOverviewDetailsCardViewModel?.Dispose();
