@@ -37,7 +37,7 @@ public class ServerConnectionTimeMeasurementTracker : IServerConnectionTimeMeasu
 
     public void MarkConnectionStarted()
     {
-        _connectionStopwatch.Start();
+        _connectionStopwatch.Restart();
     }
 
     public void MarkConnected()

@@ -75,13 +75,13 @@ public class ServerAuthTimeMeasurementTrackerTests
         var startDelay = (long)_tracker.ToDictionary()["cserver_auth_started_time"];
         Assert.True(startDelay >= 50);
 
-        Thread.Sleep(150);
+        Thread.Sleep(1050);
         _tracker.MarkAuthRequestSent();
         _tracker.MarkAuthenticated();
 
         var values = _tracker.ToDictionary();
         Assert.Equal(startDelay, values["cserver_auth_started_time"]);
-        Assert.True((long)values["cserver_auth_spent_time"] >= 150);
+        Assert.True((long)values["cserver_auth_spent_time"] >= 1050);
         Assert.True((long)values["cserver_auth_success_time"] < 150);
     }
 

@@ -32,6 +32,7 @@ public class ServerConnectionTimeMeasurementTrackerTests
         _tracker.AllMeasurementsReadyChanged += () => notifications++;
 
         _tracker.MarkConnectionStarted();
+        Thread.Sleep(200);
         _tracker.MarkConnected();
         _tracker.MarkConnected();
         Assert.Equal(1, notifications);
@@ -42,6 +43,7 @@ public class ServerConnectionTimeMeasurementTrackerTests
         _tracker.MarkConnectionStarted();
         _tracker.MarkConnected();
         Assert.Equal(2, notifications);
+        Assert.True((long)_tracker.ToDictionary()["connection_time"] < 200);
     }
 
     [Fact]
