@@ -73,13 +73,11 @@ namespace Mobile.Connection.Connection.Sockets
             localStopwatch.Restart();
             var authenticateAsClientAsync = _sslStream.AuthenticateAsClientAsync(sslClientAuthenticationOptions, _cancellationToken);
             localStopwatch.Stop();
-            string stopwatchTextBefore = $"_sslStream.AuthenticateAsClientAsync created. Elapsed milliseconds: {localStopwatch.ElapsedMilliseconds} ms";
-            _logger.Info(stopwatchTextBefore);
+            _logger.Info($"_sslStream.AuthenticateAsClientAsync created. Elapsed milliseconds: {localStopwatch.ElapsedMilliseconds} ms");
             localStopwatch.Restart();
             bool isAuthenticated = authenticateAsClientAsync.Wait(_authenticateTimeoutInMilliSeconds);
             localStopwatch.Stop();
-            string stopwatchText = $"authenticateAsClientAsync.Wait created. Elapsed milliseconds: {localStopwatch.ElapsedMilliseconds} ms";
-            _logger.Info(stopwatchText);
+            _logger.Info($"authenticateAsClientAsync.Wait created. Elapsed milliseconds: {localStopwatch.ElapsedMilliseconds} ms");
             authenticateAsClientAsync.HandleException().ContinueWith(result =>
                                                                      {
                                                                          var aggregateException = result.Exception;

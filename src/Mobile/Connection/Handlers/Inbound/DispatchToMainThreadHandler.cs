@@ -24,8 +24,7 @@ namespace Mobile.Connection.Handlers.Inbound
         {
             lock (_responses)
             {
-                DispatcherHandlerContext dispatcherHandlerContext = new DispatcherHandlerContext(context, message);
-                _responses.Add(dispatcherHandlerContext);
+                _responses.Add(new DispatcherHandlerContext(context, message));
                 if (_wasScheduled)
                 {
                     return;
@@ -63,9 +62,7 @@ namespace Mobile.Connection.Handlers.Inbound
 
                 foreach (DispatcherHandlerContext dispatcherHandlerContext in responsesCopy)
                 {
-                    IPipelineHandlerContext pipelineHandlerContext = dispatcherHandlerContext.PipelineHandlerContext;
-                    IInboundPipelineMessage pipelineMessage = dispatcherHandlerContext.PipelineMessage;
-                    pipelineHandlerContext.SendInboundStream(pipelineMessage);
+                    dispatcherHandlerContext.PipelineHandlerContext.SendInboundStream(dispatcherHandlerContext.PipelineMessage);
                 }
             }
             catch (Exception e)

@@ -35,7 +35,7 @@ namespace Mobile.Connection.Handlers.Inbound
             {
                 Serializer.Serialize(stream, body);
                 string serializedBody = Convert.ToBase64String(stream.ToArray());
-                _logger.Info(SplitUITestsStringToLines($"{messageBodyType.Name} {"UITests logged"}{Environment.NewLine}[{serializedBody}]"));
+                _logger.Info(SplitUITestsStringToLines($"{messageBodyType.Name} UITests logged{Environment.NewLine}[{serializedBody}]"));
             }
         }
 
