@@ -11,7 +11,7 @@ using Mobile.Domain.Promises;
 
 namespace Mobile.Domain.Symbols.Quotes
 {
-    [Export(InstanceKind.Single, new[] { typeof(ISpotQuoteSubscriptionPromiseManager) })]
+    [Export(InstanceKind.Single, typeof(ISpotQuoteSubscriptionPromiseManager))]
     public class SpotQuoteSubscriptionPromiseManager : ISpotQuoteSubscriptionPromiseManager
     {
         private readonly ICancellationTokenSourceFactory _cancellationTokenSourceFactory;
@@ -98,14 +98,14 @@ namespace Mobile.Domain.Symbols.Quotes
             // dispose this source.
             _cancellationTokenSources.Add(promise, cancellationTokenSource);
 
-            var atLeastOneSymbolIdIsAlreadySubscribed = true;
+            var allSymbolIdsAreAlreadySubscribed = true;
 
             foreach (var symbolId in symbolIds)
             {
                 // Stays true only while every id so far is subscribed, and once it is false
                 // IsSubscribed is no longer called. An empty list leaves it true, so the promise
                 // completes at once.
-                atLeastOneSymbolIdIsAlreadySubscribed = atLeastOneSymbolIdIsAlreadySubscribed && _isSymbolSubscribedProvider.IsSubscribed(symbolId);
+                allSymbolIdsAreAlreadySubscribed = allSymbolIdsAreAlreadySubscribed && _isSymbolSubscribedProvider.IsSubscribed(symbolId);
 
                 if (_subscribedEvents.TryGetValue(symbolId, out var symbolEvents))
                 {
@@ -117,7 +117,7 @@ namespace Mobile.Domain.Symbols.Quotes
                 }
             }
 
-            if (atLeastOneSymbolIdIsAlreadySubscribed)
+            if (allSymbolIdsAreAlreadySubscribed)
             {
                 promise.RaiseCompleted(PromiseResult.Success);
             }
