@@ -99,8 +99,8 @@ namespace Mobile.Droid.ViewModels.AgreementConfirm
             // postponement are disposed.
             _privateCancellationToken.Cancel();
 
-            ((IDisposable)MoreDetailsCommand).Dispose();
-            ((IDisposable)AcknowledgeAndContinueCommand).Dispose();
+            MoreDetailsCommand.Dispose();
+            AcknowledgeAndContinueCommand.Dispose();
 
             _dialogsPostponedOperation.Dispose();
 
