@@ -86,7 +86,7 @@ namespace Mobile.Infrastructure.Persistence
                 try
                 {
                     string json;
-                    using(StartupPerformanceService.Instance.Measure($"ReadText"))
+                    using(StartupPerformanceService.Instance.Measure("ReadText"))
                     {
                         var jsonStringBytes = _fileService.ReadAllBytesSafe(jsonFilename);
                         json = Encoding.UTF8.GetString(jsonStringBytes);
@@ -204,23 +204,21 @@ namespace Mobile.Infrastructure.Persistence
         private Dictionary<string, DynamicVariantType> LoadJson(string jsonFilename)
         {
             string jsonString;
-            using (StartupPerformanceService.Instance.Measure($"ReadText"))
+            using (StartupPerformanceService.Instance.Measure("ReadText"))
             {
                 var jsonStringBytes = _fileService.ReadAllBytesSafe(jsonFilename);
                 jsonString = Encoding.UTF8.GetString(jsonStringBytes);
             }
 
             _logger.Info($"Deserializable json string size = {jsonString.Length} chars");
-            using (StartupPerformanceService.Instance.Measure($"Deserialize"))
+            using (StartupPerformanceService.Instance.Measure("Deserialize"))
             {
                 try
                 {
                     // Parse errors are logged and handed on as a SerializationException, so the
                     // catch in LoadStorageFrom reports a Failure; read errors above this try
                     // propagate to it as they are.
-                    var storages = _jsonPersistenceFormatter.Deserialize(jsonString);
-
-                    return storages;
+                    return _jsonPersistenceFormatter.Deserialize(jsonString);
                 }
                 catch (Exception ex)
                 {

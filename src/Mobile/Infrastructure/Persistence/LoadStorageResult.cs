@@ -11,10 +11,10 @@ namespace Mobile.Infrastructure.Persistence
         /// <summary>
         /// The second argument sets IsStorageDecryptable.
         /// </summary>
-        private LoadStorageResult(Dictionary<string, DynamicVariantType> storage, bool isStorageUncryptable)
+        private LoadStorageResult(Dictionary<string, DynamicVariantType> storage, bool isStorageDecryptable)
         {
             Storage = storage;
-            IsStorageDecryptable = isStorageUncryptable;
+            IsStorageDecryptable = isStorageDecryptable;
         }
 
         public Dictionary<string, DynamicVariantType> Storage { get; }

@@ -8,9 +8,9 @@ namespace Mobile.Infrastructure.Persistence
     [Export(InstanceKind.Single, typeof(IStorageVersionProvider))]
     public class StorageVersionProvider : IStorageVersionProvider
     {
-        public StorageVersionProvider(IMementoesIdentityMap mementoesIdentityFactory)
+        public StorageVersionProvider(IMementoesIdentityMap mementoesIdentityMap)
         {
-            _versionIdentity = mementoesIdentityFactory.GetMementoIdentity(typeof(VersionMemento));
+            _versionIdentity = mementoesIdentityMap.GetMementoIdentity(typeof(VersionMemento));
         }
 
         /// <summary>
