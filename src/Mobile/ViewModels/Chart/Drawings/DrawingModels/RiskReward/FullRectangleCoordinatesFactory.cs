@@ -18,33 +18,29 @@ public class FullRectangleCoordinatesFactory : IFullRectangleCoordinatesFactory
      /// </summary>
      public FullRectangleCoordinates CreateFromRiskRewardCoords(PixelCoordinates topLeft, PixelCoordinates middleLeft, PixelCoordinates bottomLeft, PixelCoordinates middleRight, PixelCoordinates startMoveLeft)
      {
-          var tLc = topLeft;
-          var bLc = bottomLeft;
-          var bRc = new PixelCoordinates(middleRight.X, bottomLeft.Y);
-          var tRc = new PixelCoordinates(middleRight.X, topLeft.Y);
-          var mLc = middleLeft;
-          var bMc = (bLc + bRc) / 2;
-          var mRc = middleRight;
-          var tMc = (tRc + tLc) / 2;
+          var bottomRight = new PixelCoordinates(middleRight.X, bottomLeft.Y);
+          var topRight = new PixelCoordinates(middleRight.X, topLeft.Y);
+          var bottomMiddle = (bottomLeft + bottomRight) / 2;
+          var topMiddle = (topRight + topLeft) / 2;
           // The centre is the midpoint of the two middle points, not of the corners. It matches
           // the box centre only when the middle points sit halfway between top and bottom.
-          var cc = (mLc + mRc) / 2;
+          var center = (middleLeft + middleRight) / 2;
           // Both start-move points share startMoveLeft's Y and are pinned to the left and right
           // edges.
-          var startMoveLeftc = new PixelCoordinates(middleLeft.X, startMoveLeft.Y);
-          var startMoveRightc = new PixelCoordinates(middleRight.X, startMoveLeft.Y);
+          var startMoveLeftOnEdge = new PixelCoordinates(middleLeft.X, startMoveLeft.Y);
+          var startMoveRightOnEdge = new PixelCoordinates(middleRight.X, startMoveLeft.Y);
 
           return new(
-               tLc,
-               mLc,
-               bLc,
-               bMc,
-               bRc,
-               mRc,
-               tRc,
-               tMc,
-               cc,
-               startMoveLeftc, 
-               startMoveRightc); 
+               topLeft,
+               middleLeft,
+               bottomLeft,
+               bottomMiddle,
+               bottomRight,
+               middleRight,
+               topRight,
+               topMiddle,
+               center,
+               startMoveLeftOnEdge, 
+               startMoveRightOnEdge); 
      }
 }

@@ -9,7 +9,7 @@ using Mobile.ViewModels.Chart.Drawings.Shapes;
 /// Registered as a singleton; it holds no state, so one instance is shared by every risk/reward
 /// drawing.
 /// </summary>
-[Export(InstanceKind.Single, new[] { typeof(IGetRiskRewardCoordinatesService) })]
+[Export(InstanceKind.Single, typeof(IGetRiskRewardCoordinatesService))]
 public class GetRiskRewardCoordinatesService : IGetRiskRewardCoordinatesService
 {
     // Maps the dragged shape to its drag rule and returns the drawing's new points; shapes are
@@ -119,16 +119,14 @@ public class GetRiskRewardCoordinatesService : IGetRiskRewardCoordinatesService
         PixelCoordinates newCoords)
     {
         var a1DotPixelCoordinates = riskRewardModel.A1DotShape.PixelCoordinates;
-        // The first two arguments are passed as (a1, a), the reverse of the order used by the
-        // other rules.
-        var a1 = newCoords;
-        // A, A1 and B share the new X, which keeps the left edge vertical; each keeps its own Y
-        // except A1, which takes the dragged Y.
-        var a = new PixelCoordinates(newCoords.X, a1DotPixelCoordinates.Y);
+        var newA = newCoords;
+        // A, A1 and B share the new X, which keeps the left edge vertical; A takes the dragged Y
+        // and A1 and B keep their own.
+        var newA1 = new PixelCoordinates(newCoords.X, a1DotPixelCoordinates.Y);
         var c1 = riskRewardModel.C1DotShape.PixelCoordinates;
         var b = new PixelCoordinates(newCoords.X, riskRewardModel.BDotShape.PixelCoordinates.Y);
 
-        return new RiskRewardCoords(a1, a, b, c1);
+        return new RiskRewardCoords(newA, newA1, b, c1);
     }
 
     private static RiskRewardCoords CalculateLeftMiddleSelection(
@@ -176,10 +174,10 @@ public class GetRiskRewardCoordinatesService : IGetRiskRewardCoordinatesService
         var b = riskRewardModel.BDotShape.PixelCoordinates;
 
         // A1 is passed through unchanged; only B's Y follows the drag.
-        var newA = a1;
+        var newA1 = a1;
         var newB = new PixelCoordinates(b.X, newCoords.Y);
 
-        return new RiskRewardCoords(a, newA, newB, c1);
+        return new RiskRewardCoords(a, newA1, newB, c1);
     }
 
     private static RiskRewardCoords CalculateRightBottomSelection(
@@ -230,9 +228,9 @@ public class GetRiskRewardCoordinatesService : IGetRiskRewardCoordinatesService
         // E.g. D at (200,40) dragged to (210,30) gives delta (10,-10); A at (80,40) becomes
         // (80,30).
         var delta = newCoords - riskRewardModel.DDotShape.PixelCoordinates;
-        var newOX = aDotPixelCoordinates.X;
-        var newOY = (riskRewardModel.ADotShape.PixelCoordinates + delta).Y;
-        var newA = new PixelCoordinates(newOX, newOY);
+        var newAX = aDotPixelCoordinates.X;
+        var newAY = (riskRewardModel.ADotShape.PixelCoordinates + delta).Y;
+        var newA = new PixelCoordinates(newAX, newAY);
         var newA1 = a1;
         var newB = b;
         var newC1 = new PixelCoordinates((c1 + delta).X, c1.Y);
@@ -248,14 +246,13 @@ public class GetRiskRewardCoordinatesService : IGetRiskRewardCoordinatesService
         IRiskRewardRenderingModel riskRewardModel,
         PixelCoordinates newCoords)
     {
-        // Holds A's position despite its name; A keeps its X and takes the dragged Y, and the
-        // other points are unchanged.
-        var oDotPixelCoordinates = riskRewardModel.ADotShape.PixelCoordinates;
+        // A keeps its X and takes the dragged Y, and the other points are unchanged.
+        var aDotPixelCoordinates = riskRewardModel.ADotShape.PixelCoordinates;
         var a1 = riskRewardModel.A1DotShape.PixelCoordinates;
         var b = riskRewardModel.BDotShape.PixelCoordinates;
         var c1 = riskRewardModel.C1DotShape.PixelCoordinates;
 
-        var newA = new PixelCoordinates(oDotPixelCoordinates.X, newCoords.Y);
+        var newA = new PixelCoordinates(aDotPixelCoordinates.X, newCoords.Y);
         var newA1 = a1;
         var newB = b;
         var newC1 = c1;

@@ -40,10 +40,6 @@ public class RiskRewardCoordinatesValidationService : IRiskRewardCoordinatesVali
             (tempTopY, tempMiddleY, tempBottomY) =
                 GetYValues(riskRewardRenderingModel, topLeft.Y, middleLeft.Y, bottomLeft.Y);
         }
-        else
-        {
-            (tempTopY, tempMiddleY, tempBottomY) = (tempTopY, tempMiddleY, tempBottomY);
-        }
 
         return (new PixelCoordinates(minorX, tempTopY), new PixelCoordinates(minorX, tempMiddleY),
             new PixelCoordinates(minorX, tempBottomY), new PixelCoordinates(majorX, tempMiddleY));
@@ -57,30 +53,30 @@ public class RiskRewardCoordinatesValidationService : IRiskRewardCoordinatesVali
     private static (double topY, double middleY, double bottomY) GetYValuesUsingRatio(
         IRiskRewardRenderingModel riskRewardRenderingModel, double ratio, double topY, double middleY, double bottomY)
     {
-        var matchTop = topY != riskRewardRenderingModel.ADotShape.PixelCoordinates.Y;
-        var matchBottom = middleY != riskRewardRenderingModel.A1DotShape.PixelCoordinates.Y;
-        var matchMiddle = bottomY != riskRewardRenderingModel.BDotShape.PixelCoordinates.Y;
+        var topYChanged = topY != riskRewardRenderingModel.ADotShape.PixelCoordinates.Y;
+        var middleYChanged = middleY != riskRewardRenderingModel.A1DotShape.PixelCoordinates.Y;
+        var bottomYChanged = bottomY != riskRewardRenderingModel.BDotShape.PixelCoordinates.Y;
 
         // All three changed means the whole drawing is moving, so the Ys pass through unchanged.
-        if (matchBottom && matchTop && matchMiddle)
+        if (middleYChanged && topYChanged && bottomYChanged)
         {
             return (topY, middleY, bottomY);
         }
 
         // Only the middle moved: it is held at its current Y so the locked ratio is not broken.
-        if (matchBottom && !matchTop && !matchMiddle)
+        if (middleYChanged && !topYChanged && !bottomYChanged)
         {
             middleY = riskRewardRenderingModel.A1DotShape.PixelCoordinates.Y;
             return (topY, middleY, bottomY);
         }
 
-        if (!matchBottom && matchTop && !matchMiddle)
+        if (!middleYChanged && topYChanged && !bottomYChanged)
         {
             var diffTopMiddle = topY - middleY;
             bottomY = middleY - (diffTopMiddle / ratio);
         }
 
-        if (!matchBottom && !matchTop && matchMiddle)
+        if (!middleYChanged && !topYChanged && bottomYChanged)
         {
             var diffMiddleBottom = middleY - bottomY;
             topY = middleY + (diffMiddleBottom * ratio);
