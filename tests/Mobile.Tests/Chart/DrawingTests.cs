@@ -97,9 +97,9 @@ public class DrawingTests
         var model = run.Get<ITextRenderingModelFactory>().Create(new UIThreadText("t1", Style, "Note"), new(10, 20), new(110, 80));
 
         Assert.Equal(new[] { (10d, 20d), (10, 50), (10, 80), (60, 80), (110, 80), (110, 50), (110, 20), (60, 20), (60, 50) },
-            new[] { model.AShape, model.EdShape, model.BShape, model.BcShape, model.CShape, model.CdShape, model.DShape, model.AdShape, model.AcShape }
+            new[] { model.AShape, model.AbShape, model.BShape, model.BcShape, model.CShape, model.CdShape, model.DShape, model.AdShape, model.AcShape }
                 .Select(shape => (shape.PixelCoordinates.X, shape.PixelCoordinates.Y)));
-        Assert.Equal((AnchorKind.OnlyHorizontal, AnchorKind.OnlyVertical, (AnchorKind?)null), (model.EdShape.AnchorKind.Value, model.AdShape.AnchorKind.Value, model.AcShape.AnchorKind));
+        Assert.Equal((AnchorKind.OnlyHorizontal, AnchorKind.OnlyVertical, (AnchorKind?)null), (model.AbShape.AnchorKind.Value, model.AdShape.AnchorKind.Value, model.AcShape.AnchorKind));
         Assert.Equal(ShapeMovingInteractionKind.MoveVertically, model.BcShape.MovingInteractionKind);
         Assert.Equal(("t1", new PixelCoordinates(60, 50), 2d, "Note", 14d),
             (model.DrawingId, model.FrameShape.CenterPixelCoordinates, model.FrameShape.LineParameters.Width, model.FrameShape.TextParameters.Text, model.FrameShape.TextParameters.FontSize));

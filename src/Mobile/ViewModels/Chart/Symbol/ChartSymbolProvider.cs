@@ -14,7 +14,7 @@ namespace Mobile.ViewModels.Chart.Symbol
     /// thread, and chart state is updated only through the UI dispatcher.
     /// </summary>
     [UIThreadZone]
-    [Export(InstanceKind.PerDependency, new[] { typeof(IChartSymbolProvider) })]
+    [Export(InstanceKind.PerDependency, typeof(IChartSymbolProvider))]
     public class ChartSymbolProvider : IChartSymbolProvider, IDisposable
     {
         private readonly IMainThreadDispatcher _mainThreadDispatcher;

@@ -51,7 +51,7 @@ public sealed class PluginElementsCollectionFactory
     /// </summary>
     public IPluginButtonViewModel[] Create()
     {
-        var pluginButtons = new IPluginButtonViewModel[]
+        return new IPluginButtonViewModel[]
         {
             new PluginButtonViewModel(
                 "Test 100",
@@ -102,7 +102,5 @@ public sealed class PluginElementsCollectionFactory
                 _mobileRelayCommandFactory,
                 _navigationService),
         };
-
-        return pluginButtons;
     }
 }

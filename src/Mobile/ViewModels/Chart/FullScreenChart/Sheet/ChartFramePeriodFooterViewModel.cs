@@ -46,7 +46,7 @@ namespace Mobile.ViewModels.Chart.FullScreenChart.Sheet
 		{
 			if (_isDisposed)
 			{
-				_logger.DevError($"double dispose is prohibited for this item");
+				_logger.DevError("double dispose is prohibited for this item");
 			}
 			_isDisposed = true;
 			ClickCommand.Dispose();

@@ -48,13 +48,13 @@ public sealed class ChartFramePeriodSheetViewModel : ViewModel, IChartFramePerio
 			{
 				// Every ChartFramePeriod becomes a favourite item, whatever its kind; any other
 				// object is the footer.
-				if (item is ChartFramePeriod heikinAshiTimeFramePeriod)
+				if (item is ChartFramePeriod chartFramePeriod)
 				{
-					return favoriteChartFramePeriodViewModelFactory.Create(heikinAshiTimeFramePeriod, threadSafeChartContext, chartFramePeriodContext);
+					return favoriteChartFramePeriodViewModelFactory.Create(chartFramePeriod, threadSafeChartContext, chartFramePeriodContext);
 				}
 				else
 				{
-					return (IChartFramePeriodViewModelBase) chartFramePeriodFooterViewModelFactory.Create(
+					return chartFramePeriodFooterViewModelFactory.Create(
 						threadSafeChartContext,
 						chartFramePeriodContext,
 						chartJsonContext);

@@ -11,7 +11,7 @@ public interface ITextRenderingModel
     string DrawingId { get; }
     TextFrameShape FrameShape { get; }
     DotShape AShape { get; }
-    DotShape EdShape { get; }
+    DotShape AbShape { get; }
     DotShape BShape { get; }
     DotShape BcShape { get; }
     DotShape CShape { get; }

@@ -6,7 +6,7 @@ public sealed record TextRenderingModel(
     string DrawingId,
     TextFrameShape FrameShape,
     DotShape AShape,
-    DotShape EdShape,
+    DotShape AbShape,
     DotShape BShape,
     DotShape BcShape,
     DotShape CShape,

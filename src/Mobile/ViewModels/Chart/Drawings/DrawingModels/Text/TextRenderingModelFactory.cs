@@ -32,7 +32,7 @@ public sealed class TextRenderingModelFactory : ITextRenderingModelFactory
           var dPixelCoordinates = new PixelCoordinates(cPixelCoordinates.X, aPixelCoordinates.Y);
           // Midpoint of a and b, which share X, so this point sits on the vertical edge through a.
           // It can only be dragged horizontally, which moves that edge.
-          var edPixelCoordinates = (aPixelCoordinates + bPixelCoordinates) / 2;
+          var abPixelCoordinates = (aPixelCoordinates + bPixelCoordinates) / 2;
           var bcPixelCoordinates = (bPixelCoordinates + cPixelCoordinates) / 2;
           // Midpoint of the other vertical edge, between c and d. Like the a-b midpoint it drags
           // horizontally only.
@@ -42,7 +42,7 @@ public sealed class TextRenderingModelFactory : ITextRenderingModelFactory
           var framePointShape = new TextFrameShape(aPixelCoordinates, cPixelCoordinates, ShapeMovingInteractionKind.MoveVerticallyAndHorizontally, _lineParametersFactory.CreateFromDrawing(uiThreadText), _textParametersFactory.CreateFromDrawing(uiThreadText));
           
           var aShape = new DotShape(aPixelCoordinates, ShapeMovingInteractionKind.MoveVerticallyAndHorizontally, null);
-          var edShape = new DotShape(edPixelCoordinates, ShapeMovingInteractionKind.MoveHorizontally, AnchorKind.OnlyHorizontal);
+          var abShape = new DotShape(abPixelCoordinates, ShapeMovingInteractionKind.MoveHorizontally, AnchorKind.OnlyHorizontal);
           var bShape = new DotShape(bPixelCoordinates, ShapeMovingInteractionKind.MoveVerticallyAndHorizontally, null);
           // The b-c and a-d midpoints lie on the horizontal edges, so they move only vertically.
           // Corners and the centre get no anchor kind because they move freely.
@@ -57,7 +57,7 @@ public sealed class TextRenderingModelFactory : ITextRenderingModelFactory
                uiThreadText.DrawingId,
                framePointShape,
                aShape,
-               edShape,
+               abShape,
                bShape,
                bcShape,
                cShape,
